@@ -1,0 +1,12 @@
+namespace Common
+{
+    /// <summary>
+    /// The change an operation makes to an item: add, edit or delete.
+    /// </summary>
+    public enum OperationTypeEnum
+    {
+        Add,
+        Edit,
+        Delete
+    }
+}

@@ -1,0 +1,10 @@
+using Common;
+using Common.DataObject;
+using Common.Resources.LookupValues;
+
+namespace Main.DataObject
+{
+    public class CISNameAndValueDO : BaseDOType
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace Main.View
+{
+	public partial class InstallOnSingleOrMultiComputersView : UserControl
+	{
+		/// <summary>
+		/// The code-behind only loads the XAML, and it has no handlers.
+		/// </summary>
+		public InstallOnSingleOrMultiComputersView()
+		{
+			InitializeComponent();
+		}
+	}// end of class
+}// end of namespace

@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using Main.ViewModel;
+
+namespace Main.View
+{
+    /// <summary>
+    /// Interaction logic for RefreshCharitiesView.xaml
+    /// </summary>
+    public partial class RefreshCharitiesView : UserControl
+    {
+        /// <summary>
+        /// Loads the controls declared in the matching XAML; nothing else runs here.
+        /// </summary>
+        public RefreshCharitiesView()
+        {
+            InitializeComponent();
+        }
+    }
+}
