@@ -10,6 +10,7 @@ EPOCH = datetime.datetime(1900, 1, 1)
 DATA = '.'
 SPID = [50]
 LOCK = threading.Lock()
+LOG = False
 META = {}  # (db file, table) -> column list; cleared after any DDL
 
 
@@ -325,6 +326,7 @@ class Session(socketserver.BaseRequestHandler):
         return self.run(vals[0][1] if vals else '', params, 0xFF, b'\x79' + struct.pack('<i', 0) + done(0xFE))
 
     def run(self, sql, params, tok, tail):
+        if LOG: print(self.spid, repr(sql), params, flush=True)
         out, last = b'', None
         for stmt in split_batch(sql):
             try:
@@ -333,6 +335,7 @@ class Session(socketserver.BaseRequestHandler):
                 return out + (done(tok, 0x01, *last) if last else b'') + error_token(e) + done(tok, 2) + (done(0xFE, 2) if tail else b'')
             except (sqlite3.Error, ValueError, OverflowError) as e:
                 e = map_error(e, stmt)
+                if LOG: print(self.spid, 'error:', e.msg, flush=True)
                 return out + (done(tok, 0x01, *last) if last else b'') + error_token(e) + done(tok, 2) + (done(0xFE, 2) if tail else b'')
             if res is None: continue
             if last: out += done(tok, 0x01 | (0x10 if last[0] else 0), *last)
@@ -349,7 +352,7 @@ class Session(socketserver.BaseRequestHandler):
         if u.startswith('SET ') or not u: return None
         m = re.match(r'(BEGIN|COMMIT|ROLLBACK)( TRAN| WORK|$)', u)
         if m: return self.tran({'BEGIN': 'begin', 'COMMIT': 'commit', 'ROLLBACK': 'rollback'}[m.group(1)]), (0, 0)
-        m = re.match(r'IF OBJECT_ID.*?ELSE\s+EXEC\s+sp_executesql\s+N\'((?:[^\']|\'\')*)\'', s, re.I | re.S)
+        m = re.match(r'IF OBJECT_ID.*?ELSE\s+EXEC\s+sp_executesql\s+N?\'((?:[^\']|\'\')*)\'', s, re.I | re.S)
         if m: return self.statement(m.group(1).replace("''", "'"), params)
         m = re.match(r'USE \[?([^\];]+)\]?', s.strip(), re.I)
         if m: return self.use(m.group(1)), (0, 0)
@@ -440,7 +443,7 @@ class Session(socketserver.BaseRequestHandler):
         meta = b'\x81' + struct.pack('<H', len(names))
         for i, (n, t) in enumerate(zip(names, types)):
             src = srcs and srcs[i]
-            flags = 0x01 | (0x04 if src else 0x08) | (0x10 if src and src[5] else 0)
+            flags = 0x09 | (0x10 if src and src[5] else 0)  # nullable, updatable (read as "unknown" by SqlClient)
             meta += struct.pack('<IH', 0, flags) + type_info(t) + bvar(n)
         body = b''.join(b'\xd1' + b''.join(encode_value(t, v) for t, v in zip(types, r)) for r in rows)
         return meta + extra + body, (0xC1, len(rows))
@@ -526,7 +529,9 @@ if __name__ == '__main__':
     ap = argparse.ArgumentParser(description='SQL Server stand-in for tests (TDS over SQLite files).')
     ap.add_argument('--port', type=int, default=14330)
     ap.add_argument('--data-dir', required=True)
+    ap.add_argument('--log', action='store_true', help='print each batch to stdout')
     a = ap.parse_args()
+    LOG = a.log
     DATA = os.path.abspath(a.data_dir)
     os.makedirs(DATA, exist_ok=True)
     with Server(('127.0.0.1', a.port), Session) as srv:
