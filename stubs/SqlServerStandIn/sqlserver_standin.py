@@ -398,7 +398,22 @@ class Session(socketserver.BaseRequestHandler):
             META.clear()
         return b'', (0, 0)
 
+    def round_decimals(self, s, params):
+        """Rounds values written to DECIMAL(p,s) columns to their scale, as SQL Server stores them."""
+        m = re.match(r'\s*(?:INSERT\s+INTO\s+([\w\[\]]+)\s*\(([^)]*)\)\s*VALUES\s*\(([^)]*)\)|UPDATE\s+([\w\[\]]+)\s+SET\s+(.*?)(?:\sWHERE\s|$))', s, re.I | re.S)
+        if not m or not params: return
+        table = (m.group(1) or m.group(4)).strip('[]')
+        pairs = (zip(m.group(2).split(','), m.group(3).split(',')) if m.group(1) else
+                 (p.split('=', 1) for p in m.group(5).split(',') if '=' in p))
+        scale = {c[0].lower(): c[1][2] for c in columns(self.conn, self.path, table) if c[1][0] == 'decimal'}
+        for col, val in pairs:
+            col, val = col.strip().strip('[]').lower(), val.strip()
+            if col in scale and val.startswith('@') and isinstance(params.get(val[1:]), (int, float)):
+                q = decimal.Decimal(str(params[val[1:]])).quantize(decimal.Decimal(1).scaleb(-scale[col]), decimal.ROUND_HALF_UP)
+                params[val[1:]] = sqlite_value(q)
+
     def execute(self, s, params):
+        self.round_decimals(s, params)
         stmts, identity = translate(s)
         if any(re.search(r'\bcat_\w+', q) for q in stmts): self.catalog(' '.join(stmts))
         cur = None
