@@ -366,7 +366,7 @@ class Session(socketserver.BaseRequestHandler):
         return self.execute(s, params)
 
     def server_statement(self, s, u):
-        name = (re.search(r'DATABASE\s+\[?((?:[^\]]|\]\])+?)\]?(\s|;|$)', s, re.I) or re.search('()', '')).group(1).replace(']]', ']')
+        name = first(r'DATABASE\s+\[?((?:[^\]]|\]\])+?)\]?(\s|;|$)', s).replace(']]', ']')
         disk = re.search(r"DISK\s*=\s*N?'((?:[^']|'')*)'", s, re.I)
         disk = disk and local_path(disk.group(1).replace("''", "'"))
         path = name and db_file(name)
@@ -490,14 +490,14 @@ class Session(socketserver.BaseRequestHandler):
             ddl = c.execute("SELECT sql FROM main.sqlite_master WHERE name=?", (t,)).fetchone()[0]
             pk = [r for r in info if r[5]]
             if pk:
-                pkname = (re.search(r'CONSTRAINT\s+\[?(\w+)\]?\s+PRIMARY KEY', ddl, re.I) or re.search('()', '')).group(1) or 'PK_' + t
+                pkname = first(r'CONSTRAINT\s+\[?(\w+)\]?\s+PRIMARY KEY', ddl) or 'PK_' + t
                 idx.append((oid, pkname, 1, 1, 1))
                 icols += [(oid, 1, k + 1, r[0] + 1) for k, r in enumerate(sorted(pk, key=lambda r: r[5]))]
             for k, ix in enumerate(c.execute('PRAGMA main.index_list("%s")' % t).fetchall()):
                 if ix[3] == 'pk': continue
                 ixname = ix[1]
                 if ix[3] == 'u':
-                    ixname = (re.search(r'CONSTRAINT\s+\[?(\w+)\]?\s+UNIQUE', ddl, re.I) or re.search('()', '')).group(1) or ix[1]
+                    ixname = first(r'CONSTRAINT\s+\[?(\w+)\]?\s+UNIQUE', ddl) or ix[1]
                 idx.append((oid, ixname, k + 2, ix[2], 0))
                 icols += [(oid, k + 2, r[0] + 1, r[1] + 1) for r in c.execute('PRAGMA main.index_info("%s")' % ix[1])]
         data.update({'cat_sys_columns': ('object_id,name,column_id,default_object_id,is_nullable', cols),
@@ -513,6 +513,11 @@ class Session(socketserver.BaseRequestHandler):
             c.execute('DROP TABLE IF EXISTS temp.%s' % name)
             c.execute('CREATE TEMP TABLE %s(%s)' % (name, ', '.join(n + ' COLLATE NOCASE' for n in colnames.split(','))))
             c.executemany('INSERT INTO temp.%s VALUES (%s)' % (name, ','.join('?' * len(colnames.split(',')))), rows)
+
+
+def first(pattern, s):
+    m = re.search(pattern, s, re.I)
+    return m.group(1) if m else ''
 
 
 def map_error(e, stmt):
