@@ -6,7 +6,7 @@ using System.Web.Services.Protocols;
 using System;
 using System.ComponentModel;
 
-namespace eBayAPIManager.BulkDataExchangeSvc {
+namespace eBayAPIManager.BulkDataExchangeService {
 
     [GeneratedCodeAttribute("System.Web.Services", "4.0.30319.18408")]
     [DebuggerStepThroughAttribute()]
