@@ -1,6 +1,3 @@
-using ConfigureIAF;
-using SessionManagement;
-
 namespace eBayAPIManager
 {
     /// <summary>

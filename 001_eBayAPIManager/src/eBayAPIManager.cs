@@ -3,18 +3,12 @@ using System;
 using System.IO;
 using System.Net;
 using System.Xml;
-using eBayAPIManager.APIExecutionPerformanceService;
 using eBayAPIManager.ebaySvc;
-using eBayAPIManager.MyeBayAPIService;
 using System.Collections.Generic;
 using Common.DataObject;
-using eBayAPIManager.CommerceMetadata.CategoryTreeApiService;
 using eBayAPIManager.SellerProfilesManagementService;
 using eBayAPIManager.ShoppingService;
-using eBayAPIManager.FileTransferService;
 using eBayAPIManager.BulkDataExchangeService;
-using eBayAPIManager.InventoryManagementService;
-using eBayAPIManagerConstants;
 using System.Data;
 using System.Reflection;
 

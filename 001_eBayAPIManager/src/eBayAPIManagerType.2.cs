@@ -1,9 +1,7 @@
 using Common;
 using Common.DataObject;
-using eBayAPIManager.CarrierService;
 using eBayAPIManager.ProductService;
 using eBayAPIManager.ShoppingService;
-using eBayAPIManager.SOARequestHeader;
 using System;
 using System.Reflection;
 using System.Xml.Serialization;
