@@ -4,6 +4,24 @@ namespace Common
 {
     #region Event
     /// <summary>
+    /// Base of every message sent through EventBus; EventType names the kind of event.
+    /// </summary>
+    public abstract class EventObj
+    {
+        EventTypeEnum _eventType;
+
+        protected EventObj(EventTypeEnum eventType)
+        {
+            _eventType = eventType;
+        }
+
+        public EventTypeEnum EventType
+        {
+            get { return _eventType; }
+        }
+    }
+
+    /// <summary>
     /// Raised when a secondary category is picked for a site. The category is passed as a live
     /// DataRow, not a copy, so handlers see later edits to that row.
     /// </summary>
@@ -460,6 +478,89 @@ namespace Common
     {
         public StorageLocationsListChangedEventObj()
             : base(EventTypeEnum.StorageLocationsListChanged)
+        {
+        }
+    }
+    public class CategoryChangedEventObj : EventObj
+    {
+        public CategoryChangedEventObj(string selectedSite, DataRow selectedCategory)
+            : base(EventTypeEnum.CategoryChanged)
+        {
+            SelectedSite = selectedSite;
+            SelectedCategory = selectedCategory;
+        }
+        public string SelectedSite { get; }
+        public DataRow SelectedCategory { get; }
+    }
+    public class SiteChangedEventObj : EventObj
+    {
+        public SiteChangedEventObj(string selectedSite)
+            : base(EventTypeEnum.SiteChanged)
+        {
+            SelectedSite = selectedSite;
+        }
+        public string SelectedSite { get; }
+    }
+    public class SellerChangedEventObj : EventObj
+    {
+        public SellerChangedEventObj(string eBayUserID)
+            : base(EventTypeEnum.SellerChanged)
+        {
+            EBayUserID = eBayUserID;
+        }
+        public string EBayUserID { get; }
+    }
+    /// <summary>
+    /// An empty reason means the user cancelled.
+    /// </summary>
+    public class SetReasonForEndingEventObj : EventObj
+    {
+        public SetReasonForEndingEventObj(string reason)
+            : base(EventTypeEnum.SetReasonForEnding)
+        {
+            Reason = reason;
+        }
+        public string Reason { get; }
+    }
+    /// <summary>
+    /// Carries the collection the view is to show again.
+    /// </summary>
+    public class RefreshItemSpecificsViewEventObj<T> : EventObj
+    {
+        public RefreshItemSpecificsViewEventObj(MyObservableCollection<T> itemSpecifics)
+            : base(EventTypeEnum.RefreshItemSpecificsView)
+        {
+            ItemSpecifics = itemSpecifics;
+        }
+        public MyObservableCollection<T> ItemSpecifics { get; }
+    }
+    public class RefreshVariationsViewEventObj<T> : EventObj
+    {
+        public RefreshVariationsViewEventObj(MyObservableCollection<T> variations)
+            : base(EventTypeEnum.RefreshVariationsView)
+        {
+            Variations = variations;
+        }
+        public MyObservableCollection<T> Variations { get; }
+    }
+    public class ListOfSitesChangedEventObj : EventObj
+    {
+        public ListOfSitesChangedEventObj()
+            : base(EventTypeEnum.ListOfSitesChanged)
+        {
+        }
+    }
+    public class ListOfSellerAccountsChangedEventObj : EventObj
+    {
+        public ListOfSellerAccountsChangedEventObj()
+            : base(EventTypeEnum.ListOfSellerAccountsChanged)
+        {
+        }
+    }
+    public class ConsignorPolicyChangedEventObj : EventObj
+    {
+        public ConsignorPolicyChangedEventObj()
+            : base(EventTypeEnum.ConsignorPolicyChanged)
         {
         }
     }

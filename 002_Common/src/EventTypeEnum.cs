@@ -36,7 +36,8 @@ namespace Common
         UsersListChanged,
         StorageLocationsListChanged,
         ConsignorChanged, 
-        ConsignorPolicyChanged
+        ConsignorPolicyChanged,
+        SellerChanged
     }
 
     

@@ -14,6 +14,9 @@ namespace Common
         Exception,
         Performance,
         SqlCall,
-        ApiCall
+        ApiCall,
+        APPLICATION,
+        XML = ApiCall,
+        ERROR = Error
     }
 }

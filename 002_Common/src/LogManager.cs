@@ -239,11 +239,31 @@ namespace Common
         }
 
         /// <summary>
+        /// Instance forms of the static helpers above, for callers that hold a manager.
+        /// </summary>
+        public bool LogDebug(string logContent)
+        {
+            return LogDebug(this, logContent);
+        }
+        public bool LogError(string logContent)
+        {
+            return LogError(this, logContent);
+        }
+        public bool LogException(Exception exception)
+        {
+            return LogException(this, exception);
+        }
+        public bool LogAPICalls(string logContent)
+        {
+            return LogAPICalls(this, logContent);
+        }
+
+        /// <summary>
         /// Serializes the object with XmlSerializer, so its type must be public and have a
         /// parameterless constructor. Each dump is appended to the named file, followed by a line
         /// of asterisks as a separator.
         /// </summary>
-        bool LogApiCallAsXML(object objToLogAsXML, string xmlFileName)
+        public bool LogApiCallAsXML(object objToLogAsXML, string xmlFileName)
         {
             if (IsEnabled(LogCategory.ApiCall) == false)
             {

@@ -6,6 +6,8 @@ namespace Common
     public enum MeasurementSystemCodeType
     {
         English,
-        Metric
+        Metric,
+        US,
+        SI
     }
 }

@@ -10,6 +10,7 @@ namespace Common
         Information,
         Warning,
         Error,
-        Exception
+        Exception,
+        ERROR = Error
     }
 }

@@ -7,6 +7,11 @@ namespace Common
     {
         Add,
         Edit,
-        Delete
+        Delete,
+        ADD = Add,
+        Create = Add,
+        UPDATE = Edit,
+        Update = Edit,
+        DELETE = Delete
     }
 }

@@ -92,7 +92,7 @@ namespace Common
                     }
                     else
                     {
-                        dataGridTable.DefaultCell.BackgroundColor = BaseColor.WHITE;
+                        dataGridTable.DefaultCell.BackgroundColor = BaseColor.White;
                     }
 
                     if (row is System.Data.DataRowView)
@@ -242,7 +242,7 @@ namespace Common
                     }
                     else
                     {
-                        dataGridTable.DefaultCell.BackgroundColor = BaseColor.WHITE;
+                        dataGridTable.DefaultCell.BackgroundColor = BaseColor.White;
                     }
                     foreach (DataColumn cell in dataTable.Columns)
                     {

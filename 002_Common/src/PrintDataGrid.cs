@@ -53,6 +53,8 @@ namespace Common
         {
             PrintHeaders();
         }
+
+        partial void PrintHeaders();
         
     }
 }

@@ -7,7 +7,9 @@ namespace Common
     {
         Automatic,
         Prompt,
-        Never
+        Never,
+        NotSet,
+        Automatically = Automatic
     }
 
 }

@@ -8,6 +8,8 @@ namespace Common.DataObject
         UseCase,
         ApiCall,
         Sql,
-        Method
+        Method,
+        MySql,
+        Other
     }
 }

@@ -9,7 +9,10 @@ namespace Common.DataObject
         Info,
         Warning,
         Error,
-        Exception
+        Exception,
+        Debug,
+        Information = Info,
+        MessageType_Exception = Exception
     }
 
     /// <summary>
@@ -19,6 +22,15 @@ namespace Common.DataObject
     {
         Api,
         Database,
-        General
+        General,
+        API,
+        APIManager,
+        DatabaseManager,
+        EBAY,
+        eBay,
+        eBayAPIManager,
+        Ralvavex,
+        MessageSource_Database_ExecuteSQL_Method,
+        MessageSource_UI_Event_Handler
     }
 }
