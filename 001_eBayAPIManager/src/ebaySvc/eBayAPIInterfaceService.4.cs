@@ -6,11 +6,6 @@ namespace eBayAPIManager.ebaySvc {
     using System.Web.Services;
     
     
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.18408")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="eBayAPISoapBinding", Namespace="urn:ebay:apis:eBLBaseComponents")]
-    [System.Xml.Serialization.XmlSerializerAssemblyAttribute(AssemblyName="eBayAPIManager.XmlSerializers")]
     public partial class eBayAPIInterfaceService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private GetMemberMessagesCompletedEventHandler GetMemberMessagesCompletedEvent;

@@ -261,12 +261,12 @@ namespace eBayAPIManager.ebaySvc {
         /// starting the call.
         /// </summary>
         private void OnAddDisputeOperationCompleted(object arg) {
-            if ((this.ao != null)) {
+            if ((this.AddDisputeCompleted != null)) {
                 // The argument is always the InvokeCompletedEventArgs built by InvokeAsync; its
                 // Results, Error, Cancelled flag and UserState are copied unchanged into the typed
                 // event arguments.
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ao(this, new AddDisputeCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.AddDisputeCompleted(this, new AddDisputeCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
 

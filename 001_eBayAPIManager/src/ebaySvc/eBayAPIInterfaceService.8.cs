@@ -6,12 +6,6 @@ namespace eBayAPIManager.ebaySvc {
     using System.Xml.Serialization;
     
     
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.18408")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="eBayAPISoapBinding", Namespace="urn:ebay:apis:eBLBaseComponents")]
-    [System.Xml.Serialization.XmlSerializerAssemblyAttribute(AssemblyName="eBayAPIManager.XmlSerializers")]
     public partial class eBayAPIInterfaceService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Bare)]
         [System.Web.Services.Protocols.SoapHeaderAttribute("RequesterCredentials", Direction=System.Web.Services.Protocols.SoapHeaderDirection.InOut)]
@@ -37,9 +31,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnExtendSiteHostedPicturesOperationCompleted(object arg) {
-            if ((this.ExtendSiteHostedPicturesCompleted != null)) {
+            if ((this.bs != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ExtendSiteHostedPicturesCompleted(this, new ExtendSiteHostedPicturesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.bs(this, new ExtendSiteHostedPicturesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -68,9 +62,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnFetchTokenOperationCompleted(object arg) {
-            if ((this.FetchTokenCompleted != null)) {
+            if ((this.bt != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.FetchTokenCompleted(this, new FetchTokenCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.bt(this, new FetchTokenCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         

@@ -36,14 +36,14 @@ namespace eBayAPIManager.ebaySvc {
         private void OnGetMemberMessagesOperationCompleted(object arg) {
             // If nobody has subscribed, the result is dropped silently. A failed call also goes
             // unreported, because the error exists only in the event arguments.
-            if ((this.GetMemberMessagesCompleted != null)) {
+            if ((this.GetMemberMessagesCompletedEvent != null)) {
                 // The framework always hands this handler an InvokeCompletedEventArgs, so the cast
                 // holds. The results, error, cancellation flag and user state are copied unchanged
                 // into the typed arguments.
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // On a fault or cancellation, Error or Cancelled is set and Results carries no
                 // usable response. Subscribers have to check those two before reading the result.
-                this.GetMemberMessagesCompleted(this, new GetMemberMessagesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetMemberMessagesCompletedEvent(this, new GetMemberMessagesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
 
@@ -88,9 +88,9 @@ namespace eBayAPIManager.ebaySvc {
         /// any error, is discarded.
         /// </summary>
         private void OnGetMessagePreferencesOperationCompleted(object arg) {
-            if ((this.GetMessagePreferencesCompleted != null)) {
+            if ((this.GetMessagePreferencesCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetMessagePreferencesCompleted(this, new GetMessagePreferencesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetMessagePreferencesCompletedEvent(this, new GetMessagePreferencesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
 
@@ -129,9 +129,9 @@ namespace eBayAPIManager.ebaySvc {
         /// Completion is delivered through the synchronization context active when the call began.
         /// </summary>
         private void OnGetMyMessagesOperationCompleted(object arg) {
-            if ((this.GetMyMessagesCompleted != null)) {
+            if ((this.GetMyMessagesCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetMyMessagesCompleted(this, new GetMyMessagesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetMyMessagesCompletedEvent(this, new GetMyMessagesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -163,9 +163,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetMyeBayBuyingOperationCompleted(object arg) {
-            if ((this.GetMyeBayBuyingCompleted != null)) {
+            if ((this.GetMyeBayBuyingCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetMyeBayBuyingCompleted(this, new GetMyeBayBuyingCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetMyeBayBuyingCompletedEvent(this, new GetMyeBayBuyingCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -197,9 +197,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetMyeBayRemindersOperationCompleted(object arg) {
-            if ((this.GetMyeBayRemindersCompleted != null)) {
+            if ((this.GetMyeBayRemindersCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetMyeBayRemindersCompleted(this, new GetMyeBayRemindersCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetMyeBayRemindersCompletedEvent(this, new GetMyeBayRemindersCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -231,9 +231,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetMyeBaySellingOperationCompleted(object arg) {
-            if ((this.GetMyeBaySellingCompleted != null)) {
+            if ((this.GetMyeBaySellingCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetMyeBaySellingCompleted(this, new GetMyeBaySellingCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetMyeBaySellingCompletedEvent(this, new GetMyeBaySellingCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -265,9 +265,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetNotificationPreferencesOperationCompleted(object arg) {
-            if ((this.GetNotificationPreferencesCompleted != null)) {
+            if ((this.GetNotificationPreferencesCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetNotificationPreferencesCompleted(this, new GetNotificationPreferencesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetNotificationPreferencesCompletedEvent(this, new GetNotificationPreferencesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -298,9 +298,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetNotificationsUsageOperationCompleted(object arg) {
-            if ((this.GetNotificationsUsageCompleted != null)) {
+            if ((this.GetNotificationsUsageCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetNotificationsUsageCompleted(this, new GetNotificationsUsageCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetNotificationsUsageCompletedEvent(this, new GetNotificationsUsageCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -332,9 +332,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetOrderTransactionsOperationCompleted(object arg) {
-            if ((this.GetOrderTransactionsCompleted != null)) {
+            if ((this.GetOrderTransactionsCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetOrderTransactionsCompleted(this, new GetOrderTransactionsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetOrderTransactionsCompletedEvent(this, new GetOrderTransactionsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
 
@@ -366,9 +366,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetOrdersOperationCompleted(object arg) {
-            if ((this.GetOrdersCompleted != null)) {
+            if ((this.GetOrdersCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetOrdersCompleted(this, new GetOrdersCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetOrdersCompletedEvent(this, new GetOrdersCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -400,9 +400,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetPictureManagerDetailsOperationCompleted(object arg) {
-            if ((this.GetPictureManagerDetailsCompleted != null)) {
+            if ((this.GetPictureManagerDetailsCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetPictureManagerDetailsCompleted(this, new GetPictureManagerDetailsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetPictureManagerDetailsCompletedEvent(this, new GetPictureManagerDetailsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -433,9 +433,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetPictureManagerOptionsOperationCompleted(object arg) {
-            if ((this.GetPictureManagerOptionsCompleted != null)) {
+            if ((this.GetPictureManagerOptionsCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetPictureManagerOptionsCompleted(this, new GetPictureManagerOptionsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetPictureManagerOptionsCompletedEvent(this, new GetPictureManagerOptionsCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -466,9 +466,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetProductFamilyMembersOperationCompleted(object arg) {
-            if ((this.GetProductFamilyMembersCompleted != null)) {
+            if ((this.GetProductFamilyMembersCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetProductFamilyMembersCompleted(this, new GetProductFamilyMembersCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetProductFamilyMembersCompletedEvent(this, new GetProductFamilyMembersCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -499,9 +499,9 @@ namespace eBayAPIManager.ebaySvc {
         }
         
         private void OnGetProductFinderOperationCompleted(object arg) {
-            if ((this.GetProductFinderCompleted != null)) {
+            if ((this.GetProductFinderCompletedEvent != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetProductFinderCompleted(this, new GetProductFinderCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetProductFinderCompletedEvent(this, new GetProductFinderCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
