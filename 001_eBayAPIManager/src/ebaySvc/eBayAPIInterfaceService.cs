@@ -11,7 +11,6 @@ namespace eBayAPIManager.ebaySvc {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="eBayAPISoapBinding", Namespace="urn:ebay:apis:eBLBaseComponents")]
-    [System.Xml.Serialization.XmlSerializerAssemblyAttribute(AssemblyName="eBayAPIManager.XmlSerializers")]
     public partial class eBayAPIInterfaceService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private CustomSecurityHeaderType requesterCredentialsField;
