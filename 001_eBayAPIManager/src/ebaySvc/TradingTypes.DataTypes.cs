@@ -777,7 +777,7 @@ namespace eBayAPIManager.ebaySvc {
         [System.Xml.Serialization.XmlElementAttribute(Order=36)] public ReturnPolicyType ReturnPolicy { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(Order=37)] public BuyerRequirementDetailsType BuyerRequirementDetails { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(Order=38)] public CharityType Charity { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=39)] public NameValueListType[] ItemSpecifics { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute(Order=39)] [System.Xml.Serialization.XmlArrayItemAttribute("NameValueList", IsNullable=false)] public NameValueListType[] ItemSpecifics { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(Order=40)] public string[] ShipToLocations { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(Order=41)] public bool AutoPay { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool AutoPaySpecified { get; set; }
@@ -1730,7 +1730,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class StoreType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public StoreCustomCategoryType[] CustomCategories { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("CustomCategory", IsNullable=false)] public StoreCustomCategoryType[] CustomCategories { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -1962,7 +1962,7 @@ namespace eBayAPIManager.ebaySvc {
         [System.Xml.Serialization.XmlElementAttribute(Order=1)] public AmountType StartPrice { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(Order=2)] public int Quantity { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool QuantitySpecified { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=3)] public NameValueListType[] VariationSpecifics { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute(Order=3)] [System.Xml.Serialization.XmlArrayItemAttribute("NameValueList", IsNullable=false)] public NameValueListType[] VariationSpecifics { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(Order=4)] public SellingStatusType SellingStatus { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(Order=5)] public AmountType UnitCost { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(Order=6)] public int UnitsAvailable { get; set; }
@@ -1974,7 +1974,7 @@ namespace eBayAPIManager.ebaySvc {
     public partial class VariationsType {
         [System.Xml.Serialization.XmlElementAttribute(Order=0)] public PicturesType[] Pictures { get; set; }
         [System.Xml.Serialization.XmlElementAttribute(Order=1)] public VariationType[] Variation { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=2)] public NameValueListType[] VariationSpecificsSet { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute(Order=2)] [System.Xml.Serialization.XmlArrayItemAttribute("NameValueList", IsNullable=false)] public NameValueListType[] VariationSpecificsSet { get; set; }
     }
 
     [System.SerializableAttribute()]

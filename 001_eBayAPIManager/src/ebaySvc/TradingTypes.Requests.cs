@@ -75,6 +75,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetAllBiddersRequestType : AbstractRequestType {
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public string ItemID { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -95,6 +96,8 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetBestOffersRequestType : AbstractRequestType {
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public string ItemID { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public PaginationType Pagination { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -208,6 +211,12 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetMyMessagesRequestType : AbstractRequestType {
+        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("MessageID", IsNullable=false)] public string[] MessageIDs { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public System.DateTime StartTime { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool StartTimeSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute(Order=2)] public System.DateTime EndTime { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool EndTimeSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute(Order=3)] public PaginationType Pagination { get; set; }
     }
 
     [System.SerializableAttribute()]

@@ -174,7 +174,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetMyMessagesResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public MyMessagesMessageType[] Messages { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("Message", IsNullable=false)] public MyMessagesMessageType[] Messages { get; set; }
     }
 
     [System.SerializableAttribute()]
