@@ -8,7 +8,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class AddDisputeResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public string DisputeID { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string DisputeID { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -19,7 +19,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class AddOrderResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public string OrderID { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string OrderID { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -40,16 +40,16 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class FetchTokenResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public string eBayAuthToken { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public System.DateTime HardExpirationTime { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string eBayAuthToken { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public System.DateTime HardExpirationTime { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool HardExpirationTimeSpecified { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetAccountResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public AccountEntriesType AccountEntries { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public bool HasMoreEntries { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public AccountEntriesType AccountEntries { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public bool HasMoreEntries { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool HasMoreEntriesSpecified { get; set; }
     }
 
@@ -61,7 +61,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetAllBiddersResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("Bid", IsNullable=false)] public OfferType[] BidArray { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("Bid", IsNullable=false)] public OfferType[] BidArray { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -82,8 +82,8 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetBestOffersResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("BestOffer", IsNullable=false)] public BestOfferType[] BestOfferArray { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public PaginationResultType PaginationResult { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("BestOffer", IsNullable=false)] public BestOfferType[] BestOfferArray { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaginationResultType PaginationResult { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -94,36 +94,36 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetCategoriesResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public string CategoryVersion { get; set; }
-        [System.Xml.Serialization.XmlArrayAttribute(Order=1)] [System.Xml.Serialization.XmlArrayItemAttribute("Category", IsNullable=false)] public CategoryType[] CategoryArray { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=2)] public double MinimumReservePrice { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string CategoryVersion { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("Category", IsNullable=false)] public CategoryType[] CategoryArray { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public double MinimumReservePrice { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool MinimumReservePriceSpecified { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=3)] public bool ReduceReserveAllowed { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public bool ReduceReserveAllowed { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool ReduceReserveAllowedSpecified { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=4)] public bool ReservePriceAllowed { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public bool ReservePriceAllowed { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool ReservePriceAllowedSpecified { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=5)] public System.DateTime UpdateTime { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public System.DateTime UpdateTime { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool UpdateTimeSpecified { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetCategory2CSResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("MappedCategory", IsNullable=false)] public CategoryType[] MappedCategoryArray { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("MappedCategory", IsNullable=false)] public CategoryType[] MappedCategoryArray { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetCategoryFeaturesResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public CategoryFeatureType[] Category { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public SiteDefaultsType SiteDefaults { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=2)] public FeatureDefinitionsType FeatureDefinitions { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public CategoryFeatureType[] Category { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public SiteDefaultsType SiteDefaults { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public FeatureDefinitionsType FeatureDefinitions { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetCategoryMappingsResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public CategoryMappingType[] CategoryMapping { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public CategoryMappingType[] CategoryMapping { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -139,8 +139,8 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetDescriptionTemplatesResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public ThemeGroupType[] ThemeGroup { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public DescriptionTemplateType[] DescriptionTemplate { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ThemeGroupType[] ThemeGroup { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public DescriptionTemplateType[] DescriptionTemplate { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -151,19 +151,19 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetFeedbackResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("FeedbackDetail", IsNullable=false)] public FeedbackDetailType[] FeedbackDetailArray { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("FeedbackDetail", IsNullable=false)] public FeedbackDetailType[] FeedbackDetailArray { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetItemResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public ItemType Item { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ItemType Item { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetItemTransactionsResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("Transaction", IsNullable=false)] public TransactionType[] TransactionArray { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("Transaction", IsNullable=false)] public TransactionType[] TransactionArray { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -174,7 +174,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetMyMessagesResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("Message", IsNullable=false)] public MyMessagesMessageType[] Messages { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("Message", IsNullable=false)] public MyMessagesMessageType[] Messages { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -190,12 +190,12 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetMyeBaySellingResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public PaginatedItemArrayType ActiveList { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public PaginatedOrderTransactionArrayType DeletedFromSoldList { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=2)] public PaginatedItemArrayType DeletedFromUnsoldList { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=3)] public PaginatedItemArrayType ScheduledList { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=4)] public PaginatedOrderTransactionArrayType SoldList { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=5)] public PaginatedItemArrayType UnsoldList { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaginatedItemArrayType ActiveList { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaginatedOrderTransactionArrayType DeletedFromSoldList { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaginatedItemArrayType DeletedFromUnsoldList { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaginatedItemArrayType ScheduledList { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaginatedOrderTransactionArrayType SoldList { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaginatedItemArrayType UnsoldList { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -216,10 +216,10 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetOrdersResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public bool HasMoreOrders { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public bool HasMoreOrders { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool HasMoreOrdersSpecified { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public PaginationResultType PaginationResult { get; set; }
-        [System.Xml.Serialization.XmlArrayAttribute(Order=2)] [System.Xml.Serialization.XmlArrayItemAttribute("Order", IsNullable=false)] public OrderType[] OrderArray { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaginationResultType PaginationResult { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("Order", IsNullable=false)] public OrderType[] OrderArray { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -250,14 +250,14 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetSellerEventsResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("Item", IsNullable=false)] public ItemType[] ItemArray { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("Item", IsNullable=false)] public ItemType[] ItemArray { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetSellerListResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlArrayAttribute(Order=0)] [System.Xml.Serialization.XmlArrayItemAttribute("Item", IsNullable=false)] public ItemType[] ItemArray { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public bool HasMoreItems { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("Item", IsNullable=false)] public ItemType[] ItemArray { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public bool HasMoreItems { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool HasMoreItemsSpecified { get; set; }
     }
 
@@ -294,7 +294,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetSessionIDResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public string SessionID { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string SessionID { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -325,62 +325,62 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetStoreResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public StoreType Store { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public StoreType Store { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetSuggestedCategoriesResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public SuggestedCategoryArrayType SuggestedCategoryArray { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public SuggestedCategoryArrayType SuggestedCategoryArray { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetUserDisputesResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public PaginationResultType PaginationResult { get; set; }
-        [System.Xml.Serialization.XmlArrayAttribute(Order=1)] [System.Xml.Serialization.XmlArrayItemAttribute("Dispute", IsNullable=false)] public DisputeType[] DisputeArray { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=2)] public DisputeFilterCountType[] DisputeFilterCount { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaginationResultType PaginationResult { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("Dispute", IsNullable=false)] public DisputeType[] DisputeArray { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public DisputeFilterCountType[] DisputeFilterCount { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetUserPreferencesResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public SellerProfilePreferencesType SellerProfilePreferences { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public bool OfferGlobalShippingProgramPreference { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public SellerProfilePreferencesType SellerProfilePreferences { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public bool OfferGlobalShippingProgramPreference { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool OfferGlobalShippingProgramPreferenceSpecified { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetUserResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public UserType User { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public UserType User { get; set; }
     }
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GeteBayDetailsResponseType : AbstractResponseType {
-        [System.Xml.Serialization.XmlElementAttribute(Order=0)] public CountryDetailsType[] CountryDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public CurrencyDetailsType[] CurrencyDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=2)] public DispatchTimeMaxDetailsType[] DispatchTimeMaxDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=3)] public ExcludeShippingLocationDetailsType[] ExcludeShippingLocationDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=4)] public ItemSpecificDetailsType[] ItemSpecificDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=5)] public ListingFeatureDetailsType[] ListingFeatureDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=6)] public ListingStartPriceDetailsType[] ListingStartPriceDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=7)] public PaymentOptionDetailsType[] PaymentOptionDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=8)] public RecoupmentPolicyDetailsType[] RecoupmentPolicyDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=9)] public RegionDetailsType[] RegionDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=10)] public RegionOfOriginDetailsType[] RegionOfOriginDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=11)] public ReturnPolicyDetailsType ReturnPolicyDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=12)] public ShippingCategoryDetailsType[] ShippingCategoryDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=13)] public ShippingLocationDetailsType[] ShippingLocationDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=14)] public ShippingPackageDetailsType[] ShippingPackageDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=15)] public ShippingServiceDetailsType[] ShippingServiceDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=16)] public SiteDetailsType[] SiteDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=17)] public TaxJurisdictionType[] TaxJurisdiction { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=18)] public TimeZoneDetailsType[] TimeZoneDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=19)] public UnitOfMeasurementDetailsType[] UnitOfMeasurementDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=20)] public URLDetailsType[] URLDetails { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=21)] public VariationDetailsType VariationDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public CountryDetailsType[] CountryDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public CurrencyDetailsType[] CurrencyDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public DispatchTimeMaxDetailsType[] DispatchTimeMaxDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ExcludeShippingLocationDetailsType[] ExcludeShippingLocationDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ItemSpecificDetailsType[] ItemSpecificDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ListingFeatureDetailsType[] ListingFeatureDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ListingStartPriceDetailsType[] ListingStartPriceDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public PaymentOptionDetailsType[] PaymentOptionDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public RecoupmentPolicyDetailsType[] RecoupmentPolicyDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public RegionDetailsType[] RegionDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public RegionOfOriginDetailsType[] RegionOfOriginDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ReturnPolicyDetailsType ReturnPolicyDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ShippingCategoryDetailsType[] ShippingCategoryDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ShippingLocationDetailsType[] ShippingLocationDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ShippingPackageDetailsType[] ShippingPackageDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ShippingServiceDetailsType[] ShippingServiceDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public SiteDetailsType[] SiteDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public TaxJurisdictionType[] TaxJurisdiction { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public TimeZoneDetailsType[] TimeZoneDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public UnitOfMeasurementDetailsType[] UnitOfMeasurementDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public URLDetailsType[] URLDetails { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public VariationDetailsType VariationDetails { get; set; }
     }
 
     [System.SerializableAttribute()]
