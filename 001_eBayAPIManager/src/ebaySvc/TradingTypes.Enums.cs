@@ -11,6 +11,7 @@ namespace eBayAPIManager.ebaySvc {
     public enum AckCodeType {
         Success,
         Warning,
+        Failure,
     }
 
     [System.SerializableAttribute()]
