@@ -1,6 +1,5 @@
 using Common;
 using Common.DataObject;
-using Common.Resources.LookupValues;
 
 namespace Main.DataObject
 {

@@ -1,5 +1,4 @@
 using Common;
-using Core.Common.Converters;
 using Main.DatabaseManager;
 using System;
 using System.Data;

@@ -6,8 +6,6 @@ using eBayAPIManager.ebaySvc;
 using Common;
 using Common.DataObject;
 
-using Common.LocalResources;
-using Main.EbaySvcTranslator;
 using eBayAPIManager;
 
 namespace Main.DataObject

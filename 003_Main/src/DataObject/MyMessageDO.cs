@@ -3,8 +3,6 @@ using System;
 using Common;
 using Common.DataObject;
 
-using Common.LocalResources;
-using Main.EbaySvcTranslator;
 
 using eBayAPIManager.ebaySvc;
 

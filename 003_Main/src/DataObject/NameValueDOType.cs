@@ -5,8 +5,6 @@ using System.Linq;
 using Common;
 using Common.DataObject;
 
-using Common.LocalResources;
-using Main.EbaySvcTranslator;
 using eBayAPIManager.ebaySvc;
 
 using System.Collections.ObjectModel;

@@ -6,7 +6,6 @@ using eBayAPIManager.ebaySvc;
 using Main.ViewModel;
 using System;
 using System.Data;
-using Common.DataSet;
 using eBayAPIManager;
 using MeasurementSystemCodeType = eBayAPIManager.ebaySvc.MeasurementSystemCodeType;
 

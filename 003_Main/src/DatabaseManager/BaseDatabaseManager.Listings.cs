@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
-using Shared;
 using System.Data;
 using Main.ViewModel;
 using System.Data.Common;

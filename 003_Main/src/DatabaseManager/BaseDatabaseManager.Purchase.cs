@@ -3,9 +3,8 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
-using Main.DataCollection;
 using Main.DataObject;
-using Main.Common;
+using Common;
 
 
 namespace Main.DatabaseManager

@@ -4,9 +4,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
 using Main.DataObject;
-using Main.DataCollection;
 using eBayAPIManager;
-using Main.Common;
+using Common;
 using eBayAPIManager.ebaySvc;
 using System.Windows;
 

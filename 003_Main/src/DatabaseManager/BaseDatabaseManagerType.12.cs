@@ -4,23 +4,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using eBayAPIManager.ebaySvc;
-using Main.Outgoing;
 using Common;
-using Main.OutgoingInventoryFolder;
 using Common.DataObject;
 
 namespace Main.DatabaseManager
 {
     public abstract partial class BaseDatabaseManagerType
     {
-        #region Abstract Member Functions
-
-        public abstract DbConnection GetConnection(bool retry = true);
-        public abstract DbConnection GetConnection(string databaseName, bool retry = true);
-        public abstract DbParameter[] GetDbParameters(int numParameters);
-
-        #endregion Abstract Member Functions
-
         #region Private Helper Functions
 
         /// <summary>

@@ -4,13 +4,9 @@ using System.Data;
 using System.Data.Common;
 using Common;
 using Common.DataObject;
-using Common.Monitoring;
 using Main.DataObject;
-using Galroren.Util.Helpers;
 using System.Windows.Controls;
-using Common.Logging;
 using eBayAPIManager.ebaySvc;
-using Main.EbayAPIManager;
 
 namespace Main.DatabaseManager
 {

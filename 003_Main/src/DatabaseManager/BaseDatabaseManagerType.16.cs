@@ -6,12 +6,9 @@ using System.Linq;
 using System.Text;
 using System.Timers;
 using Common;
-using Common.Constants;
 using Common.DataObject;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
-using AutoDescriptionDataObject = Main.DataObject.AutoDescriptionDataObject;
-using BuyerDOType = Main.DataObject.BuyerDOType;
 using Main.DataObject;
 
 namespace Main.DatabaseManager

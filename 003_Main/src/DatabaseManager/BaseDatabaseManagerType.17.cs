@@ -1,6 +1,5 @@
-using Main.Common;
+using Common;
 using Main.DataObject;
-using Main.MessageProcessor;
 using System;
 using System.Collections.Generic;
 using System.Data;

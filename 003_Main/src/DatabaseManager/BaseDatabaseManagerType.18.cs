@@ -715,7 +715,7 @@ namespace Main.DatabaseManager
         /// </summary>
         public DataTable ExecuteSelectSQL(string sql, DbParameter[] parameters = null,
             DbConnection dbConnection = null, DbTransaction dbTransaction = null, bool logSQL = true,
-            string initialCatalog = null)
+            string databaseName = null)
         {
             DateTime startTime = DateTime.UtcNow;
             DataSet dsRowsReturned = new DataSet();
@@ -732,7 +732,7 @@ namespace Main.DatabaseManager
             try
             {
                 #region Execute SQL and fill DataSet
-                localConn = (disposeOfConnection ? GetConnection(initialCatalog) : dbConnection);
+                localConn = (disposeOfConnection ? GetConnection(databaseName) : dbConnection);
                 DbCommand cmd = GetDbCommand(sql, localConn);
                 cmd.Transaction = dbTransaction;
                 if (parameters != null && parameters.Length > 0)

@@ -118,7 +118,7 @@ namespace Main.DatabaseManager
         /// Runs a non-query statement and returns the number of affected rows. A failure whose
         /// message contains ignoreExceptionContainingString is not rethrown and yields 0.
         /// </summary>
-        public int ExecuteSQL(string sql, DbParameter[] parameters = null, DbConnection dbConnection = null, DbTransaction dbTransaction = null, bool logSQL = true, string ignoreExceptionContainingString = null, int commandTimeout = -1, string initialCatalog = null)
+        public int ExecuteSQL(string sql, DbParameter[] parameters = null, DbConnection dbConnection = null, DbTransaction dbTransaction = null, bool logSQL = true, string ignoreExceptionContainingString = null, int commandTimeout = -1, string databaseName = null)
         {
             DateTime methodStartTime = DateTime.UtcNow;
             int result = 0;
@@ -134,9 +134,9 @@ namespace Main.DatabaseManager
             Exception exceptionThrown = null;
             try
             {
-                // initialCatalog is passed through only when this method opens its own connection.
+                // databaseName is passed through only when this method opens its own connection.
                 // It is ignored for a connection the caller supplies.
-                closeableDbConnection = isDbConnectionNull ? GetConnection(initialCatalog, true) : dbConnection;
+                closeableDbConnection = isDbConnectionNull ? GetConnection(databaseName, true) : dbConnection;
 
                 DbCommand dbCommand = GetDbCommand(sql, closeableDbConnection);
                 // -1 means "use the default", which here is five times

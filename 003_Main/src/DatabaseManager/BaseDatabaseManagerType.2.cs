@@ -6,7 +6,6 @@ using System.Windows;
 using Common;
 using Common.DataObject;
 using eBayAPIManager.ebaySvc;
-using Utility;
 
 namespace Main.DatabaseManager
 {

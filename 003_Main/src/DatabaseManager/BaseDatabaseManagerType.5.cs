@@ -9,8 +9,6 @@ namespace Main.DatabaseManager
 {
     public abstract partial class BaseDatabaseManagerType
     {
-        public abstract DbParameter[] GetDbParameters(int numParameters);
-
         #region MyTopSellers Compatibility
 
         /// <summary>

@@ -1,7 +1,6 @@
 using Common;
 using Common.DataObject;
 using eBayAPIManager.ebaySvc;
-using Main.OutputGenerationManager.PhotoGuidesManager;
 using Main.DataObject;
 using System;
 using System.Collections.Generic;

@@ -5,19 +5,13 @@ using System.Data.Common;
 using System.Text;
 using Common;
 using Common.DataObject;
-using Common.NetworkPerformance;
-using Common.ExtensionMethods;
-using Main.Collections;
-using Main.DataCache;
 using Main.DataObject;
 using eBayAPIManager.ebaySvc;
 
 namespace Main.DatabaseManager
 {
-    public abstract class BaseDatabaseManagerType
+    public abstract partial class BaseDatabaseManagerType
     {
-        public abstract DbParameter[] GetDbParameters(int numParameters);
-
         /// <summary>
         /// Returns the shipping services for one site that are valid in the selling flow and not
         /// international, sorted by Description.

@@ -11,7 +11,6 @@ using System.Threading;
 using Common;
 
 using Path = System.IO.Path;
-using ViewModel = Main.ViewModel.BaseViewModel;
 
 #endregion //using
 
@@ -3844,7 +3843,7 @@ namespace Main.DatabaseManager
         /// RestoreDatabase
         /// </summary>
         /// <param name="backupFileName"></param>
-        public override bool RestoreDatabase(string backupFileName, ViewModel owner = null)
+        public override bool RestoreDatabase(string backupFileName, Main.ViewModel.BaseViewModel owner = null)
         {
             if (owner != null)
             {

@@ -1,8 +1,6 @@
 using Common;
-using Utils;
 using eBayAPIManager.ebaySvc;
 using System.Text;
-using DataAccess;
 using Main.DataObject;
 
 namespace Main.DatabaseManager

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Common;
-using Utils;
 using eBayAPIManager.ebaySvc;
-using DataAccess;
 using Main.DataObject;
 using System.Collections;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Common;
-using Utils;
 using eBayAPIManager.ebaySvc;
 using System.Text;
-using DataAccess;
 using Main.DataObject;
 using System.Collections;
 

@@ -7,7 +7,7 @@ using System.IO;
 using System.Threading;
 using Main.DatabaseManager;
 using Main.DatabaseManager.Entity;
-using Main.Common;
+using Common;
 
 namespace Main.ViewModel
 {

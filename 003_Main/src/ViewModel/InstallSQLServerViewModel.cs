@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Windows;
-using Main.Common;
+using Common;
 using Main.DatabaseManager;
 using Main.DatabaseManager.Entity;
 using Main.Helper;

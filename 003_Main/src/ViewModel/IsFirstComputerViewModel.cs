@@ -1,5 +1,5 @@
 using System;
-using Main.Common;
+using Common;
 using Main.DatabaseManager;
 using Main.DatabaseManager.Entity;
 using Main.Helper;

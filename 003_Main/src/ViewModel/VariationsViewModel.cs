@@ -3,7 +3,6 @@ using Main.Helper;
 using Main.View;
 using Microsoft.Win32;
 using eBayAPIManager.ebaySvc;
-using Main.Common;
 
 namespace Main.ViewModel
 {
