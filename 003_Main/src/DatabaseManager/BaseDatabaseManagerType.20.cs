@@ -42,7 +42,7 @@ namespace Main.DatabaseManager
                 parameters[0].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             // A missing first row yields zero. COUNT wrapped in COALESCE always returns a single
             // row, and the scalar goes through Convert.ToInt32.
             int value = table.Rows[0] != null ? Convert.ToInt32(table.Rows[0][0]) : 0;
@@ -66,7 +66,7 @@ namespace Main.DatabaseManager
                 parameters[0].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = table.Rows[0] != null ? Convert.ToInt32(table.Rows[0][0]) : 0; ;
             DashboardDO dashboardDO = new DashboardDO(CountIDEnum.AllUnPaidUnshippedOrders, value);
             return dashboardDO;
@@ -103,7 +103,7 @@ namespace Main.DatabaseManager
                 parameters[1].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = 0;
 
             // This count is read only when a table with at least one row comes back, and otherwise
@@ -157,7 +157,7 @@ namespace Main.DatabaseManager
                 parameters[1].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = 0;
 
             if (table != null && table.Rows.Count > 0)
@@ -203,7 +203,7 @@ namespace Main.DatabaseManager
                 parameters[0].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
 
             int value = 0;
             if (table != null && table.Rows.Count > 0)
@@ -242,7 +242,7 @@ namespace Main.DatabaseManager
                 parameters[0].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = 0;
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
@@ -289,7 +289,7 @@ namespace Main.DatabaseManager
                 parameters[0].Value = ((SiteCodeType)siteCode).ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
@@ -321,7 +321,7 @@ namespace Main.DatabaseManager
                 parameters[2].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
@@ -350,7 +350,7 @@ namespace Main.DatabaseManager
                 parameters[1].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
@@ -379,7 +379,7 @@ namespace Main.DatabaseManager
                 parameters[1].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
@@ -426,7 +426,7 @@ namespace Main.DatabaseManager
                 parameters[2].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = 0;
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
@@ -449,7 +449,7 @@ namespace Main.DatabaseManager
                 parameters[0].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = 0;
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
@@ -482,7 +482,7 @@ namespace Main.DatabaseManager
                 parameters[1].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
@@ -514,7 +514,7 @@ namespace Main.DatabaseManager
                 parameters[0].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
@@ -539,7 +539,7 @@ namespace Main.DatabaseManager
                 parameters[0].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = 0;
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
@@ -568,7 +568,7 @@ namespace Main.DatabaseManager
                 parameters[0].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = 0;
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
@@ -601,7 +601,7 @@ namespace Main.DatabaseManager
                 parameters[2].Value = siteCode.ToString();
             }
 
-            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = 0;
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
@@ -616,7 +616,7 @@ namespace Main.DatabaseManager
             // The product counts take no site filter and no parameters. The view count SQL is
             // expected to end in a where clause that this AND extends.
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsWhereClause();
-            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             DashboardDO dashboardDO = new DashboardDO(CountIDEnum.Products, value);
             return dashboardDO;
         }
@@ -625,7 +625,7 @@ namespace Main.DatabaseManager
         public DashboardDO GetCountOfProductsWithQtyAvailableToListEqualsToZero(DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsWithQtyAvailableToListEqualsToZeroWhereClause();
-            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ProductsWithQtyAvailableToListEqualsToZero, value);
             return dashboardDO;
         }
@@ -634,7 +634,7 @@ namespace Main.DatabaseManager
         public DashboardDO GetCountOfProductsWithQtyAvailableToListLessThanZero(DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsWithQtyAvailableToListLessThanZeroWhereClause();
-            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ProductsWithQtyAvailableToListLessThanZero, value);
             return dashboardDO;
         }
@@ -643,7 +643,7 @@ namespace Main.DatabaseManager
         public DashboardDO GetCountOfProductsWithQtyAvailableToListMoreThanZero(DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsWithQtyAvailableToListMoreThanZeroWhereClause();
-            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ProductsWithQtyAvailableToListMoreThanZero, value);
             return dashboardDO;
         }
@@ -652,7 +652,7 @@ namespace Main.DatabaseManager
         public DashboardDO GetCountOfProductsNoyYetListed(DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsNoyYetListedWhereClause();
-            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, cacheCommandText: true);
+            int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ProductsNoyYetListed, value);
             return dashboardDO;
         }
