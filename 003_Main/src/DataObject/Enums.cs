@@ -233,6 +233,16 @@ namespace Main.DataObject
         Suppliers, 
         Consignors
     }
+
+    /// <summary>
+    /// Kind of feedback received, as stored in Transactions.FeedbackReceived (0 = none yet).
+    /// </summary>
+    public enum FeedbackReceivedTypeEnum
+    {
+        Positive = 1,
+        Neutral,
+        Negative
+    }
 }
 
 namespace Main.Helper

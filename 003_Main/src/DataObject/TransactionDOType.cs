@@ -69,5 +69,6 @@ namespace Main.DataObject
         public string BuyerEmailAddress { get; set; }
         public long? ConsignorID { get; set; }
         public long? ConsignorPolicyID { get; set; }
+        public string CFNamesAndValues { get; set; }
     }
 }

@@ -8,6 +8,7 @@ using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
 using Main.DataObject;
 using Main.ViewModel;
+using MeasurementSystemCodeType = eBayAPIManager.ebaySvc.MeasurementSystemCodeType;
 
 namespace Main.DatabaseManager
 {

@@ -497,7 +497,7 @@ namespace Main.DatabaseManager
             return whereClause;
         }
 
-        public string GetCountOfActiveListingsWhereClause(SiteCodeType? siteCode)
+        public string GetCountOfActiveListingsWhereClause(SiteCodeType? siteCode = null)
         {
             string listingTableAlias = GetTablePrefix(TableNamesEnum.Listing);
             // Active means already started (StartTime <= @p1) and not yet ended (EndTime > @p2).

@@ -1,6 +1,17 @@
 namespace eBayAPIManager.ebaySvc {
 
     /// <summary>
+    /// Flags the database manager tests before storing an address's second phone country code.
+    /// </summary>
+    public partial class AddressType {
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool Phone2CountryCodeSpecified { get; set; }
+    }
+
+    public partial class VerifiedUserRequirementsType {
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool MinimumFeedbackScoreSpecified { get; set; }
+    }
+
+    /// <summary>
     /// Order fields that BaseDatabaseManagerType.SaveOrder stores in the Orders table.
     /// </summary>
     public partial class OrderType {
