@@ -298,7 +298,7 @@ namespace Main.DatabaseManager
         }
 
         //this function return count of active listings
-        public DashboardDO GetCountOfActiveListings(SiteCodeType? siteCode, DbConnection dbConnection = null, DbTransaction dbTransaction = null)
+        public DashboardDO GetCountOfActiveListings(SiteCodeType? siteCode = null, DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
             int value = 0;
 

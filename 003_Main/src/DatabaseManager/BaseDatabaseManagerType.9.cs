@@ -620,7 +620,7 @@ namespace Main.DatabaseManager
             Common.UtilsType.ConvertUtcToLocalDate(dtListings, dateTimeColumnNamesOfInterest);
         }
 
-        public DataTable GetListingByListingID(long listingID, string viewName,
+        public DataTable GetListingByListingID(long listingID, string viewName = null,
             bool generateColumnListOnlyForPrimaryTable = false, 
             DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {

@@ -1,5 +1,4 @@
 using Main.DataObject;
-using Main.View;
 using Main.ViewModel;
 using Microsoft.Win32;
 using System;
