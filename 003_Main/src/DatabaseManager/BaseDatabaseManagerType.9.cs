@@ -5,19 +5,13 @@ using System.Data.Common;
 using System.Text;
 using Common;
 using Common.DataObject;
-using Common.NetworkPerformance;
-using Common.ExtensionMethods;
-using Main.Collections;
-using Main.DataCache;
 using Main.DataObject;
 using eBayAPIManager.ebaySvc;
 
 namespace Main.DatabaseManager
 {
-    public abstract class BaseDatabaseManagerType
+    public abstract partial class BaseDatabaseManagerType
     {
-        public abstract DbParameter[] GetDbParameters(int numParameters);
-
         /// <summary>
         /// Returns the shipping services for one site that are valid in the selling flow and not
         /// international, sorted by Description.
@@ -626,7 +620,7 @@ namespace Main.DatabaseManager
             Common.UtilsType.ConvertUtcToLocalDate(dtListings, dateTimeColumnNamesOfInterest);
         }
 
-        public DataTable GetListingByListingID(long listingID, string viewName,
+        public DataTable GetListingByListingID(long listingID, string viewName = null,
             bool generateColumnListOnlyForPrimaryTable = false, 
             DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
