@@ -55,6 +55,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class AddressType {
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool Phone2CountryCodeSpecified { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string AddressID { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public AddressOwnerCodeType AddressOwner { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool AddressOwnerSpecified { get; set; }
@@ -1048,6 +1049,19 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class OrderType {
+        [System.Xml.Serialization.XmlElementAttribute()] public string SellerUserID { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public OrderStatusCodeType OrderStatus { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool OrderStatusSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public AmountType AdjustmentAmount { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public AmountType AmountPaid { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public System.DateTime CreatedTime { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ShippingServiceOptionsType ShippingServiceSelected { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public AmountType Subtotal { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public System.DateTime PaidTime { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool PaidTimeSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public System.DateTime ShippedTime { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool ShippedTimeSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string BuyerCheckoutMessage { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public AddressType ShippingAddress { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public MultiLegShippingDetailsType MultiLegShippingDetails { get; set; }
         [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("Transaction", IsNullable=false)] public TransactionType[] TransactionArray { get; set; }
@@ -2007,6 +2021,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class VerifiedUserRequirementsType {
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool MinimumFeedbackScoreSpecified { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public int MinimumFeedbackScore { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public bool VerifiedUser { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool VerifiedUserSpecified { get; set; }
