@@ -1,7 +1,3 @@
-using Main.Model;
-using Main.ViewModels;
-using System.Data.SqlClient;
-using System.Windows;
 using System.Windows.Controls;
 
 namespace Main.View

@@ -1,0 +1,33 @@
+using System;
+using System.Windows;
+using Main.Helper;
+using Main.ViewModel;
+
+namespace Main
+{
+    public partial class App : Application
+    {
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+
+            AppDomain.CurrentDomain.UnhandledException += WLExceptionHandler.GetInstance().OnUnhandledException;
+
+            MainWindowViewModel.Instance.Start();
+            new MainWindow().Show();
+        }
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            if (BaseViewModel.LogManager != null)
+            {
+                BaseViewModel.LogManager.Close();
+            }
+            if (BaseViewModel.SetupLogManager != null)
+            {
+                BaseViewModel.SetupLogManager.Close();
+            }
+            base.OnExit(e);
+        }
+    }
+}
