@@ -603,7 +603,7 @@ def trading(op, req, token, site_id):
     out = {'Timestamp': iso()}
     try:
         me = seller_by_token(token)
-        if op not in NO_TOKEN and not me:
+        if op not in NO_TOKEN and op not in SHOPPING and not me:
             raise Fail(931, 'Auth token is invalid.', 'Validation of the authentication token in API request failed.')
         fn = TRADING.get(op) or SHOPPING.get(op)
         if not fn:
@@ -721,8 +721,8 @@ def profiles(me):
 def s_get(r, me, st):
     ids = items(r, 'profileId')
     ps = [p for p in profiles(me) if not ids or str(p['profileId']) in ids]
-    return {lst: [{k: v for k, v in p.items() if k != '_kind'} for p in ps if p['_kind'] == kind] or None
-            for kind, lst in PROFILE_KINDS.items()}
+    out = {lst: [{k: v for k, v in p.items() if k != '_kind'} for p in ps if p['_kind'] == kind] for kind, lst in PROFILE_KINDS.items()}
+    return {k: A(k, v) for k, v in out.items() if v}
 
 
 def s_put(r, me, st, add):
@@ -887,7 +887,8 @@ def load(path, host):
         S.setdefault(k, [])
     S.setdefault('sites', {})
     S.update(_next={}, _calls={}, _sessions={}, _pictures={}, _host=host)
-    for kind, lst, key, start in (('item', S['items'], 'ItemID', 110000000000), ('order', S['orders'], 'OrderID', 500000)):
+    for kind, lst, key, start in (('item', S['items'], 'ItemID', 110000000000), ('order', S['orders'], 'OrderID', 500000),
+                                  ('profile', [p for s in S['sellers'] for p in s.get('Profiles', [])], 'profileId', 5000000)):
         S['_next'][kind] = max([start] + [int(x[key]) for x in lst if str(x.get(key, '')).isdigit()])
 
 
