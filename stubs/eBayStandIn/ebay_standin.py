@@ -21,6 +21,7 @@ ITEM = {'ItemArray': 'Item', 'OrderArray': 'Order', 'TransactionArray': 'Transac
         'Messages': 'Message', 'MessageIDs': 'MessageID', 'OrderTransactionArray': 'OrderTransaction',
         'ItemSpecifics': 'NameValueList', 'CustomCategories': 'CustomCategory', 'errorMessage': 'error',
         'paymentProfileList': 'PaymentProfile', 'returnPolicyProfileList': 'ReturnPolicyProfile',
+        'shippingPolicyProfile': 'ShippingPolicyProfile',
         'properties': None, 'propertyName': None}
 LOCK = threading.Lock()
 S = {}  # the marketplace state
@@ -822,7 +823,7 @@ def render(name, ns, fields, soap=True):
 
 
 class Handler(BaseHTTPRequestHandler):
-    protocol_version = 'HTTP/1.0'
+    protocol_version = 'HTTP/1.1'
 
     def send(self, code, data, ctype='text/xml; charset=utf-8'):
         self.send_response(code)
