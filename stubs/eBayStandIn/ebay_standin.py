@@ -13,13 +13,12 @@ from urllib.parse import urlparse, parse_qs
 NS = 'urn:ebay:apis:eBLBaseComponents'
 NS_CAT = 'http://www.ebay.com/marketplace/marketplacecatalog/v1/services'
 NS_SP = 'http://www.ebay.com/marketplace/selling/v1/services'
-# Item element names of wrapped arrays (member name -> element name of one entry); a list under any
-# other name goes on the wire as repeated elements of that name.
-ITEM = {'ItemArray': 'Item', 'OrderArray': 'Order', 'TransactionArray': 'Transaction', 'BidArray': 'Offer',
+# Item element names of wrapped arrays (member name -> element name of one entry), as the program's SOAP
+# types declare them; a list under any other name goes on the wire as repeated elements of that name.
+ITEM = {'ItemArray': 'Item', 'OrderArray': 'Order', 'TransactionArray': 'Transaction', 'BidArray': 'Bid',
         'BestOfferArray': 'BestOffer', 'FeedbackDetailArray': 'FeedbackDetail', 'DisputeArray': 'Dispute',
-        'CategoryArray': 'Category', 'MappedCategoryArray': 'Category', 'OrderIDArray': 'OrderID',
-        'Messages': 'Message', 'MessageIDs': 'MessageID', 'OrderTransactionArray': 'OrderTransaction',
-        'ItemSpecifics': 'NameValueList', 'CustomCategories': 'CustomCategory', 'errorMessage': 'error',
+        'CategoryArray': 'Category', 'MappedCategoryArray': 'MappedCategory', 'OrderIDArray': 'OrderID',
+        'MessageIDs': 'MessageID', 'OrderTransactionArray': 'OrderTransaction', 'errorMessage': 'error',
         'paymentProfileList': 'PaymentProfile', 'returnPolicyProfileList': 'ReturnPolicyProfile',
         'shippingPolicyProfile': 'ShippingPolicyProfile',
         'properties': None, 'propertyName': None}
@@ -62,7 +61,10 @@ def build(parent, name, v):
         return
     el = ET.SubElement(parent, name)
     if isinstance(v, dict):
-        for k, x in v.items():
+        # The reply types read their members in declared order: the data file's _fieldOrder gives it for
+        # the records that calls create or change; keys it does not name follow in their own order.
+        order = S.get('_fieldOrder', {}).get(name, [])
+        for k, x in sorted(v.items(), key=lambda kv: order.index(kv[0]) if kv[0] in order else len(order)):
             if k.startswith('@'):
                 el.set(k[1:], fmt(x))
             elif k == '#text':
@@ -198,12 +200,9 @@ def h_categories(r, me, st):
     parents = items(r, 'CategoryParent')
     if parents:
         cats = [c for c in cats if c['CategoryID'] in parents or set(items(c, 'CategoryParentID')) & set(parents)]
-    out = {'CategoryCount': len(cats), 'UpdateTime': st.get('CategoryUpdateTime'),
-           'CategoryVersion': st.get('CategoryVersion')}
-    out.update({k: st[k] for k in ('MinimumReservePrice', 'ReduceReserveAllowed', 'ReservePriceAllowed') if k in st})
-    if r.get('DetailLevel'):
-        out['CategoryArray'] = A('CategoryArray', cats)
-    return out
+    return {'CategoryVersion': st.get('CategoryVersion'), 'CategoryArray': A('CategoryArray', cats) if r.get('DetailLevel') else None,
+            'MinimumReservePrice': st.get('MinimumReservePrice'), 'ReduceReserveAllowed': st.get('ReduceReserveAllowed'),
+            'ReservePriceAllowed': st.get('ReservePriceAllowed'), 'UpdateTime': st.get('CategoryUpdateTime'), 'CategoryCount': len(cats)}
 
 
 def h_features(r, me, st):
@@ -211,8 +210,8 @@ def h_features(r, me, st):
     cats = f.get('Category', [])
     if r.get('CategoryID'):
         cats = [c for c in cats if c.get('CategoryID') == r['CategoryID']]
-    return {'CategoryVersion': st.get('CategoryVersion'), 'Category': cats,
-            'SiteDefaults': f.get('SiteDefaults'), 'FeatureDefinitions': f.get('FeatureDefinitions')}
+    return {'Category': cats, 'SiteDefaults': f.get('SiteDefaults'), 'FeatureDefinitions': f.get('FeatureDefinitions'),
+            'CategoryVersion': st.get('CategoryVersion')}
 
 
 def h_specifics(r, me, st):
@@ -240,7 +239,7 @@ def h_suggested(r, me, st):
 
 def h_templates(r, me, st):
     t = st.get('DescriptionTemplates', {})
-    return {'DescriptionTemplate': t.get('DescriptionTemplate', []), 'ThemeGroup': t.get('ThemeGroup', [])}
+    return {'ThemeGroup': t.get('ThemeGroup', []), 'DescriptionTemplate': t.get('DescriptionTemplate', [])}
 
 
 def h_charities(r, me, st):
@@ -283,7 +282,7 @@ def h_seller_list(r, me, st):
     its = [i for i in my_items(me) if in_range(i.get('ListingDetails', {}).get('StartTime'), r.get('StartTimeFrom'), r.get('StartTimeTo'))
            and in_range(i.get('ListingDetails', {}).get('EndTime'), r.get('EndTimeFrom'), r.get('EndTimeTo'))]
     got, more, pr = page(its, r)
-    return {'PaginationResult': pr, 'HasMoreItems': more, 'ItemArray': A('ItemArray', got),
+    return {'ItemArray': A('ItemArray', got), 'HasMoreItems': more, 'PaginationResult': pr,
             'ItemsPerPage': len(got), 'ReturnedItemCountActual': len(got)}
 
 
@@ -299,11 +298,11 @@ def h_my_selling(r, me, st):
     lists = {'ActiveList': [i for i in its if status(i) == 'Active'],
              'UnsoldList': [i for i in its if status(i) == 'Completed' and not int(i['SellingStatus'].get('QuantitySold') or 0)],
              'ScheduledList': [i for i in its if status(i) == 'Scheduled'], 'DeletedFromSoldList': [], 'DeletedFromUnsoldList': []}
-    for name in ('ActiveList', 'ScheduledList', 'UnsoldList', 'DeletedFromUnsoldList', 'SoldList', 'DeletedFromSoldList'):
+    for name in ('ActiveList', 'DeletedFromSoldList', 'DeletedFromUnsoldList', 'ScheduledList', 'SoldList', 'UnsoldList'):
         if name in r:
             arr = 'OrderTransactionArray' if name in ('SoldList', 'DeletedFromSoldList') else 'ItemArray'
             got, more, pr = page(sold if name == 'SoldList' else lists[name], r[name] or {})
-            out[name] = {arr: A(arr, got), 'PaginationResult': pr}
+            out[name] = {'PaginationResult': pr, arr: A(arr, got)}
     return out
 
 
@@ -330,7 +329,7 @@ def h_orders(r, me, st):
            in_range(o.get('CreatedTime'), r.get('CreateTimeFrom'), r.get('CreateTimeTo'))
            and in_range(o.get('_modified') or o.get('CreatedTime'), r.get('ModTimeFrom'), r.get('ModTimeTo')))]
     got, more, pr = page(os_, r, 100)
-    return {'PaginationResult': pr, 'HasMoreOrders': more, 'OrderArray': A('OrderArray', got),
+    return {'HasMoreOrders': more, 'PaginationResult': pr, 'OrderArray': A('OrderArray', got),
             'ReturnedOrderCountActual': len(got)}
 
 
@@ -338,7 +337,7 @@ def h_item_transactions(r, me, st):
     it = item(r.get('ItemID'), me)
     ts = [dict(t, ContainingOrder={k: v for k, v in o.items() if k != 'TransactionArray'})
           for o in my_orders(me) for t in items(o, 'TransactionArray') if t.get('Item', {}).get('ItemID') == it['ItemID']]
-    return {'Item': it, 'TransactionArray': A('TransactionArray', ts), 'HasMoreTransactions': False}
+    return {'TransactionArray': A('TransactionArray', ts), 'Item': it, 'HasMoreTransactions': False}
 
 
 def h_feedback(r, me, st):
@@ -357,7 +356,7 @@ def h_dispute(r, me, st):
 def h_user_disputes(r, me, st):
     ds = [d for d in me.get('Disputes', []) if in_range(d.get('DisputeModifiedTime'), r.get('ModTimeFrom'), r.get('ModTimeTo'))]
     got, more, pr = page(ds, r)
-    return {'DisputeArray': A('DisputeArray', got), 'PaginationResult': pr,
+    return {'PaginationResult': pr, 'DisputeArray': A('DisputeArray', got),
             'DisputeFilterCount': [{'DisputeFilterType': r.get('DisputeFilterType') or 'AllInvolvedDisputes', 'TotalAvailable': len(ds)}]}
 
 
@@ -369,10 +368,11 @@ def h_bidders(r, me, st):
 def h_best_offers(r, me, st):
     offers = [o for i in ([item(r['ItemID'], me)] if r.get('ItemID') else my_items(me))
               for o in S.get('bestOffers', {}).get(i['ItemID'], [])
-              if not r.get('BestOfferID') or o.get('BestOfferID') == r['BestOfferID']]
+              if (o.get('BestOfferID') == r['BestOfferID'] if r.get('BestOfferID') else
+                  r.get('BestOfferStatus') == 'All' or o.get('Status') in ('Active', 'Pending'))]
     got, more, pr = page(offers, r)
-    return {'BestOfferArray': A('BestOfferArray', got), 'Item': item(r['ItemID']) if r.get('ItemID') else None,
-            'PaginationResult': pr}
+    return {'BestOfferArray': A('BestOfferArray', got), 'PaginationResult': pr,
+            'Item': item(r['ItemID']) if r.get('ItemID') else None}
 
 
 def h_respond_offer(r, me, st):
@@ -396,8 +396,8 @@ def h_messages(r, me, st):
     ms = [m for m in me.get('Messages', []) if (m.get('MessageID') in ids if ids else
                                                 in_range(m.get('ReceiveDate'), r.get('StartTime'), r.get('EndTime')))]
     got, more, pr = page(ms, r)
-    return {'Summary': {'TotalMessageCount': len(ms), 'NewMessageCount': sum(1 for m in ms if str(m.get('Read')).lower() != 'true')},
-            'Messages': A('Messages', got)}
+    return {'Messages': got, 'Summary': {'TotalMessageCount': len(ms),
+                                         'NewMessageCount': sum(1 for m in ms if str(m.get('Read')).lower() != 'true')}}
 
 
 def check_item(it, st):
@@ -409,7 +409,7 @@ def check_item(it, st):
 
 
 def fees():
-    return {'Fee': [{'Name': 'InsertionFee', 'Fee': {'@currencyID': 'USD', '#text': '0.0'}}]}
+    return {'Fee': [{'Name': 'InsertionFee', 'Fee': {'Value': 0.0, 'currencyID': 'USD'}}]}
 
 
 def listed(it, me, st, parent=None):
@@ -599,9 +599,13 @@ TRADING = {
 NO_TOKEN = {'GetSessionID', 'FetchToken'}
 
 
+def err(f):
+    return {'ErrorParameters': None, 'SeverityCode': 'Error', 'LongMessage': f.long, 'ShortMessage': f.short, 'ErrorCode': f.code}
+
+
 def trading(op, req, token, site_id):
-    """Reply fields for a Trading/Shopping-style call: Timestamp, Ack, Errors, Version, then the body."""
-    out = {'Timestamp': iso()}
+    """Reply fields for a Trading/Shopping-style call: Ack, Errors, the body, then Timestamp/Version/Build
+    (the reply types declare Ack and Errors first; elements they do not know go last)."""
     try:
         me = seller_by_token(token)
         if op not in NO_TOKEN and op not in SHOPPING and not me:
@@ -611,13 +615,10 @@ def trading(op, req, token, site_id):
             raise Fail(2, 'Unsupported API call.', 'The API call "%s" is not supported by this stand-in.' % op)
         if me:
             S['_calls'][me['UserID']] = S['_calls'].get(me['UserID'], 0) + 1
-        body = fn(req, me, site(site_id))
-        out.update(Ack='Success', Version='847', Build='stand-in')
-        out.update(body)
+        out = dict({'Ack': 'Success'}, **fn(req, me, site(site_id)))
     except Fail as f:
-        out.update(Ack='Failure', Errors=[{'ShortMessage': f.short, 'LongMessage': f.long, 'ErrorCode': f.code,
-                                           'SeverityCode': 'Error', 'ErrorParameters': None}], Version='847')
-    return out
+        out = {'Ack': 'Failure', 'Errors': [err(f)]}
+    return dict(out, Timestamp=iso(), Version='847', Build='stand-in')
 
 
 # ---- Shopping -----------------------------------------------------------------------------------
@@ -793,20 +794,18 @@ def upload(body, ctype):
         if name:
             parts[name.group(1).decode()] = data[:-2] if data.endswith(b'\r\n') else data
     doc = to_dict(ET.fromstring(parts.get('document', b'<x/>')))
-    out = {'Timestamp': iso()}
     me = seller_by_token(text((doc.get('RequesterCredentials') or {}).get('eBayAuthToken')) if isinstance(doc, dict) else None)
-    if not me:
-        out.update(Ack='Failure', Errors={'ShortMessage': 'Auth token is invalid.', 'ErrorCode': 931, 'SeverityCode': 'Error',
-                                          'LongMessage': 'Validation of the authentication token in API request failed.'})
-    elif not parts.get('image'):
-        out.update(Ack='Failure', Errors={'ShortMessage': 'No picture.', 'ErrorCode': 10007, 'SeverityCode': 'Error',
-                                          'LongMessage': 'The request holds no picture data.'})
+    if not me or not parts.get('image'):
+        f = Fail(931, 'Auth token is invalid.', 'Validation of the authentication token in API request failed.') if not me else \
+            Fail(10007, 'No picture.', 'The request holds no picture data.')
+        out = {'Ack': 'Failure', 'Errors': err(f)}
     else:
         pid = uuid.uuid4().hex
         S['_pictures'][pid] = parts['image']
         url = 'http://%s/pictures/%s.jpg' % (S['_host'], pid)
-        out.update(Ack='Success', Version='847', SiteHostedPictureDetails={
-            'PictureName': pid, 'PictureSet': doc.get('PictureSet'), 'PictureFormat': 'JPG', 'FullURL': url, 'BaseURL': url})
+        out = {'Ack': 'Success', 'SiteHostedPictureDetails': {
+            'PictureName': pid, 'PictureSet': doc.get('PictureSet'), 'PictureFormat': 'JPG', 'FullURL': url, 'BaseURL': url}}
+    out['Timestamp'] = iso()
     return 'UploadSiteHostedPicturesResponse', NS, out
 
 
