@@ -61,10 +61,7 @@ def build(parent, name, v):
         return
     el = ET.SubElement(parent, name)
     if isinstance(v, dict):
-        # The reply types read their members in declared order: the data file's _fieldOrder gives it for
-        # the records that calls create or change; keys it does not name follow in their own order.
-        order = S.get('_fieldOrder', {}).get(name, [])
-        for k, x in sorted(v.items(), key=lambda kv: order.index(kv[0]) if kv[0] in order else len(order)):
+        for k, x in v.items():
             if k.startswith('@'):
                 el.set(k[1:], fmt(x))
             elif k == '#text':
@@ -89,7 +86,7 @@ def items(d, name):
 
 
 def text(v):
-    return v.get('#text', v.get('Value', '')) if isinstance(v, dict) else ('' if v is None else v)
+    return v.get('#text', '') if isinstance(v, dict) else ('' if v is None else v)
 
 
 # ---- helpers on the state -----------------------------------------------------------------------
@@ -409,7 +406,7 @@ def check_item(it, st):
 
 
 def fees():
-    return {'Fee': [{'Name': 'InsertionFee', 'Fee': {'Value': 0.0, 'currencyID': 'USD'}}]}
+    return {'Fee': [{'Name': 'InsertionFee', 'Fee': {'#text': 0.0, '@currencyID': 'USD'}}]}
 
 
 def listed(it, me, st, parent=None):
@@ -604,8 +601,7 @@ def err(f):
 
 
 def trading(op, req, token, site_id):
-    """Reply fields for a Trading/Shopping-style call: Ack, Errors, the body, then Timestamp/Version/Build
-    (the reply types declare Ack and Errors first; elements they do not know go last)."""
+    """Reply fields for a Trading/Shopping-style call: Ack, Errors, the body, Timestamp/Version/Build."""
     try:
         me = seller_by_token(token)
         if op not in NO_TOKEN and op not in SHOPPING and not me:
@@ -628,8 +624,8 @@ def h_find_products(r, me, st):
     if r.get('CategoryID'):
         ps = [p for p in ps if p.get('_categoryId') == r['CategoryID']]
     elif pid:
-        kind, val = (pid.get('@type') or pid.get('type'), text(pid)) if isinstance(pid, dict) else (None, pid)
-        ps = [p for p in ps if any(text(x) == val and (x.get('@type') or x.get('type')) == kind for x in items(p, 'ProductID'))]
+        kind, val = (pid.get('@type'), text(pid)) if isinstance(pid, dict) else (None, pid)
+        ps = [p for p in ps if any(text(x) == val and x.get('@type') == kind for x in items(p, 'ProductID'))]
     else:
         words = str(r.get('QueryKeywords', '')).lower().split()
         ps = [p for p in ps if all(w in p.get('Title', '').lower() for w in words)]
