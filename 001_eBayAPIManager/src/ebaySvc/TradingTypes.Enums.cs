@@ -179,6 +179,8 @@ namespace eBayAPIManager.ebaySvc {
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public enum DetailLevelCodeType {
         ReturnAll,
+        ReturnHeaders,
+        ReturnMessages,
     }
 
     [System.SerializableAttribute()]

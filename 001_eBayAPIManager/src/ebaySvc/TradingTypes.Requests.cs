@@ -97,7 +97,10 @@ namespace eBayAPIManager.ebaySvc {
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class GetBestOffersRequestType : AbstractRequestType {
         [System.Xml.Serialization.XmlElementAttribute(Order=0)] public string ItemID { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public PaginationType Pagination { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)] public string BestOfferID { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute(Order=2)] public BestOfferStatusCodeType BestOfferStatus { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool BestOfferStatusSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute(Order=3)] public PaginationType Pagination { get; set; }
     }
 
     [System.SerializableAttribute()]

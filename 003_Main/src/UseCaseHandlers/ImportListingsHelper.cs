@@ -242,7 +242,7 @@ namespace Main.UseCaseHandlers
 					}
 
 					// get the address for item
-					MyApiResponseType orderResponse = apiCaller.GetOrders(eBaySite, orderIds.ToArray(), orderDetailLevel:true, useDateRange:false);
+					MyApiResponseType orderResponse = apiCaller.GetOrders(eBaySite, orderIds.ToArray());
 					useCaseResponse.MergeResponse(orderResponse);
 					if (orderResponse.HasErrors())
 					{

@@ -335,7 +335,7 @@ namespace Main.UseCaseHandlers
                 //--4.1--
                 bool onlyCatIDsWithValidFeaturesIDs = true;
                 //--4.2--
-                MyApiResponseType myAPIResponse = ApiManager.GetCategoryFeatures(siteCode, onlyCatIDsWithValidFeaturesIDs: onlyCatIDsWithValidFeaturesIDs);
+                MyApiResponseType myAPIResponse = ApiManager.GetCategoryFeatures(siteCode, viewAllNodes: onlyCatIDsWithValidFeaturesIDs);
                 //--5--
                 myResponse.MergeResponse(myAPIResponse);
                 //++++6++++

@@ -948,7 +948,7 @@ namespace Main.ViewModel
                     Convert.ToString(drSeller["eBayAuthToken"]),
                     thisSellerUserID);
 
-                MyApiResponseType apiResponse = apiManager.GetUserDisputes(siteCode, null, null, true);
+                MyApiResponseType apiResponse = apiManager.GetUserDisputes(siteCode, null, null, true, 1);
                 useCaseResponse.MergeResponse(apiResponse);
                 // The first seller whose summary call fails ends the whole refresh. Later sellers
                 // and the detailed dispute refresh are skipped.
