@@ -14,6 +14,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class AddItemResponseType : AbstractResponseType {
+        [System.Xml.Serialization.XmlElementAttribute()] public string ItemID { get; set; }
     }
 
     [System.SerializableAttribute()]
@@ -396,6 +397,7 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class RelistItemResponseType : AbstractResponseType {
+        [System.Xml.Serialization.XmlElementAttribute()] public string ItemID { get; set; }
     }
 
     [System.SerializableAttribute()]
