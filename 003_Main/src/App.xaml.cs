@@ -3,6 +3,8 @@ using System.Windows;
 using Main.Helper;
 using Main.ViewModel;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Main.Tests")]
+
 namespace Main
 {
     public partial class App : Application
