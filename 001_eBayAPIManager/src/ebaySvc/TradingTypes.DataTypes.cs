@@ -1764,6 +1764,8 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class SuggestedCategoryType {
+        [System.Xml.Serialization.XmlElementAttribute()] public CategoryType Category { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public int PercentItemFound { get; set; }
     }
 
     [System.SerializableAttribute()]

@@ -306,7 +306,7 @@ namespace Main.ViewModel
         protected override void PopulateMakes()
         {
             string propertyName = GetPropertyNameAsUsedInDb(CompatibilityDisplayNamesEnum.Make);
-            ListOfMakes = DbManager.GetDistincteBayCompatibilitySearchValuesForProperty(_siteCode, CompatibleVehicleType, propertyName);
+            ListOfMakes = DbManager.GetDistincteBayCompatibilitySearchValuesForProperty(_siteCode, CompatibleVehicleType, propertyName, null);
         }
 
         private void PopulateModels()

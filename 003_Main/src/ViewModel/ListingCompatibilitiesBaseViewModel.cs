@@ -6,10 +6,8 @@ using System.Data;
 using Main.Helper;
 using Common;
 using eBayAPIManager;
-using eBayAPIManager.mws;
 using eBayAPIManager.ebaySvc;
 using Exception = System.Exception;
-using EXCEPTION = Common.EXCEPTION;
 
 namespace Main.ViewModel
 {

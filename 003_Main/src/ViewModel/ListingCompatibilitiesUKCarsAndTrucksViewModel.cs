@@ -6,10 +6,6 @@ using System.Text;
 
 using Common;
 using Main.Helper;
-using Main.Interfaces;
-using Main.Manager;
-using Main.ServiceContract.DataServices.Models;
-using Main.ServiceContract.Enums;
 
 namespace Main.ViewModel
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using Main.Helper;
-using Main.Model;
 using eBayAPIManager.ebaySvc;
 using Common;
 using System.Data;

@@ -7,6 +7,7 @@ using Common;
 using Main.DatabaseManager;
 using Main.Helper;
 using Main.UseCaseHandlers;
+using Main.DataObject;
 
 using eBayAPIManager.ebaySvc;
 
