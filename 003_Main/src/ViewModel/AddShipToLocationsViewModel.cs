@@ -5,7 +5,6 @@ using eBayAPIManager.SellerProfilesManagementService;
 using eBayAPIManager.ebaySvc;
 using eBayAPIManager;
 using Main.Helper;
-using Main.ViewService;
 
 namespace Main.ViewModel
 {

@@ -7,7 +7,6 @@ using eBayAPIManager.ebaySvc;
 using eBayAPIManager.SellerProfilesManagementService;
 using Main.DatabaseManager;
 using Main.Helper;
-using Main.ViewService;
 
 namespace Main.ViewModel
 {

@@ -5,7 +5,6 @@ using System.Windows.Threading;
 using Common;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
-using Main.ViewService;
 
 namespace Main.ViewModel
 {

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Data;
-using CommonWin;
 using Common;
 using Main.Helper;
 using Microsoft.Win32;
