@@ -5,7 +5,6 @@ using Common.DataObject;
 using System.Data;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
-using Common.SimpleObject;
 
 namespace Main.UseCaseHandlers
 {

@@ -3,12 +3,10 @@ using System.Windows;
 using System.Data;
 using System.Linq;
 using eBayAPIManager;
+using ebaySvc = eBayAPIManager.ebaySvc;
 using Common;
 using Common.DataObject;
 using Main.DatabaseManager;
-using Common.DataObject.SearchCriteria;
-using Common.DataObject.DataSetSchema;
-using Main.Resources;
 
 namespace Main.UseCaseHandlers
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Windows;
 using eBayAPIManager;
+using ebaySvc = eBayAPIManager.ebaySvc;
 using Common;
-using Common.DataObject.DataSetSchema;
 using Main.DatabaseManager;
 using Common.DataObject;
 using Main.DataObject;

@@ -5,11 +5,9 @@ using System.Windows.Input;
 using Main.Helper;
 using Main.UseCaseHandlers;
 using System.Data;
-using eBay.Service.Core.Soap;
 using System.Windows;
 using Main.ViewModel;
 using Main.View;
-using Main.UserControlComponent;
 
 namespace Main.ViewModel
 {

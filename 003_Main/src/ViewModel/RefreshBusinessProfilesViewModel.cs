@@ -3,7 +3,6 @@ using System.Data;
 using System.ComponentModel;
 using System.Windows.Input;
 using eBayAPIManager.ebaySvc;
-using Main.Model;
 using Main.Helper;
 using Main.DatabaseManager;
 using Main.UseCaseHandlers;

@@ -2,7 +2,6 @@ using System.Windows.Input;
 using Common;
 using eBayAPIManager;
 using Main.UseCaseHandlers;
-using Shared;
 using Main.Helper;
 
 namespace Main.ViewModel

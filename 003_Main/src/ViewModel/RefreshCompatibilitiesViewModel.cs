@@ -3,7 +3,6 @@ using Common;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
 using Main.UseCaseHandlers;
-using Shared;
 using Main.Helper;
 
 namespace Main.ViewModel

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Main.Helper;
 using Main.UseCaseHandlers;
 using Common;
-using DataObjectLib;
 
 namespace Main.ViewModel
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using Main.Helper;
-using Main.Model;
 
 
 namespace Main.ViewModel
