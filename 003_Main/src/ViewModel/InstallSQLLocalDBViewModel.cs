@@ -6,7 +6,6 @@ using System.Net;
 using System.IO;
 using System.Threading;
 using Main.DatabaseManager;
-using Main.DatabaseManager.Entity;
 using Common;
 
 namespace Main.ViewModel

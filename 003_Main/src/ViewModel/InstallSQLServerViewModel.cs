@@ -7,7 +7,6 @@ using System.Net;
 using System.Windows;
 using Common;
 using Main.DatabaseManager;
-using Main.DatabaseManager.Entity;
 using Main.Helper;
 
 namespace Main.ViewModel

@@ -1,7 +1,6 @@
 using System;
 using Common;
 using Main.DatabaseManager;
-using Main.DatabaseManager.Entity;
 using Main.Helper;
 using System.IO;
 

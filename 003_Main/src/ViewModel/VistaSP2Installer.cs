@@ -4,7 +4,6 @@ using System.Net;
 using System.Diagnostics;
 using System.Linq.Expressions;
 using Common;
-using Utilities;
 using System.Threading;
 using System.Windows;
 

@@ -1,10 +1,8 @@
 using Common;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
-using eBayAPIManager.ViewModel;
 using Main.DataObject;
 using Main.DatabaseManager;
-using Main.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
