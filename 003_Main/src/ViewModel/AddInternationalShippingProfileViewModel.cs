@@ -9,6 +9,7 @@ using eBayAPIManager.ebaySvc;
 using Main.Helper;
 using Common;
 using eBayAPIManager;
+using SellerProfilesManagementService = eBayAPIManager.SellerProfilesManagementService;
 
 namespace Main.ViewModel
 {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using Common;
 using Main.Helper;
+using Main.DataObject;
 using Microsoft.Win32;
 namespace Main.ViewModel
 {
