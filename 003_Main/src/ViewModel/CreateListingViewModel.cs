@@ -14,13 +14,17 @@ namespace Main.ViewModel
     /// The listing editor: creates, revises, duplicates or relists one listing. Initialize reads
     /// the listing (if any) in the background and hands it to the child view models; StartSubmitListing
     /// lets each child write its part into a new ItemType, sends it to eBay and stores the result
-    /// in the Listing tables.
+    /// in the Listing tables. The children that pick seller, product, category, format, item
+    /// specifics and business policies are joined in CreateListingViewModel.2.cs.
     /// </summary>
-    public class CreateListingViewModel : BaseViewModel
+    public partial class CreateListingViewModel : BaseViewModel
     {
         private ListingModesEnum _listingMode;
         private DataRow _drListing;
+        private DataRow _drListingAutomationRule;
+        private long? _productID;
         private volatile bool _isInitializationCompleted;
+        private ListingCompatibilitiesBaseViewModel _listingCompatibilitiesViewModelObj;
 
         public CreateListingViewModel(BaseViewModel owner)
             : base(owner)
@@ -28,6 +32,20 @@ namespace Main.ViewModel
             Header = "Listing Editor";
             CreateListingForSchedulingViewModelObj = new CreateListingForSchedulingViewModel(this);
             CreateListingSubmissionResultsViewModelObj = new CreateListingSubmissionResultsViewModel(this);
+            SelectCategorySpecificListingPropertiesViewModelObj = new SelectCategorySpecificListingPropertiesViewModel(this);
+            SelectListingAutomationRuleViewModelObj = new SelectListingAutomationRuleViewModel(this);
+            CreateChildren();
+            EventBus<CategoryChangedEventObj>.Instance.MessageHandler += OnCategoryChangedEvent;
+            EventBus<ListingAutomationRuleSelectedEventObj>.Instance.MessageHandler += OnListingAutomationRuleSelectedEvent;
+        }
+
+        public override void Cleanup()
+        {
+            base.Cleanup();
+            EventBus<CategoryChangedEventObj>.Instance.MessageHandler -= OnCategoryChangedEvent;
+            EventBus<ListingAutomationRuleSelectedEventObj>.Instance.MessageHandler -= OnListingAutomationRuleSelectedEvent;
+            SelectCategorySpecificListingPropertiesViewModelObj.Cleanup();
+            CleanupChildren();
         }
 
         #region Properties
@@ -40,6 +58,80 @@ namespace Main.ViewModel
 
         public CreateListingForSchedulingViewModel CreateListingForSchedulingViewModelObj { get; set; }
         public CreateListingSubmissionResultsViewModel CreateListingSubmissionResultsViewModelObj { get; private set; }
+        public SelectCategorySpecificListingPropertiesViewModel SelectCategorySpecificListingPropertiesViewModelObj { get; private set; }
+        public SelectListingAutomationRuleViewModel SelectListingAutomationRuleViewModelObj { get; private set; }
+
+        /// <summary>
+        /// The fitments editor for the site and category's kind of vehicle; null where the site
+        /// has none.
+        /// </summary>
+        public ListingCompatibilitiesBaseViewModel ListingCompatibilitiesViewModelObj
+        {
+            get { return _listingCompatibilitiesViewModelObj; }
+            private set { SetNotifyingProperty(() => ListingCompatibilitiesViewModelObj, ref _listingCompatibilitiesViewModelObj, value); }
+        }
+        #endregion
+
+        #region Children
+        partial void CreateChildren();
+        partial void InitializeChildren();
+        partial void SetSiteAndCategoryOfChildren(SiteCodeType siteCode, string categoryID);
+        partial void UpdateItemFromChildren(ItemType item, ref AbstractMessageType errorMessage);
+        partial void CleanupChildren();
+
+        private void OnCategoryChangedEvent(object sender, EventBusEventArgs<CategoryChangedEventObj> e)
+        {
+            // Only the category picked in this editor counts.
+            if (!Object.Equals((sender as BaseViewModel).Owner, this) || e.Message.SelectedCategory == null)
+                return;
+            SetSiteAndCategory((SiteCodeType)Enum.Parse(typeof(SiteCodeType), e.Message.SelectedSite), e.Message.SelectedCategory["CategoryID"] as string);
+        }
+
+        private void OnListingAutomationRuleSelectedEvent(object sender, EventBusEventArgs<ListingAutomationRuleSelectedEventObj> e)
+        {
+            if (!Object.Equals(sender, SelectListingAutomationRuleViewModelObj))
+                return;
+            _drListingAutomationRule = e.Message.ListingAutomationRule;
+        }
+
+        private void SetSiteAndCategory(SiteCodeType siteCode, string categoryID)
+        {
+            SelectCategorySpecificListingPropertiesViewModelObj.SetSiteAndCategory(siteCode, categoryID);
+            ListingCompatibilitiesBaseViewModel listingCompatibilitiesViewModel = CreateListingCompatibilitiesViewModel(siteCode, categoryID);
+            if (listingCompatibilitiesViewModel != null)
+            {
+                listingCompatibilitiesViewModel.SetSiteAndCategory(siteCode, categoryID);
+            }
+            ListingCompatibilitiesViewModelObj = listingCompatibilitiesViewModel;
+            SetSiteAndCategoryOfChildren(siteCode, categoryID);
+        }
+
+        /// <summary>
+        /// eBay Motors US has separate fitments for cars and trucks, motorcycles and boats; the UK,
+        /// Australian and German sites have one each for cars and trucks.
+        /// </summary>
+        private ListingCompatibilitiesBaseViewModel CreateListingCompatibilitiesViewModel(SiteCodeType siteCode, string categoryID)
+        {
+            switch (siteCode)
+            {
+                case SiteCodeType.US:
+                case SiteCodeType.eBayMotors:
+                    string compatibleVehicleType = DbManager.GetCompatibleVehicleType(siteCode, categoryID) ?? string.Empty;
+                    if (compatibleVehicleType.IndexOf("Motorcycle", StringComparison.OrdinalIgnoreCase) >= 0)
+                        return new ListingCompatibilitiesUSMotorcyclesViewModel(this);
+                    if (compatibleVehicleType.IndexOf("Boat", StringComparison.OrdinalIgnoreCase) >= 0)
+                        return new ListingCompatibilitiesUSBoatsViewModel(this);
+                    return new ListingCompatibilitiesUSMotorsViewModel(this);
+                case SiteCodeType.UK:
+                    return new ListingCompatibilitiesUKCarsAndTrucksViewModel(this);
+                case SiteCodeType.Australia:
+                    return new ListingCompatibilitiesAUCarsAndTrucksViewModel(this);
+                case SiteCodeType.Germany:
+                    return new ListingCompatibilitiesDECarsAndTrucksViewModel(this);
+                default:
+                    return null;
+            }
+        }
         #endregion
 
         #region Initialize
@@ -60,6 +152,7 @@ namespace Main.ViewModel
             try
             {
                 _drListing = null;
+                _productID = null;
                 long? listingID = e.Argument as long?;
                 if (listingID != null)
                 {
@@ -70,8 +163,18 @@ namespace Main.ViewModel
                         return;
                     }
                     _drListing = dtListing.Rows[0];
+                    _productID = _drListing["ProductID"] as long?;
                 }
+                SelectCategorySpecificListingPropertiesViewModelObj.Initialize(_listingMode, _drListing);
                 InitializeChildren();
+                if (_drListing != null)
+                {
+                    SetSiteAndCategory((SiteCodeType)Enum.Parse(typeof(SiteCodeType), _drListing["Site"] as string), _drListing["PrimaryCategoryID"] as string);
+                    if (ListingCompatibilitiesViewModelObj != null)
+                    {
+                        ListingCompatibilitiesViewModelObj.Initialize(_listingMode, _drListing);
+                    }
+                }
                 Message = null;
             }
             catch (Exception ex)
@@ -83,10 +186,6 @@ namespace Main.ViewModel
             {
                 _isInitializationCompleted = true;
             }
-        }
-
-        private void InitializeChildren()
-        {
         }
         #endregion
 
@@ -110,13 +209,24 @@ namespace Main.ViewModel
                 Item = new ItemType();
                 if (_listingMode == ListingModesEnum.Revise || _listingMode == ListingModesEnum.Relist)
                 {
+                    // The listing keeps its eBay item, seller and site.
                     Item.ItemID = _drListing["eBayItemID"] as string;
+                    Item.Seller = new UserType();
+                    Item.Seller.UserID = _drListing["eBayUserID"] as string;
+                    Item.Site = (SiteCodeType)Enum.Parse(typeof(SiteCodeType), _drListing["Site"] as string);
+                    Item.SiteSpecified = true;
                 }
-                AbstractMessageType errorMessage = UpdateItem(Item);
+                AbstractMessageType errorMessage = null;
+                UpdateItemFromChildren(Item, ref errorMessage);
                 if (errorMessage != null)
                 {
                     Message = errorMessage;
                     return false;
+                }
+                SelectCategorySpecificListingPropertiesViewModelObj.UpdateItem(Item, _listingMode);
+                if (ListingCompatibilitiesViewModelObj != null)
+                {
+                    ListingCompatibilitiesViewModelObj.UpdateItem(Item, _listingMode);
                 }
 
                 if (CreateListingForSchedulingViewModelObj.UseWLScheduling && _listingMode != ListingModesEnum.Revise)
@@ -157,7 +267,7 @@ namespace Main.ViewModel
                 }
                 Item.ItemID = itemID;
                 messages.AddInfoMessage("The listing was submitted successfully. eBay item ID: " + itemID);
-                SaveListing(apiManager);
+                SaveListing(apiManager.GetItem(Item.Site, itemID).ApiResponse as GetItemResponseType);
                 return true;
             }
             catch (Exception ex)
@@ -169,20 +279,12 @@ namespace Main.ViewModel
         }
 
         /// <summary>
-        /// Lets each child write its part into the item; the first error stops it.
+        /// Stores the listing as eBay holds it now (with its product and automation rule) in the
+        /// Listing tables.
         /// </summary>
-        private AbstractMessageType UpdateItem(ItemType item)
+        private void SaveListing(GetItemResponseType getItemResponse)
         {
-            return null;
-        }
-
-        /// <summary>
-        /// Reads the listing back from eBay and stores it (with its product) in the Listing tables.
-        /// </summary>
-        private void SaveListing(eBayAPIManagerType apiManager)
-        {
-            MyApiResponseType getItemResponse = apiManager.GetItem(Item.Site, Item.ItemID);
-            ItemType listedItem = (getItemResponse.ApiResponse as GetItemResponseType).Item;
+            ItemType listedItem = getItemResponse.Item;
             Dictionary<string, long> productIDs = new Dictionary<string, long>();
             if (_productID != null)
             {
@@ -190,6 +292,11 @@ namespace Main.ViewModel
             }
             MySqlResponseType sqlResponse = DbManager.SaveListings(new ItemType[] { listedItem }, productIDs);
             CreateListingSubmissionResultsViewModelObj.MessageCollection.SetMessages(sqlResponse.Messages);
+            if (_drListingAutomationRule != null)
+            {
+                DataTable dtListing = DbManager.GetListingByeBayItemID(listedItem.ItemID);
+                DbManager.SaveListingRule(Convert.ToInt64(dtListing.Rows[0]["ListingID"]), Convert.ToInt64(_drListingAutomationRule["RuleID"]));
+            }
         }
 
         /// <summary>
@@ -200,21 +307,15 @@ namespace Main.ViewModel
         {
             Item.ItemID = "WL-" + new Random().Next(100000000, 999999999);
             Item.ScheduleTime = CreateListingForSchedulingViewModelObj.GetScheduleTimeUtc();
-            Dictionary<string, long> productIDs = new Dictionary<string, long>();
-            if (_productID != null)
-            {
-                productIDs.Add(Item.ItemID, _productID.Value);
-            }
-            MySqlResponseType sqlResponse = DbManager.SaveListings(new ItemType[] { Item }, productIDs);
-            messages.SetMessages(sqlResponse.Messages);
-            if (sqlResponse.IsSuccessful())
+            GetItemResponseType scheduled = new GetItemResponseType();
+            scheduled.Item = Item;
+            SaveListing(scheduled);
+            if (messages.IsSuccessful())
             {
                 messages.AddInfoMessage("The listing was scheduled for " + Item.ScheduleTime.ToLocalTime() + ".");
             }
             return true;
         }
-
-        private long? _productID;
         #endregion
     }
 }
