@@ -429,13 +429,13 @@ namespace Main.DatabaseManager
             return ExecuteSelectSQL(selectSQL, dbParams, dbConnection, dbTransaction, true);
         }
 
-        public DataTable GetAllDomesticShippingPolicyInfoService(string eBayUserID, SiteCodeType siteCode, long profileID, DbConnection dbConnection, DbTransaction dbTransaction)
+        public DataTable GetAllDomesticShippingPolicyInfoService(string eBayUserID, SiteCodeType siteCode, long profileID, DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
             return GetAllShippingPolicyInfoService(eBayUserID, siteCode, profileID, true, dbConnection, dbTransaction);
         }
 
         public DataTable GetAllInternationalShippingPolicyInfoService(string eBayUserID, SiteCodeType siteCode,
-            long profileID, DbConnection dbConnection, DbTransaction dbTransaction)
+            long profileID, DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
             return GetAllShippingPolicyInfoService(eBayUserID, siteCode, profileID, false, dbConnection, dbTransaction);
         }

@@ -8,6 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using Main.DataObject;
+using Main.DatabaseManager;
 
 namespace Main.ViewModel
 {
