@@ -29,6 +29,16 @@ namespace Main.ViewModel
         }
 
         #region Workspace
+        private RelayCommand _openViewModelCommand;
+
+        /// <summary>
+        /// Opens a screen from the main window's menu: the parameter is the type of its view model.
+        /// </summary>
+        public RelayCommand OpenViewModelCommand
+        {
+            get { return _openViewModelCommand ?? (_openViewModelCommand = new RelayCommand(p => AddViewModel((BaseViewModel)Activator.CreateInstance((Type)p, this)))); }
+        }
+
         public ObservableCollection<BaseViewModel> Workspaces { get; } = new ObservableCollection<BaseViewModel>();
 
         public BaseViewModel SelectedWorkspace
