@@ -1,12 +1,13 @@
 using Main.WLWebSvc;
 using System;
+using System.Configuration;
 using System.ServiceModel;
 
 namespace Main.Helper
 {
     /// <summary>
-    /// Calls the account and licence web service through WLWebSvcClient, whose endpoint is the
-    /// client endpoint for WLWebSvc.IWLWebSvc in the application's configuration file.
+    /// Calls the account and licence web service through WLWebSvcClient over basic HTTP, at the
+    /// address that the application's configuration file gives under appSettings WLWebSvcEndPoint.
     /// </summary>
     public class WLWebSvcManager
     {
@@ -28,7 +29,7 @@ namespace Main.Helper
         public LoginResponse LoginToWLAccount(string userId, string password, long customerId)
         {
             CredentialsType credentials = new CredentialsType { UserId = userId, Password = password, CustomerId = customerId };
-            WLWebSvcClient client = new WLWebSvcClient();
+            WLWebSvcClient client = CreateClient();
             LoginResponse response;
             try
             {
@@ -50,9 +51,14 @@ namespace Main.Helper
             return response;
         }
 
+        private static WLWebSvcClient CreateClient()
+        {
+            return new WLWebSvcClient(new BasicHttpBinding(), new EndpointAddress(ConfigurationManager.AppSettings["WLWebSvcEndPoint"]));
+        }
+
         public GetClientSettingsResponse GetClientSettings()
         {
-            using (WLWebSvcClient client = new WLWebSvcClient())
+            using (WLWebSvcClient client = CreateClient())
             {
                 return client.GetClientSettings(new GetClientSettingsRequest { Credentials = _credentials });
             }

@@ -77,6 +77,7 @@ namespace Main.WLWebSvc
     public partial class WLWebSvcClient : System.ServiceModel.ClientBase<Main.WLWebSvc.IWLWebSvc>, Main.WLWebSvc.IWLWebSvc
     {
         public WLWebSvcClient() { }
+        public WLWebSvcClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : base(binding, remoteAddress) { }
 
         public LoginResponse LoginToWLAccount(LoginRequest request) { return base.Channel.LoginToWLAccount(request); }
         public System.Threading.Tasks.Task<LoginResponse> LoginToWLAccountAsync(LoginRequest request) { return base.Channel.LoginToWLAccountAsync(request); }
