@@ -60,4 +60,25 @@ namespace eBayAPIManager.ebaySvc {
         [System.Xml.Serialization.XmlElementAttribute()] public string ParentName { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string ParentValue { get; set; }
     }
+
+    public partial class GetCharitiesResponseType {
+        [System.Xml.Serialization.XmlElementAttribute()] public CharityInfoType[] Charity { get; set; }
+    }
+
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
+    public partial class CharityInfoType {
+        [System.Xml.Serialization.XmlAttributeAttribute()] public string id { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string Name { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string Mission { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string Description { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string[] CharityDomain { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string CharityRegion { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string ExternalID { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string LogoURL { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string LogoURLSelling { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public int PopularityIndex { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public string EIN { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public bool ShowMultipleDonationAmountInCheckout { get; set; }
+    }
 }

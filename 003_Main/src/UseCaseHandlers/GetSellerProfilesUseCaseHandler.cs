@@ -5,6 +5,7 @@ using Common.DataObject;
 using System.Data;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
+using SellerProfilesManagementService = eBayAPIManager.SellerProfilesManagementService;
 
 namespace Main.UseCaseHandlers
 {
