@@ -19,6 +19,7 @@ namespace Main
 
         protected override void OnExit(ExitEventArgs e)
         {
+            QueueProcessor.GetInstance().Stop();
             if (BaseViewModel.LogManager != null)
             {
                 BaseViewModel.LogManager.Close();

@@ -1,4 +1,6 @@
+using System;
 using System.Windows;
+using System.Windows.Controls;
 using Main.ViewModel;
 
 namespace Main
@@ -9,6 +11,14 @@ namespace Main
         {
             InitializeComponent();
             DataContext = MainWindowViewModel.Instance;
+        }
+
+        /// <summary>
+        /// Opens the screen whose view model type the menu item carries in its Tag.
+        /// </summary>
+        private void OpenScreen_Click(object sender, RoutedEventArgs e)
+        {
+            BaseViewModel.AddViewModel((BaseViewModel)Activator.CreateInstance((Type)((MenuItem)sender).Tag, MainWindowViewModel.Instance));
         }
     }
 }

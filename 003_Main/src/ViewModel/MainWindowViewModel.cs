@@ -128,6 +128,10 @@ namespace Main.ViewModel
 
             InSetupMode = !File.Exists(Path.Combine(userProfile, MainNonUIConstantsType.RELATIVE_SETUP_PATH_AND_FILE_NAME));
             LogManagerType.LogInfo(LogManager, "Started. Setup mode: " + InSetupMode);
+            if (!InSetupMode)
+            {
+                QueueProcessor.GetInstance().Start();
+            }
         }
 
         public void Shutdown()
