@@ -5,6 +5,7 @@ using System.Data.Common;
 using Common;
 using Common.DataObject;
 using Main.DataObject;
+using Main.ViewModel;
 
 namespace Main.DatabaseManager
 {
@@ -69,6 +70,11 @@ namespace Main.DatabaseManager
             }
 
             productDO.ProductID = 0;
+            // Stored in the form CompareProducts compares incoming descriptions in.
+            if (!string.IsNullOrWhiteSpace(productDO.Description))
+            {
+                productDO.Description = RemovePoweredByBanners(BLManager.ExtractDescriptionFromeBayDescription(productDO.Description));
+            }
             if (!SaveProductRow(productDO, dbConnection, dbTransaction))
             {
                 return false;
@@ -196,6 +202,12 @@ namespace Main.DatabaseManager
 
             if (isNew)
             {
+                // NOT NULL counters that the inventory update fills later; a NULL sent for them fails the insert.
+                foreach (string column in new[] { "TotalQtyInwards", "TotalQtySold", "TotalQtySoldAndShipped", "TotalQtyShippedReturned", "TotalQtyInStock",
+                    "TotalQtyScheduled", "TotalQtyActive", "TotalQtyToShip", "TotalQtyAvailableToList", "NumListings" })
+                {
+                    dr[column] = 0;
+                }
                 dtProduct.Rows.Add(dr);
             }
             if (!SaveChanges(dtProduct, TableNamesEnum.Products.ToString(), dbConnection, dbTransaction, "ProductID"))
