@@ -132,6 +132,30 @@ namespace Main.Tests
         }
 
         [Fact]
+        public void GetAllProducts_ActiveOnlyLeavesOutRevisedAndObsolete_AndFiltersByCost()
+        {
+            ProductDOType original = NewProduct("Zz lamp", "Old text");
+            Assert.True(_db.SaveProduct(original, false));
+            ProductDOType revision = NewProduct("Zz lamp", "New text");
+            revision.AverageUnitCost = 20;
+            Assert.True(_db.SaveProduct(revision, false));
+            ProductDOType obsolete = NewProduct("Zz obsolete", null);
+            obsolete.IsObsolete = true;
+            Assert.Null(_db.SaveProductChangesDoneInWL(obsolete));
+            MySqlResponseType response;
+            long pictureID = _db.InsertPicture(out response, new PictureDOType { UploadedPath = "http://example.test/lamp.jpg" });
+            Assert.True(_db.InsertPicturesForProduct(new ProductPictureDOType { ProductID = revision.ProductID, PictureIDs = new[] { pictureID } }));
+
+            Func<DataTable, DataRow[]> lamps = dt => dt.Rows.Cast<DataRow>().Where(r => ((string)r["Title"]).StartsWith("Zz")).ToArray();
+            Assert.Equal(3, lamps(_db.GetAllProducts()).Length);
+            DataRow active = Assert.Single(lamps(_db.GetAllProducts(true, includePictures: true)));
+            Assert.Equal(revision.ProductID, Convert.ToInt64(active["ProductID"]));
+            Assert.Equal(pictureID, Convert.ToInt64(active["PictureID"]));
+            Assert.Single(lamps(_db.GetAllProducts(true, 20, true)));
+            Assert.Empty(lamps(_db.GetAllProducts(true, 20.01m, true)));
+        }
+
+        [Fact]
         public void SaveOrder_KeepsOneRowPerOrder_AndBuyerOrdersComeNewestFirstInLocalTime()
         {
             DateTime created = new DateTime(2024, 5, 1, 10, 0, 0, DateTimeKind.Utc);
