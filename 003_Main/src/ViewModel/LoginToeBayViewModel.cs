@@ -219,7 +219,7 @@ namespace Main.ViewModel
             FetchTokenResponseType fetchTokenResponse = (FetchTokenResponseType)response.ApiResponse;
 
             // Re-create API Manager using this token
-            ApiManager = ApiManager.CreateInstanceWithAuthToken(fetchTokenResponse.eBayAuthToken);
+            ApiManager = ApiManager.CreateInstanceWithAuthToken(fetchTokenResponse.eBayAuthToken, null);
 
             LogManagerType.LogDebug(LogManager, "Getting user details");
             var userResponse = ApiManager.GetUser(SiteCodeType.US);

@@ -274,7 +274,7 @@ namespace Main.ViewModel
             FetchTokenResponseType responseMsg = (FetchTokenResponseType)responseFetchToken.ApiResponse;
             // The manager now carries the fetched token so that GetUser runs on behalf of the user
             // who just signed in.
-            ApiManager m = BaseViewModel.ApiManager.CreateInstanceWithAuthToken(responseMsg.eBayAuthToken, this.eBayAccountSelected);
+            eBayAPIManagerType m = BaseViewModel.ApiManager.CreateInstanceWithAuthToken(responseMsg.eBayAuthToken, this.eBayAccountSelected);
             BaseViewModel.ApiManager = m;
 
             Message = new InfoMessageType("Fetching user information from eBay. This may take some time. Please stand by...");

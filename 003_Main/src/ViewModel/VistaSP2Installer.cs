@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Net;
 using System.Diagnostics;
-using System.Linq.Expressions;
 using Common;
 using System.Threading;
 using System.Windows;
@@ -103,9 +102,9 @@ namespace Main.ViewModel
                 exitCode = p.ExitCode;
             }
             
-            LogManagerType.LogDebug(LogManager, "VISTA Service pack 1 install completed. ExitCode: " + exitCode);
+            LogManagerType.LogDebug(LogManager, "VISTA Service pack 2 install completed. ExitCode: " + exitCode);
             
-            MessageBox.Show("Microsoft Windows VISTA Service Pack 1 install has completed. Your computer needs to restart. After your computer has restarted, Double click the desktop icon of Wonder Lister to continue setting up Wonder Lister. Click 'OK' now to restart your computer.", "Restart Computer", MessageBoxButton.OK);
+            MessageBox.Show("Microsoft Windows VISTA Service Pack 2 install has completed. Your computer needs to restart. After your computer has restarted, Double click the desktop icon of Wonder Lister to continue setting up Wonder Lister. Click 'OK' now to restart your computer.", "Restart Computer", MessageBoxButton.OK);
             
             LogManagerType.LogDebug(LogManager, "Restarting computer");
             System.Diagnostics.Process.Start("shutdown", "/r /t 0");

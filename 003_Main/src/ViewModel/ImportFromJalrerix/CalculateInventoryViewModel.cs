@@ -38,7 +38,7 @@ namespace Main.ViewModel.ImportFromJalrerix
                 productID = (drProduct["ProductID"] as long?).Value;
 
                 //Update the inventory records
-                BLL.BLManager.CalculateInventoryForLatestVersionOfProduct(productID);
+                BLManager.CalculateInventoryForLatestVersionOfProduct(productID);
                 // Counted as a success unconditionally, because the calculation call returns
                 // nothing to check.
                 StatusObj.NbrImportedSuccessfully++;

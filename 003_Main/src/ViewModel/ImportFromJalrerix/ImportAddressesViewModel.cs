@@ -20,7 +20,7 @@ namespace Main.ViewModel.ImportFromJalrerix
             StatusObj.StartTime = DateTime.Now;
 
             string sql = "SELECT * FROM Addresses WHERE AddressID > 1 AND (eBayAddressID IS NOT NULL AND eBayAddressID != '0' AND eBayAddressID != '') OR (IsWarehouseAddress = 'true') ORDER BY AddressID";
-            DataTable dtBTAddresses = btDbManager.ExecuteSelectSQL(sql, parms: null, dbConnection: dbConnection, dbTransaction: dbTransaction, metroErrorCode:null);
+            DataTable dtBTAddresses = btDbManager.ExecuteSelectSQL(sql, null, dbConnection, dbTransaction);
             // Every fetched row ends up in exactly one of the imported, skipped or error counts.
             StatusObj.NbrToImport = dtBTAddresses.Rows.Count;
             foreach (DataRow drBTAddressInfo in dtBTAddresses.Rows)

@@ -21,7 +21,7 @@ namespace Main.ViewModel.ImportFromJalrerix
 
             // Rows with ConsignorID 0 or 1 are never imported.
             string sql = "SELECT * FROM Consignors WHERE ConsignorID > 1 ORDER BY ConsignorID";
-            DataTable dtBTConsignors = btDbManager.ExecuteSelectSQL(sql, parms: null, dbConnection: dbConnection, dbTransaction: dbTransaction, metroErrorCode:null);
+            DataTable dtBTConsignors = btDbManager.ExecuteSelectSQL(sql, null, dbConnection, dbTransaction);
             StatusObj.NbrToImport = dtBTConsignors.Rows.Count;
             foreach (DataRow drBTConsignor in dtBTConsignors.Rows)
             {
@@ -110,7 +110,7 @@ namespace Main.ViewModel.ImportFromJalrerix
             parms[0].Value = btAddressID;
             // No connection or transaction is passed here, so this lookup runs outside any
             // transaction given to Import.
-            DataTable dt = btDbManager.ExecuteSelectSQL(sql, parms:parms);
+            DataTable dt = btDbManager.ExecuteSelectSQL(sql, parms);
             if (dt == null || dt.Rows.Count == 0)
                 return null;
             return dt.Rows[0];

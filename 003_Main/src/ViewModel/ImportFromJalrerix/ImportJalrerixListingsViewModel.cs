@@ -732,7 +732,7 @@ namespace Main.ViewModel.ImportFromJalrerix
                 itemSpecificsColl.Add(itemSpecific);
             }
 
-            return DbManager.SaveListingsItemSpecifics(listingID, itemSpecificsColl);
+            return DbManager.SaveListingsItemSpecifics(listingID, itemSpecificsColl, null, null);
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Main.ViewModel.ImportFromJalrerix
             // The query drops only null IDs. Empty or blank IDs are filtered per row and counted
             // as skipped.
             string sql = "SELECT * FROM OrgTemplates WHERE eBayUserID IS NOT NULL";
-            DataTable dtBTOrgTemplates = btDbManager.ExecuteSelectSQL(sql, parms: null, dbConnection: dbConnection, dbTransaction: dbTransaction, metroErrorCode:null);
+            DataTable dtBTOrgTemplates = btDbManager.ExecuteSelectSQL(sql, null, dbConnection, dbTransaction);
             StatusObj.NbrToImport = dtBTOrgTemplates.Rows.Count;
             foreach (DataRow drBTOrgTemplates in dtBTOrgTemplates.Rows)
             {
