@@ -1,8 +1,11 @@
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Reflection;
 using System.Windows;
 using Common;
+using eBayAPIManager;
+using Main.DatabaseManager;
 using Main.DataObject;
 using Main.Helper;
 
@@ -126,8 +129,101 @@ namespace Main.ViewModel
             LogManager = new LogManagerType(Path.Combine(userProfile, MainNonUIConstantsType.RELATIVE_LOG_PATH_AND_FILE_NAME), IsDebugModeEnabled);
             WLExceptionHandler.LogManager = LogManager;
 
-            InSetupMode = !File.Exists(Path.Combine(userProfile, MainNonUIConstantsType.RELATIVE_SETUP_PATH_AND_FILE_NAME));
+            string setupFileName = Path.Combine(userProfile, MainNonUIConstantsType.RELATIVE_SETUP_PATH_AND_FILE_NAME);
+            InSetupMode = !File.Exists(setupFileName);
             LogManagerType.LogInfo(LogManager, "Started. Setup mode: " + InSetupMode);
+
+            ApiManager = CreateApiManager();
+            if (InSetupMode)
+            {
+                new SetupWizard(this).StartWizard();
+                return;
+            }
+
+            ReadConnectionParameters(setupFileName);
+            SetDatabaseManager(new SQLServerDatabaseManagerType(ComputerName, InstanceName, DatabaseName, IsNTAuthentication, Username, Password));
+            Version version = Assembly.GetExecutingAssembly().GetName().Version;
+            if (BLManager.UpgradeDatabaseIfRequired(this, version.Major, version.Minor, version.Build))
+            {
+                Message = new ErrorMessageType("The database " + DatabaseName + " belongs to a newer version of Wonder Lister. Please install the latest version.");
+            }
+        }
+
+        internal void SetDatabaseManager(BaseDatabaseManagerType dbManager)
+        {
+            DbManager = dbManager;
+            WLExceptionHandler.DbManager = dbManager;
+        }
+
+        /// <summary>
+        /// Reads the key=value lines SaveConnectionParameters wrote.
+        /// </summary>
+        internal void ReadConnectionParameters(string setupFileName)
+        {
+            foreach (string line in File.ReadAllLines(setupFileName))
+            {
+                string[] words = line.Split("=".ToCharArray(), 2);
+                if (words.Length < 2) continue;
+                string key = words[0] + "=";
+                if (key == SharedNonUIConstantsType.COMPUTER_NAME_EQUALS) ComputerName = words[1];
+                else if (key == SharedNonUIConstantsType.INSTANCE_NAME_EQUALS) InstanceName = words[1];
+                else if (key == SharedNonUIConstantsType.IS_NT_AUTHENTICATION_NAME_EQUALS) IsNTAuthentication = bool.Parse(words[1]);
+                else if (key == SharedNonUIConstantsType.USER_NAME_EQUALS) Username = words[1];
+                else if (key == SharedNonUIConstantsType.PASSWORD_EQUALS) Password = words[1];
+                else if (key == SharedNonUIConstantsType.DATABASE_NAME_EQUALS) DatabaseName = words[1];
+            }
+        }
+
+        /// <summary>
+        /// Saves the connection parameters found in setup; their file tells later starts that the
+        /// setup has been done.
+        /// </summary>
+        internal void SaveConnectionParameters(string setupFileName)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(setupFileName));
+            File.WriteAllLines(setupFileName, new[]
+            {
+                SharedNonUIConstantsType.COMPUTER_NAME_EQUALS + ComputerName,
+                SharedNonUIConstantsType.INSTANCE_NAME_EQUALS + InstanceName,
+                SharedNonUIConstantsType.IS_NT_AUTHENTICATION_NAME_EQUALS + IsNTAuthentication,
+                SharedNonUIConstantsType.USER_NAME_EQUALS + Username,
+                SharedNonUIConstantsType.PASSWORD_EQUALS + Password,
+                SharedNonUIConstantsType.DATABASE_NAME_EQUALS + DatabaseName
+            });
+        }
+
+        /// <summary>
+        /// The eBay services of the run-time environment; QA takes its addresses from the file
+        /// the QA end point editor writes.
+        /// </summary>
+        private static eBayAPIManagerType CreateApiManager()
+        {
+            string trading, signIn, productService, productMetadataService, eps, sellerProfiles, shopping;
+            if (RunTimeEnvironment == RunTimeEnvironmentEnum.QA)
+            {
+                EndPointEditorViewModel qa = new EndPointEditorViewModel(null);
+                trading = qa.eBayTradingApiEndPoint;
+                signIn = qa.eBaySignInEndPoint;
+                productService = qa.eBayProductServiceEndPoint;
+                productMetadataService = qa.eBayProductMetdadataServiceEndPoint;
+                eps = qa.eBayEPSURL;
+                sellerProfiles = qa.eBaySellerProfilesManagementServiceEndPoint;
+                shopping = qa.eBayShoppingServiceEndPoint;
+            }
+            else
+            {
+                string sandbox = RunTimeEnvironment == RunTimeEnvironmentEnum.Sandbox ? "sandbox." : "";
+                trading = "https://api." + sandbox + "ebay.com/ws/api.dll";
+                signIn = "https://signin." + sandbox + "ebay.com/ws/eBayISAPI.dll?SignIn&RuName={0}&SessID={1}";
+                productService = "https://svcs." + sandbox + "ebay.com/services/marketplacecatalog/ProductService/v1";
+                productMetadataService = "https://svcs." + sandbox + "ebay.com/services/marketplacecatalog/ProductMetadataService/v1";
+                eps = trading;
+                sellerProfiles = "https://svcs." + sandbox + "ebay.com/services/selling/v1/SellerProfilesManagementService";
+                shopping = "http://open.api." + sandbox + "ebay.com/shopping";
+            }
+            return new eBayAPIManagerType(trading, MainNonUIConstantsType.EBAY_APP_ID, MainNonUIConstantsType.EBAY_DEV_ID,
+                MainNonUIConstantsType.EBAY_CERT_ID, MainNonUIConstantsType.EBAY_RU_NAME, productService, "1.3.0",
+                productMetadataService, "1.0.0", eps, sellerProfiles, "1.0.0", shopping, "1.0.0", signIn, LogManager);
         }
 
         public void Shutdown()
