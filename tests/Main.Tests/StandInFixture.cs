@@ -7,6 +7,7 @@ using System.Threading;
 using Common;
 using eBayAPIManager;
 using Main.DatabaseManager;
+using Main.Helper;
 using Main.ViewModel;
 using Xunit;
 
@@ -49,6 +50,7 @@ namespace Main.Tests
             WaitForListener(eBayPort);
 
             BaseViewModel.LogManager = new LogManagerType(Path.Combine(TempDir, "Logs", "wlLogs.csv"), true);
+            WLExceptionHandler.LogManager = BaseViewModel.LogManager;
             BaseViewModel.RunTimeEnvironment = RunTimeEnvironmentEnum.QA;
 
             // As the setup saves them: server "host,port", no instance, SQL Server authentication.
@@ -57,14 +59,16 @@ namespace Main.Tests
             Assert.True(master.CreateDatabase(DatabaseName));
             SQLServerDatabaseManagerType dbManager = new SQLServerDatabaseManagerType(SqlServerName, null, DatabaseName, false, "wl", "wl");
             dbManager.CreateAllTables();
-            BaseViewModel.DbManager = dbManager;
+            MainWindowViewModel.Instance.SetDatabaseManager(dbManager);
             BLManager.InitSystem();
 
-            // The QA environment: every service at the stand-in, as in the QA endpoint file.
+            // As MainWindowViewModel creates it for the QA environment, every service at the stand-in
+            // (the addresses the QA endpoint file would hold).
             eBayEndPoint = "http://127.0.0.1:" + eBayPort + "/ws/api.dll";
-            eBayAPIManagerType apiManager = new eBayAPIManagerType(eBayEndPoint, "QA-AppId", "QA-DevId", "QA-CertId", "QA-RuName",
-                eBayEndPoint, "1.3.0", eBayEndPoint, "1.0.0", eBayEndPoint, eBayEndPoint, "1.0.0", eBayEndPoint, "1.0.0",
-                "http://127.0.0.1:" + eBayPort + "/signin?RuName={0}&SessID={1}", BaseViewModel.LogManager);
+            eBayAPIManagerType apiManager = new eBayAPIManagerType(eBayEndPoint, MainNonUIConstantsType.EBAY_APP_ID, MainNonUIConstantsType.EBAY_DEV_ID,
+                MainNonUIConstantsType.EBAY_CERT_ID, MainNonUIConstantsType.EBAY_RU_NAME, eBayEndPoint, "1.3.0", eBayEndPoint, "1.0.0", eBayEndPoint,
+                eBayEndPoint, "1.0.0", eBayEndPoint, "1.0.0", "http://127.0.0.1:" + eBayPort + "/signin?RuName={0}&SessID={1}", BaseViewModel.LogManager);
+            // The stand-in seller's token, as after signing in to eBay.
             BaseViewModel.ApiManager = apiManager.CreateInstanceWithAuthToken(SellerToken, SellerUserID);
         }
 
