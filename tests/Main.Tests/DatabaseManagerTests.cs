@@ -16,10 +16,6 @@ namespace Main.Tests
     {
         private readonly BaseDatabaseManagerType _db = BaseViewModel.DbManager;
 
-        public DatabaseManagerTests(StandInFixture fixture)
-        {
-        }
-
         private static ProductDOType NewProduct(string title, string description)
         {
             ProductDOType productDO = new ProductDOType(false);
