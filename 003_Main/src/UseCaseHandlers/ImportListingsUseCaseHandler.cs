@@ -86,7 +86,7 @@ namespace Main.UseCaseHandlers
             }
 
             _useCaseResponse = new UseCaseResponseType();
-            _useCaseResponse.PerformanceDataObject.EntityName = DataObject.EntityNameEnum.UseCaseImportListings;
+            _useCaseResponse.PerformanceDataObject.EntityName = Common.DataObject.EntityNameEnum.UseCaseImportListings;
             _useCaseResponse.PerformanceDataObject.AddInput("UseStartDateRange", useStartDateRange.HasValue ? useStartDateRange.ToString() : "Not specified");
             if (useStartDateRange.HasValue)
             {

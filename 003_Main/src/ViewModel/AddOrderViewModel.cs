@@ -12,7 +12,6 @@ using Main.Helper;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
 using System.IO.Compression;
-using Main.Model;
 
 namespace Main.ViewModel {
 	/// <summary>

@@ -9,10 +9,8 @@ using System.IO;
 using System.Linq;
 
 using Common;
-using Main.Exceptions;
 using Main.Helper;
 
-using CommonUtility;
 using System.Diagnostics;
 
 namespace Main.ViewModel
@@ -170,7 +168,7 @@ namespace Main.ViewModel
                 table.DefaultCell.Padding = 3;
                 table.WidthPercentage = 100;
                 table.DefaultCell.BorderWidth = 1;
-                table.DefaultCell.HorizontalAlignment = PdfPTable.ALIGN_CENTER;
+                table.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 //Header            
 
@@ -188,7 +186,7 @@ namespace Main.ViewModel
                     // Decimal and Int32 columns are right-aligned in both header and data cells.
                     if (column.DataType == typeof(Decimal) || column.DataType == typeof(Int32))
                     {
-                        columnHeader.Alignment = PdfPTable.ALIGN_RIGHT;
+                        columnHeader.Alignment = Element.ALIGN_RIGHT;
                     }
                     PdfPCell reportColumnHeaderCell = new PdfPCell();
                     reportColumnHeaderCell.AddElement(columnHeader);
@@ -209,7 +207,7 @@ namespace Main.ViewModel
                     if ((rowCount % 2) == 1)
                         table.DefaultCell.BackgroundColor = grdBackgroundColor;
                     else
-                        table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.WHITE;                    
+                        table.DefaultCell.BackgroundColor = iTextSharp.text.BaseColor.White;                    
                     
                     foreach (DataColumn column in dtPickTicketReport.Columns)
                     {
@@ -223,7 +221,9 @@ namespace Main.ViewModel
                                 System.Drawing.Image picture = System.Drawing.Image.FromFile(dataRow[column].ToString());
                                 System.Drawing.Size sizeOfImage = new System.Drawing.Size(64,64);
                                 Bitmap newPicture = new Bitmap(picture, sizeOfImage);
-                                iTextSharp.text.Image itsPicture = iTextSharp.text.Image.GetInstance(newPicture, ImageFormat.Jpeg);
+                                MemoryStream pictureStream = new MemoryStream();
+                                newPicture.Save(pictureStream, ImageFormat.Jpeg);
+                                iTextSharp.text.Image itsPicture = iTextSharp.text.Image.GetInstance(pictureStream.ToArray());
                                 newPicture.Dispose();
                                 reportRowCell.AddElement(itsPicture);
                             }
@@ -237,7 +237,7 @@ namespace Main.ViewModel
                             iTextSharp.text.Paragraph rowCell = new iTextSharp.text.Paragraph(dataRow[column].ToString());
                             if (column.DataType == typeof(Decimal) || column.DataType == typeof(Int32))
                             {
-                                rowCell.Alignment = PdfPTable.ALIGN_RIGHT;
+                                rowCell.Alignment = Element.ALIGN_RIGHT;
                             }
                             reportRowCell.AddElement(rowCell);
                         }

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Windows;
 using Common;
-using Common.BusinessRule;
-using DataObjectLib;
 using Main.DataObject;
 using Main.Helper;
 
