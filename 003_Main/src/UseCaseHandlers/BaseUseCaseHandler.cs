@@ -6,7 +6,7 @@ using Main.ViewModel;
 namespace Main.UseCaseHandlers
 {
     /// <summary>
-    /// Base of the use-case handlers: the database, the eBay API manager and the log the view
+    /// Base of the use-case handlers: they work on the database, eBay API manager and log the view
     /// models share.
     /// </summary>
     public class BaseUseCaseHandler
