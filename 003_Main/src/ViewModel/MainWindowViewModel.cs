@@ -16,7 +16,7 @@ namespace Main.ViewModel
     /// it, and what the start-up and the setup steps learn (database connection, account,
     /// setup state).
     /// </summary>
-    public class MainWindowViewModel : BaseViewModel
+    public partial class MainWindowViewModel : BaseViewModel
     {
         public static MainWindowViewModel Instance { get; } = new MainWindowViewModel();
 
