@@ -16,10 +16,6 @@ namespace Main.Tests
     {
         private readonly BaseDatabaseManagerType _db = BaseViewModel.DbManager;
 
-        public DatabaseManagerTests(StandInFixture fixture)
-        {
-        }
-
         private static ProductDOType NewProduct(string title, string description)
         {
             ProductDOType productDO = new ProductDOType(false);
@@ -129,6 +125,30 @@ namespace Main.Tests
             DataTable links = _db.GetProductPictures(productDO.ProductID);
             Assert.Single(links.Rows);
             Assert.Equal(pictureID, Convert.ToInt64(links.Rows[0]["PictureID"]));
+        }
+
+        [Fact]
+        public void GetAllProducts_ActiveOnlyLeavesOutRevisedAndObsolete_AndFiltersByCost()
+        {
+            ProductDOType original = NewProduct("Zz lamp", "Old text");
+            Assert.True(_db.SaveProduct(original, false));
+            ProductDOType revision = NewProduct("Zz lamp", "New text");
+            revision.AverageUnitCost = 20;
+            Assert.True(_db.SaveProduct(revision, false));
+            ProductDOType obsolete = NewProduct("Zz obsolete", null);
+            obsolete.IsObsolete = true;
+            Assert.Null(_db.SaveProductChangesDoneInWL(obsolete));
+            MySqlResponseType response;
+            long pictureID = _db.InsertPicture(out response, new PictureDOType { UploadedPath = "http://example.test/lamp.jpg" });
+            Assert.True(_db.InsertPicturesForProduct(new ProductPictureDOType { ProductID = revision.ProductID, PictureIDs = new[] { pictureID } }));
+
+            Func<DataTable, DataRow[]> lamps = dt => dt.Rows.Cast<DataRow>().Where(r => ((string)r["Title"]).StartsWith("Zz")).ToArray();
+            Assert.Equal(3, lamps(_db.GetAllProducts()).Length);
+            DataRow active = Assert.Single(lamps(_db.GetAllProducts(true, includePictures: true)));
+            Assert.Equal(revision.ProductID, Convert.ToInt64(active["ProductID"]));
+            Assert.Equal(pictureID, Convert.ToInt64(active["PictureID"]));
+            Assert.Single(lamps(_db.GetAllProducts(true, 20, true)));
+            Assert.Empty(lamps(_db.GetAllProducts(true, 20.01m, true)));
         }
 
         [Fact]
