@@ -32,15 +32,13 @@ namespace Main.Tests
             _fixture = fixture;
         }
 
-        // Mono's WCF finds the configured contract by Assembly.GetTypes() over Main.exe, which fails on
-        // its WPF types there (as for WLWebSvcTests); the test runs where WPF is present.
-        [Fact(Skip = "Mono: WCF contract lookup calls Main.exe GetTypes, which needs PresentationFramework")]
+        [Fact]
         public void SignInToTheProgramsAccount_IsRefused()
         {
             int port = FreePort();
             XDocument config = XDocument.Load(Path.Combine(_fixture.RepoRoot, "003_Main", "App.config"));
-            config.Descendants("endpoint").Single(e => (string)e.Attribute("contract") == "WLWebSvc.IWLWebSvc")
-                .SetAttributeValue("address", new UriBuilder("http", IPAddress.Loopback.ToString(), port, "WLWebSvc.svc").Uri);
+            config.Descendants("add").Single(e => (string)e.Attribute("key") == "WLWebSvcEndPoint")
+                .SetAttributeValue("value", new UriBuilder("http", IPAddress.Loopback.ToString(), port, "WLWebSvc.svc").Uri);
             string configFile = Path.Combine(_fixture.TempDir, "Main.exe.config");
             config.Save(configFile);
 
