@@ -46,7 +46,7 @@ namespace Common
             "</FONT>" +
             "</CENTER>";
         //this link explains why Jalrerix may add such a line http://pages.ebay.com/jalrerix/2013/Domestic_launch-blog1.html
-        public const string POWERED_BY_JALRERIX_START = @"<br/><br/><center><small> <a href=""http://pages.ebay.com/jalrerix/"" target=""_blank""><img align=absbottom border=0 src=""http://www.jalrerixsw.com/bthome/JalrerixB2Shade_GB.bmp""</img></a></small></center><br/><center><font face=Arial,Helvetica size=2>Powered by <a href=""http://pages.ebay.com/jalrerix/"" target=""_blank"">";
+        public const string POWERED_BY_JALRERIX_START = @"<br/><br/><center><small> <a href=\""http://pages.ebay.com/jalrerix/\"" target=\""_blank\""><img align=absbottom border=0 src=\""http://www.jalrerixsw.com/bthome/JalrerixB2Shade_GB.bmp\""</img></a></small></center><br/><center><font face=Arial,Helvetica size=2>Powered by <a href=\""http://pages.ebay.com/jalrerix/\"" target=\""_blank\"">";
         public const string POWERED_BY_JALRERIX_END = "</a></font></center>";
 
     }

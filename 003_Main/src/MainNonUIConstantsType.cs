@@ -41,12 +41,6 @@ namespace Main
         public const string PackageCodeInvalid = "<PACKAGE_CODE_INVALID>";
         public const string WL_PAGEID_REGISTER = @"register";
 
-        //The program's eBay application keys
-        public const string EBAY_APP_ID = "YOUR_EBAY_APP_ID";
-        public const string EBAY_DEV_ID = "YOUR_EBAY_DEV_ID";
-        public const string EBAY_CERT_ID = "YOUR_EBAY_CERT_ID";
-        public const string EBAY_RU_NAME = "YOUR_EBAY_RU_NAME";
-
         public static string WL_WEB_ROOT_ADDR
         {
             get

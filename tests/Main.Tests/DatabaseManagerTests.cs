@@ -92,9 +92,7 @@ namespace Main.Tests
         [Fact]
         public void SaveProduct_ComparesDescriptionsWithoutThePoweredByFooters()
         {
-            string jalrerixFooter = "<br/><br/><center><small> <a href=\"http://pages.ebay.com/jalrerix/\" target=\"_blank\"><img align=absbottom border=0 " +
-                "src=\"http://www.jalrerixsw.com/bthome/JalrerixB2Shade_GB.bmp\"</img></a></small></center><br/><center><font face=Arial,Helvetica size=2>" +
-                "Powered by <a href=\"http://pages.ebay.com/jalrerix/\" target=\"_blank\">eBay Jalrerix 04.14.056</a></font></center>";
+            string jalrerixFooter = SharedUIConstantsType.POWERED_BY_JALRERIX_START + "eBay Jalrerix 04.14.056" + SharedUIConstantsType.POWERED_BY_JALRERIX_END;
             ProductDOType first = NewProduct("Listed book", "Nice cover" + SharedUIConstantsType.POWERED_BY_WONDERLISTER);
             Assert.True(_db.SaveProduct(first, false));
             ProductDOType again = NewProduct("Listed book", "Nice cover" + SharedUIConstantsType.POWERED_BY_WONDERLISTER);

@@ -62,12 +62,18 @@ namespace Main.Tests
             MainWindowViewModel.Instance.SetDatabaseManager(dbManager);
             BLManager.InitSystem();
 
-            // As MainWindowViewModel creates it for the QA environment, every service at the stand-in
-            // (the addresses the QA endpoint file would hold).
+            // The QA endpoint file, written through the program's own editor (in this run's own
+            // application-data folder), then the eBay services created from it as the start does.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", TempDir);
             eBayEndPoint = "http://127.0.0.1:" + eBayPort + "/ws/api.dll";
-            eBayAPIManagerType apiManager = new eBayAPIManagerType(eBayEndPoint, MainNonUIConstantsType.EBAY_APP_ID, MainNonUIConstantsType.EBAY_DEV_ID,
-                MainNonUIConstantsType.EBAY_CERT_ID, MainNonUIConstantsType.EBAY_RU_NAME, eBayEndPoint, "1.3.0", eBayEndPoint, "1.0.0", eBayEndPoint,
-                eBayEndPoint, "1.0.0", eBayEndPoint, "1.0.0", "http://127.0.0.1:" + eBayPort + "/signin?RuName={0}&SessID={1}", BaseViewModel.LogManager);
+            EndPointEditorViewModel endPoints = new EndPointEditorViewModel(null)
+            {
+                eBayTradingApiEndPoint = eBayEndPoint, eBayProductServiceEndPoint = eBayEndPoint, eBayProductMetdadataServiceEndPoint = eBayEndPoint,
+                eBayEPSURL = eBayEndPoint, eBaySellerProfilesManagementServiceEndPoint = eBayEndPoint, eBayShoppingServiceEndPoint = eBayEndPoint,
+                eBaySignInEndPoint = "http://127.0.0.1:" + eBayPort + "/signin?RuName={0}&SessID={1}"
+            };
+            endPoints.SetURLsCommand.Execute(null);
+            eBayAPIManagerType apiManager = MainWindowViewModel.CreateApiManager();
             // The stand-in seller's token, as after signing in to eBay.
             BaseViewModel.ApiManager = apiManager.CreateInstanceWithAuthToken(SellerToken, SellerUserID);
         }

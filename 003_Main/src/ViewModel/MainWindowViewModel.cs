@@ -197,34 +197,35 @@ namespace Main.ViewModel
         /// The eBay services of the run-time environment; QA takes its addresses from the file
         /// the QA end point editor writes.
         /// </summary>
-        private static eBayAPIManagerType CreateApiManager()
+        internal static eBayAPIManagerType CreateApiManager()
         {
-            string trading, signIn, productService, productMetadataService, eps, sellerProfiles, shopping;
             if (RunTimeEnvironment == RunTimeEnvironmentEnum.QA)
             {
                 EndPointEditorViewModel qa = new EndPointEditorViewModel(null);
-                trading = qa.eBayTradingApiEndPoint;
-                signIn = qa.eBaySignInEndPoint;
-                productService = qa.eBayProductServiceEndPoint;
-                productMetadataService = qa.eBayProductMetdadataServiceEndPoint;
-                eps = qa.eBayEPSURL;
-                sellerProfiles = qa.eBaySellerProfilesManagementServiceEndPoint;
-                shopping = qa.eBayShoppingServiceEndPoint;
+                return CreateApiManager(qa.eBayTradingApiEndPoint, ApiNonUIConstants.QATestAccountAppid, ApiNonUIConstants.QATestAccountDevID,
+                    ApiNonUIConstants.QATestAccountCertID, ApiNonUIConstants.QATestAccountRuName, qa.eBayProductServiceEndPoint,
+                    qa.eBayProductMetdadataServiceEndPoint, qa.eBayEPSURL, qa.eBaySellerProfilesManagementServiceEndPoint,
+                    qa.eBayShoppingServiceEndPoint, qa.eBaySignInEndPoint);
             }
-            else
+            if (RunTimeEnvironment == RunTimeEnvironmentEnum.Sandbox)
             {
-                string sandbox = RunTimeEnvironment == RunTimeEnvironmentEnum.Sandbox ? "sandbox." : "";
-                trading = "https://api." + sandbox + "ebay.com/ws/api.dll";
-                signIn = "https://signin." + sandbox + "ebay.com/ws/eBayISAPI.dll?SignIn&RuName={0}&SessID={1}";
-                productService = "https://svcs." + sandbox + "ebay.com/services/marketplacecatalog/ProductService/v1";
-                productMetadataService = "https://svcs." + sandbox + "ebay.com/services/marketplacecatalog/ProductMetadataService/v1";
-                eps = trading;
-                sellerProfiles = "https://svcs." + sandbox + "ebay.com/services/selling/v1/SellerProfilesManagementService";
-                shopping = "http://open.api." + sandbox + "ebay.com/shopping";
+                return CreateApiManager(ApiNonUIConstants.SBOX_TRADING_API_ENDPOINT, ApiNonUIConstants.SboxTestAccountAppid, ApiNonUIConstants.SboxTestAccountDevID,
+                    ApiNonUIConstants.SboxTestAccountCertID, ApiNonUIConstants.SboxTestAccountRuName, ApiNonUIConstants.SBOX_PRODUCT_SERVICE_ENDPOINT,
+                    ApiNonUIConstants.SBOX_PRODUCT_METADATA_SERVICE_ENDPOINT, ApiNonUIConstants.SBOX_EPS_URL, ApiNonUIConstants.SBOX_SELLER_PROFILES_MGMT_SERVICE_ENDPOINT,
+                    ApiNonUIConstants.SBOX_SHOPPING_SERVICE_ENDPOINT, ApiNonUIConstants.SBOX_SIGNIN_URL);
             }
-            return new eBayAPIManagerType(trading, MainNonUIConstantsType.EBAY_APP_ID, MainNonUIConstantsType.EBAY_DEV_ID,
-                MainNonUIConstantsType.EBAY_CERT_ID, MainNonUIConstantsType.EBAY_RU_NAME, productService, "1.3.0",
-                productMetadataService, "1.0.0", eps, sellerProfiles, "1.0.0", shopping, "1.0.0", signIn, LogManager);
+            return CreateApiManager(ApiNonUIConstants.PROD_TRADING_API_ENDPOINT, ApiNonUIConstants.ProdTestAccountAppid, ApiNonUIConstants.ProdTestAccountDevID,
+                ApiNonUIConstants.ProdTestAccountCertID, ApiNonUIConstants.ProdTestAccountRuName, ApiNonUIConstants.PROD_PRODUCT_SERVICE_ENDPOINT,
+                ApiNonUIConstants.PROD_PRODUCT_METADATA_SERVICE_ENDPOINT, ApiNonUIConstants.PROD_EPS_URL, ApiNonUIConstants.PROD_SELLER_PROFILES_MGMT_SERVICE_ENDPOINT,
+                ApiNonUIConstants.PROD_SHOPPING_SERVICE_ENDPOINT, ApiNonUIConstants.PROD_SIGNIN_URL);
+        }
+
+        private static eBayAPIManagerType CreateApiManager(string trading, string appId, string devId, string certId, string ruName,
+            string productService, string productMetadataService, string eps, string sellerProfiles, string shopping, string signIn)
+        {
+            return new eBayAPIManagerType(trading, appId, devId, certId, ruName, productService, ApiNonUIConstants.EBAY_PRODUCT_SERVICE_VERSION,
+                productMetadataService, ApiNonUIConstants.EBAY_PRODUCT_METADATA_SERVICE_VERSION, eps, sellerProfiles,
+                ApiNonUIConstants.EBAY_SELLER_PROFILES_MGMT_SERVICE_VERSION, shopping, ApiNonUIConstants.EBAY_SHOPPING_SERVICE_VERSION, signIn, LogManager);
         }
 
         public void Shutdown()
