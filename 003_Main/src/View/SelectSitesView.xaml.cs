@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace Main.View
+{
+    /// <summary>
+    /// Interaction logic for SelectSitesView.xaml
+    /// </summary>
+    public partial class SelectSitesView : UserControl
+    {
+        public SelectSitesView()
+        {
+            InitializeComponent();
+        }
+    }
+}
