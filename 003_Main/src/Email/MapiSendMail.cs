@@ -1,5 +1,5 @@
 using System;
-using Outlook = Microsoft.Office.Interop.Outlook;
+using Outlook = Main.Email.Outlook;
 
 namespace Main.Email
 {

@@ -4,7 +4,6 @@ using System.Data;
 using Common;
 using Main.DatabaseManager;
 using Main.Helper;
-using Main.ViewService;
 
 namespace Main.ViewModel
 {

@@ -9,6 +9,7 @@ namespace Main.ViewModel
 	using Common;
 	using DatabaseManager;
 	using DataObject;
+	using Helper;
 
 	/// <summary>
 	/// Imports product rows from a CSV file whose first row is a header, saving each row as a

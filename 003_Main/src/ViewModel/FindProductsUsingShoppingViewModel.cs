@@ -1,6 +1,7 @@
 using eBayAPIManager;
 using eBayAPIManager.ShoppingService;
 using Common;
+using Main.DataObject;
 using Main.Helper;
 using System;
 using System.ComponentModel;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 
-using CommonWin;
 using Common;
 using Main.Helper;
 using System.Collections.Concurrent;

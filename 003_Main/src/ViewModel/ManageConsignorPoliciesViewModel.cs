@@ -18,7 +18,7 @@ namespace Main.ViewModel
 
         public ManageConsignorPoliciesViewModel(BaseViewModel owner) : base(owner)
         {
-            Header = "Manage Consignors";
+            Header = "Manage Consignor Policies";
             // The editor must exist before Initialize. Setting AvailableConsignorPolicies clears
             // the selection, which calls the editor's Initialize and would throw on a null editor.
             ConsignorPolicyEditorViewModelObj = new ConsignorPolicyEditorViewModel(this);

@@ -3,7 +3,6 @@ using Common;
 using Main.Helper;
 using System;
 using System.Data;
-using Main.Model;
 using System.Windows;
 
 namespace Main.ViewModel

@@ -7,8 +7,6 @@ using System.Threading;
 using Common;
 using Main.DataObject;
 using Main.Helper;
-using Main.Helper.Exceptions;
-using Main.IO;
 
 namespace Main.ViewModel
 {

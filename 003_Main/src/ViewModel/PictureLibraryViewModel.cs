@@ -3,7 +3,6 @@
 using Main.DataObject;
 using Main.DatabaseManager;
 using Main.Helper;
-using Main.Properties;
 using Common;
 using System;
 using System.Linq;

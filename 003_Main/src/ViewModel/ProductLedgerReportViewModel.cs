@@ -2,7 +2,6 @@
 
 using Main.DatabaseManager;
 using Main.DataObject;
-using Main.Framework;
 using Main.Helper;
 using Common;
 using System.Collections.ObjectModel;

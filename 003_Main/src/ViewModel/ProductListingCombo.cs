@@ -1,6 +1,5 @@
 #region using
 
-using eBayAPIManager.DataObject;
 using Main.DataObject;
 using Common;
 using System;

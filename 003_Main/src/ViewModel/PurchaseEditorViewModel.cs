@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using Common;
 using System.ComponentModel;
-using Main.Model;
 using Main.DatabaseManager;
 using Main.Helper;
 using Main.DataObject;

@@ -1,7 +1,6 @@
 using System.Windows;
 using Main.Helper;
 using System.Windows.Controls;
-using Main.UserControlComponent;
 using Microsoft.Win32;
 
 namespace Main.ViewModel

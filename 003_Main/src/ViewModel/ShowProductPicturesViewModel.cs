@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using Main.Helper;
-using Main.Model;
 using System.Windows.Controls.Primitives;
 using Common;
 using System.Data;

@@ -2,7 +2,6 @@ using Common;
 using Main.DatabaseManager;
 using Main.DataObject;
 using Main.Helper;
-using Main.Resources.Localization;
 using System;
 using System.Collections.Generic;
 using System.Data;
