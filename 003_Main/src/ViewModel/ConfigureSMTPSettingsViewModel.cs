@@ -1,4 +1,5 @@
 using Common;
+using Main.DatabaseManager;
 using Main.DataObject;
 using Main.Helper;
 

@@ -30,6 +30,7 @@ namespace Main.ViewModel
     /// </summary>
     public enum CommandNameEnum
     {
+        Unknown,
         CreateRuleBasedFolder,
         CreateUserManagedFolder,
         CreateSubFolder,

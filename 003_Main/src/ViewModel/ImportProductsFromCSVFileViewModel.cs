@@ -8,6 +8,7 @@ using Main.DataObject;
 using Main.DatabaseManager;
 using Main.Helper;
 using eBayAPIManager.ebaySvc;
+using MeasurementSystemCodeType = Common.MeasurementSystemCodeType;
 
 namespace Main.ViewModel
 {

@@ -188,7 +188,7 @@ namespace Main.ViewModel
             long latestRevisionOfProductID = ProductID;
             latestRevisionOfProductID = DbManager.GetLatestRevisionOfProduct(latestRevisionOfProductID);
             //Lookup all products that were mergedinto or revised into this product
-            MyObservableCollection<long> productIDs = DbManager.GetAllProductIDsRevisedOrMergedThatLedToThisProduct(latestRevisionOfProductID, includeOriginalProductID: true);
+            MyObservableCollection<long> productIDs = DbManager.GetAllProductIDsRevisedOrMergedThatLedToThisProduct(latestRevisionOfProductID, alsoIncludeSpecifiedProduct: true);
             //Fetch details for this product
             dt = DbManager.GetProductByID(latestRevisionOfProductID);
             DataRow dr = dt.Rows[0];
