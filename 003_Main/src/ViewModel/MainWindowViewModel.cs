@@ -147,6 +147,7 @@ namespace Main.ViewModel
             {
                 Message = new ErrorMessageType("The database " + DatabaseName + " belongs to a newer version of Wonder Lister. Please install the latest version.");
             }
+            QueueProcessor.GetInstance().Start();
         }
 
         internal void SetDatabaseManager(BaseDatabaseManagerType dbManager)
