@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel;
 using System.Data;
-using CommonWin;
 using Common;
 using Main.Helper;
+using Main.DataObject;
 using Microsoft.Win32;
 namespace Main.ViewModel
 {
