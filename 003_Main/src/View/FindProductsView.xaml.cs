@@ -12,9 +12,9 @@ namespace Main.View {
         }
 
         private void ListView_MouseDoubleClick_1(object sender, MouseButtonEventArgs e) {
-            ViewModel.FindProductsViewModel viewModel = this.DataContext as ViewModel.FindProductsViewModel;
+            ViewModel.FindProductsUsingShoppingViewModel viewModel = this.DataContext as ViewModel.FindProductsUsingShoppingViewModel;
             // A double-click runs UseSelectedProductCommand with no parameter; DataContext must be
-            // a FindProductsViewModel.
+            // a FindProductsUsingShoppingViewModel.
             viewModel.UseSelectedProductCommand.Execute(null);
         }
     }

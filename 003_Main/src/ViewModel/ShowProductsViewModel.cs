@@ -331,7 +331,7 @@ namespace Main.ViewModel
 		/// A null or whitespace condition becomes empty, which loads the unfiltered view; the
 		/// parameter list is kept and reused by later reloads.
 		/// </summary>
-		internal void Initialize(string sqlCondition, List<Object> parameterValues)
+		internal void Initialize(string sqlCondition, List<Object> parameterValues = null)
 		{
 			if (String.IsNullOrWhiteSpace(sqlCondition))
 				sqlCondition = String.Empty;
