@@ -1,4 +1,5 @@
 using System;
+using eBayAPIManager;
 
 using System.Data;
 using System.Windows;
