@@ -96,6 +96,9 @@ def error_token(e):
     return token(0xAA, struct.pack('<iBB', e.number, 1, e.cls) + usvar(e.msg) + bvar('STANDIN') + bvar('') + struct.pack('<i', 1))
 
 
+FIXED = {'int': 0x38, 'bigint': 0x7F, 'smallint': 0x34, 'tinyint': 0x30, 'bit': 0x32, 'float': 0x3E, 'datetime': 0x3D}
+
+
 def type_info(t):
     k = t[0]
     if k in ('bigint', 'int', 'smallint', 'tinyint'): return bytes([0x26, {'bigint': 8, 'int': 4, 'smallint': 2, 'tinyint': 1}[k]])
@@ -452,15 +455,20 @@ class Session(socketserver.BaseRequestHandler):
             extra = token(0xA4, b''.join(b'\x01' + usvar(t) for t in found))
             extra += token(0xA5, b''.join(bytes([i + 1, src[0] if src else 0, (0x08 if src and src[4] else 0) | (0 if src else 0x04)])
                                           for i, src in enumerate(srcs)))
-        return self.result(names, rows, types, srcs, extra)
+        return self.result(names, rows, types, srcs, extra, len(found) == 1)
 
-    def result(self, names, rows, types, srcs=None, extra=b''):
+    def result(self, names, rows, types, srcs=None, extra=b'', one_table=False):
+        # A NOT NULL column of the one table read goes out as not nullable and, where SQL Server has one, in
+        # its fixed-length type (SqlCommandBuilder then leaves it out of an INSERT when the row holds no value,
+        # so its default applies); every column is updatable (read as "unknown" by SqlClient).
+        fixed = [FIXED.get(t[0]) if one_table and src and src[3] and all(r[i] is not None for r in rows) else None
+                 for i, (t, src) in enumerate(zip(types, srcs or [None] * len(types)))]
         meta = b'\x81' + struct.pack('<H', len(names))
         for i, (n, t) in enumerate(zip(names, types)):
             src = srcs and srcs[i]
-            flags = 0x09 | (0x10 if src and src[5] else 0)  # nullable, updatable (read as "unknown" by SqlClient)
-            meta += struct.pack('<IH', 0, flags) + type_info(t) + bvar(n)
-        body = b''.join(b'\xd1' + b''.join(encode_value(t, v) for t, v in zip(types, r)) for r in rows)
+            flags = (0 if one_table and src and src[3] else 0x01) | 0x08 | (0x10 if src and src[5] else 0)
+            meta += struct.pack('<IH', 0, flags) + (bytes([fixed[i]]) if fixed[i] else type_info(t)) + bvar(n)
+        body = b''.join(b'\xd1' + b''.join(encode_value(t, v)[1 if f else 0:] for t, v, f in zip(types, r, fixed)) for r in rows)
         return meta + extra + body, (0xC1, len(rows))
 
     def catalog(self, sql):

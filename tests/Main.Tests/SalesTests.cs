@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Common;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
@@ -29,11 +30,11 @@ namespace Main.Tests
         private static void ImportOrders()
         {
             UseCaseResponseType response = new ImportOrdersUseCaseHandler().ImportOrders(
-                new MyObservableCollection<string> { StandInFixture.SellerUserID }, false, null, null, false);
-            Assert.True(response.IsSuccessful(), response.GetFirstErrorMessage);
+                new MyObservableCollection<string> { StandInFixture.SellerUserID }, true, new DateTime(2024, 4, 1), new DateTime(2024, 5, 31), false);
+            Assert.True(response.IsSuccessful(), string.Join("; ", response.Messages.Select(m => m.Content)));
         }
 
-        [Fact(Skip = "SaveSellerAccount reports success but stores no new seller account on the SQL Server stand-in, so no account is there to import for")]
+        [Fact]
         public void ImportOrders_StoresTheStandInsOrderAndItsTransaction()
         {
             ImportOrders();
@@ -45,7 +46,7 @@ namespace Main.Tests
             Assert.Equal(1, transactions.Rows.Count);
         }
 
-        [Fact(Skip = "SaveSellerAccount reports success but stores no new seller account on the SQL Server stand-in, so no account is there to import for")]
+        [Fact]
         public void SalesReport_TotalsTheSalesOfTheDateRange()
         {
             ImportOrders();
