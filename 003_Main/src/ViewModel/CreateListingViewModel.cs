@@ -48,6 +48,23 @@ namespace Main.ViewModel
             CleanupChildren();
         }
 
+        #region Commands
+        private RelayCommand _submitListingCommand;
+        public RelayCommand SubmitListingCommand
+        {
+            get { return _submitListingCommand ?? (_submitListingCommand = new RelayCommand(p => StartSubmitListing())); }
+        }
+
+        private RelayCommand _verifyListingCommand;
+        /// <summary>
+        /// eBay has no check for a revision, only for a new or relisted item.
+        /// </summary>
+        public RelayCommand VerifyListingCommand
+        {
+            get { return _verifyListingCommand ?? (_verifyListingCommand = new RelayCommand(p => VerifyListing(), p => _listingMode != ListingModesEnum.Revise)); }
+        }
+        #endregion
+
         #region Properties
         public ItemType Item { get; private set; }
 
@@ -206,27 +223,9 @@ namespace Main.ViewModel
             }
             try
             {
-                Item = new ItemType();
-                if (_listingMode == ListingModesEnum.Revise || _listingMode == ListingModesEnum.Relist)
+                if (!BuildItem())
                 {
-                    // The listing keeps its eBay item, seller and site.
-                    Item.ItemID = _drListing["eBayItemID"] as string;
-                    Item.Seller = new UserType();
-                    Item.Seller.UserID = _drListing["eBayUserID"] as string;
-                    Item.Site = (SiteCodeType)Enum.Parse(typeof(SiteCodeType), _drListing["Site"] as string);
-                    Item.SiteSpecified = true;
-                }
-                AbstractMessageType errorMessage = null;
-                UpdateItemFromChildren(Item, ref errorMessage);
-                if (errorMessage != null)
-                {
-                    Message = errorMessage;
                     return false;
-                }
-                SelectCategorySpecificListingPropertiesViewModelObj.UpdateItem(Item, _listingMode);
-                if (ListingCompatibilitiesViewModelObj != null)
-                {
-                    ListingCompatibilitiesViewModelObj.UpdateItem(Item, _listingMode);
                 }
 
                 if (CreateListingForSchedulingViewModelObj.UseWLScheduling && _listingMode != ListingModesEnum.Revise)
@@ -234,14 +233,11 @@ namespace Main.ViewModel
                     return ScheduleListing(messages);
                 }
 
-                string eBayUserID = Item.Seller.UserID;
-                DataTable dtAccount = DbManager.GetSellerAccountByUserID(eBayUserID);
-                if (dtAccount == null || dtAccount.Rows.Count == 0)
+                eBayAPIManagerType apiManager = GetApiManagerForSeller();
+                if (apiManager == null)
                 {
-                    Message = new ErrorMessageType("The seller account '" + eBayUserID + "' is not in the database.");
                     return false;
                 }
-                eBayAPIManagerType apiManager = ApiManager.CreateInstanceWithAuthToken(dtAccount.Rows[0]["eBayAuthToken"] as string, eBayUserID);
 
                 MyApiResponseType response;
                 string itemID;
@@ -276,6 +272,81 @@ namespace Main.ViewModel
                 Message = new ErrorMessageType("The listing could not be submitted: " + ex.Message);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Lets eBay check the listing without listing it (VerifyAddItem, or VerifyRelistItem when
+        /// relisting); eBay's answers are in CreateListingSubmissionResultsViewModelObj.
+        /// </summary>
+        private void VerifyListing()
+        {
+            MessageCollectionType messages = CreateListingSubmissionResultsViewModelObj.MessageCollection;
+            messages.ClearMessages();
+            try
+            {
+                eBayAPIManagerType apiManager;
+                if (!BuildItem() || (apiManager = GetApiManagerForSeller()) == null)
+                {
+                    return;
+                }
+                MyApiResponseType response = _listingMode == ListingModesEnum.Relist ? apiManager.VerifyRelistItem(Item, Item.Site) : apiManager.VerifyAddItem(Item, Item.Site);
+                messages.SetMessages(response.Messages);
+                if (response.IsSuccessful())
+                {
+                    messages.AddInfoMessage("eBay accepts the listing as it is.");
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.LogException(ex);
+                Message = new ErrorMessageType("The listing could not be verified: " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Builds Item from the children; false (with Message set) when one of them refuses.
+        /// </summary>
+        private bool BuildItem()
+        {
+            Item = new ItemType();
+            if (_listingMode == ListingModesEnum.Revise || _listingMode == ListingModesEnum.Relist)
+            {
+                // The listing keeps its eBay item, seller and site.
+                Item.ItemID = _drListing["eBayItemID"] as string;
+                Item.Seller = new UserType();
+                Item.Seller.UserID = _drListing["eBayUserID"] as string;
+                Item.Site = (SiteCodeType)Enum.Parse(typeof(SiteCodeType), _drListing["Site"] as string);
+                Item.SiteSpecified = true;
+            }
+            AbstractMessageType errorMessage = null;
+            UpdateItemFromChildren(Item, ref errorMessage);
+            if (errorMessage != null)
+            {
+                Message = errorMessage;
+                return false;
+            }
+            SelectCategorySpecificListingPropertiesViewModelObj.UpdateItem(Item, _listingMode);
+            if (ListingCompatibilitiesViewModelObj != null)
+            {
+                ListingCompatibilitiesViewModelObj.UpdateItem(Item, _listingMode);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The API manager with the token of the item's seller; null (with Message set) when the
+        /// seller account is not in the database.
+        /// </summary>
+        private eBayAPIManagerType GetApiManagerForSeller()
+        {
+            string eBayUserID = Item.Seller.UserID;
+            DataTable dtAccount = DbManager.GetSellerAccountByUserID(eBayUserID);
+            if (dtAccount == null || dtAccount.Rows.Count == 0)
+            {
+                Message = new ErrorMessageType("The seller account '" + eBayUserID + "' is not in the database.");
+                return null;
+            }
+            return ApiManager.CreateInstanceWithAuthToken(dtAccount.Rows[0]["eBayAuthToken"] as string, eBayUserID);
         }
 
         /// <summary>
