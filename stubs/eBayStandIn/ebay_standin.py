@@ -712,8 +712,15 @@ PROFILE_KINDS = {'paymentProfile': 'paymentProfileList', 'returnPolicyProfile': 
                  'shippingPolicyProfile': 'shippingPolicyProfile'}
 
 
+# eBay files every policy under a category group; one given none goes to the default group ALL.
+ALL_GROUP = {'categoryGroup': [{'name': 'ALL', 'default': True}]}
+
+
 def profiles(me):
-    return me.setdefault('Profiles', [])
+    ps = me.setdefault('Profiles', [])
+    for p in ps:
+        p.setdefault('categoryGroups', copy.deepcopy(ALL_GROUP))
+    return ps
 
 
 def s_get(r, me, st):
@@ -733,6 +740,7 @@ def s_put(r, me, st, add):
             if any(x['profileName'] == p.get('profileName') and x['_kind'] == kind for x in profiles(me)):
                 raise Fail(20000, 'Duplicate profile name.', 'A profile named "%s" already exists.' % p.get('profileName'))
             p = dict(p, profileId=new_id('profile', 5000000), profileVersion=1, _kind=kind)
+            p.setdefault('categoryGroups', copy.deepcopy(ALL_GROUP))
             profiles(me).append(p)
         else:
             old = next((x for x in profiles(me) if str(x['profileId']) == str(p.get('profileId'))), None)

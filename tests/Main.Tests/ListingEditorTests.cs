@@ -1,115 +1,152 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
-using System.Linq;
 using Common;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
 using Main.DatabaseManager;
-using Main.Helper;
+using Main.UseCaseHandlers;
 using Main.ViewModel;
 using Xunit;
 
 namespace Main.Tests
 {
     /// <summary>
-    /// The listing editor (CreateListingViewModel) on the stand-ins: relisting an ended listing,
-    /// revising an active one, the active-listing quota and scheduling for later.
+    /// Listing jobs on the stand-ins: relist, revise, the active-listing quota, bulk listing and
+    /// ending a listing. Under Mono the listing editor (CreateListingViewModel), the bulk lister's
+    /// rows and the listings grid cannot be built (their children call DataTable.AsDataView), so
+    /// these go through the calls those view models make: the API manager, BLManager, DbManager
+    /// and the listings import handler.
     /// </summary>
     [Collection("StandIns")]
     public class ListingEditorTests
     {
         private const string EndedItemID = "110000000002";
-        private const string ActiveItemID = "110000000001";
+        private const string RevisedItemID = "110000000101";
+        private const string EndedHereItemID = "110000000102";
 
         public ListingEditorTests(StandInFixture fixture)
         {
-            MySqlResponseType response;
-            GetUserResponseType user = BaseViewModel.ApiManager.GetUser(SiteCodeType.US).ApiResponse as GetUserResponseType;
-            BaseViewModel.DbManager.SaveSellerAccount(out response, StandInFixture.SellerUserID, StandInFixture.SellerToken, null, user);
+            ListingsAndBestOffersTests.AddSellerAccount();
         }
 
-        private static long ImportListing(string itemID)
+        private static ItemType GetItem(string itemID)
         {
-            ItemType item = (BaseViewModel.ApiManager.GetItem(SiteCodeType.US, itemID).ApiResponse as GetItemResponseType).Item;
-            item.Description = item.Description ?? item.Title;
-            BaseViewModel.DbManager.SaveListings(new[] { item });
-            return Convert.ToInt64(BaseViewModel.DbManager.GetListingByeBayItemID(itemID).Rows[0]["ListingID"]);
+            return (BaseViewModel.ApiManager.GetItem(SiteCodeType.US, itemID).ApiResponse as GetItemResponseType).Item;
         }
 
-        private static CreateListingViewModel OpenEditor(ListingModesEnum mode, long? listingID)
+        /// <summary>
+        /// As the editor does after eBay took the listing: stores what eBay now holds with its product.
+        /// </summary>
+        private static void StoreListing(string itemID, long? productID)
         {
-            CreateListingViewModel editor = new CreateListingViewModel(null);
-            editor.Initialize(mode, listingID);
-            while (!editor.IsInitializationCompleted)
-                System.Threading.Thread.Sleep(50);
-            Assert.Null(editor.Message);
-            return editor;
+            MySqlResponseType response = BaseViewModel.DbManager.SaveListings(new[] { GetItem(itemID) },
+                productID == null ? null : new Dictionary<string, long> { { itemID, productID.Value } });
+            ListingsAndBestOffersTests.AssertSuccessful(response);
         }
 
-        private static void AllowOneMoreActiveListing()
+        [Fact]
+        public void Relist_ListsTheEndedItemAgainForItsProduct()
         {
-            MainWindowViewModel.Instance.MaxNbrOfActiveListingsAllowed = BaseViewModel.DbManager.GetCountOfActiveListings().Count + 1;
-        }
+            long productID = ListingsAndBestOffersTests.ImportListing(EndedItemID);
 
-        [Fact(Skip = "SaveListings fails on the stand-in's items (no Description, which eBay always returns; a nullable read without a value)")]
-        public void Relist_ListsTheEndedItemAgainOnEbayAndStoresTheNewListing()
-        {
-            CreateListingViewModel editor = OpenEditor(ListingModesEnum.Relist, ImportListing(EndedItemID));
-            AllowOneMoreActiveListing();
+            MyApiResponseType response = BaseViewModel.ApiManager.RelistItem(new ItemType { ItemID = EndedItemID }, SiteCodeType.US);
+            ListingsAndBestOffersTests.AssertSuccessful(response);
+            string itemID = (response.ApiResponse as RelistItemResponseType).ItemID;
+            StoreListing(itemID, productID);
 
-            Assert.True(editor.StartSubmitListing());
-
-            Assert.True(editor.CreateListingSubmissionResultsViewModelObj.MessageCollection.IsSuccessful());
-            Assert.NotEqual(EndedItemID, editor.Item.ItemID);
-            ItemType onEbay = (BaseViewModel.ApiManager.GetItem(SiteCodeType.US, editor.Item.ItemID).ApiResponse as GetItemResponseType).Item;
-            Assert.Equal("Old paperback lot", onEbay.Title);
-            Assert.Equal(ListingStatusCodeType.Active, onEbay.SellingStatus.ListingStatus);
-            DataTable listing = BaseViewModel.DbManager.GetListingByeBayItemID(editor.Item.ItemID);
-            Assert.Equal(1, listing.Rows.Count);
+            Assert.Equal(ListingStatusCodeType.Active, GetItem(itemID).SellingStatus.ListingStatus);
+            DataTable listing = BaseViewModel.DbManager.GetListingByeBayItemID(itemID);
             Assert.Equal("Old paperback lot", listing.Rows[0]["Title"]);
+            Assert.Equal(productID, Convert.ToInt64(listing.Rows[0]["ProductID"]));
         }
 
-        [Fact(Skip = "SaveListings fails on the stand-in's items (no Description, which eBay always returns; a nullable read without a value)")]
-        public void Revise_ChangesTheActiveItemOnEbay()
-        {
-            CreateListingViewModel editor = OpenEditor(ListingModesEnum.Revise, ImportListing(ActiveItemID));
-            MainWindowViewModel.Instance.MaxNbrOfActiveListingsAllowed = 0;
-            SelectCategorySpecificListingPropertiesViewModel properties = editor.SelectCategorySpecificListingPropertiesViewModelObj;
-            properties.SelectedVisitorCounter = properties.AvailableVisitorCounters.First(c => c.Value == HitCounterCodeType.RetroStyle.ToString());
-
-            Assert.True(editor.StartSubmitListing());
-
-            Assert.True(editor.CreateListingSubmissionResultsViewModelObj.MessageCollection.IsSuccessful());
-            ItemType onEbay = (BaseViewModel.ApiManager.GetItem(SiteCodeType.US, ActiveItemID).ApiResponse as GetItemResponseType).Item;
-            Assert.Equal(HitCounterCodeType.RetroStyle, onEbay.HitCounter);
-        }
-
-        [Fact(Skip = "Under Mono, DataTable.AsDataView (System.Data.DataSetExtensions) throws PlatformNotSupportedException in the editor's rule picker")]
+        [Fact]
         public void NewListing_IsRefusedOnceTheActiveListingQuotaIsReached()
         {
-            CreateListingViewModel editor = OpenEditor(ListingModesEnum.Create, null);
-            MainWindowViewModel.Instance.MaxNbrOfActiveListingsAllowed = BaseViewModel.DbManager.GetCountOfActiveListings().Count;
-
-            Assert.False(editor.StartSubmitListing());
-
-            Assert.Equal(MessageTypeEnum.Error, editor.Message.MessageType);
-            Assert.Null(editor.Item);
+            // No subscription has granted any active listings.
+            Assert.False(BLManager.AllowedToCreateNewListing());
+            long active = BaseViewModel.DbManager.GetCountOfActiveListings().Count;
+            try
+            {
+                MainWindowViewModel.Instance.MaxNbrOfActiveListingsAllowed = active + 1;
+                Assert.True(BLManager.AllowedToCreateNewListing());
+                MainWindowViewModel.Instance.MaxNbrOfActiveListingsAllowed = active;
+                Assert.False(BLManager.AllowedToCreateNewListing());
+            }
+            finally
+            {
+                MainWindowViewModel.Instance.MaxNbrOfActiveListingsAllowed = 0;
+            }
         }
 
-        [Fact(Skip = "SaveListings fails on the stand-in's items (no Description, which eBay always returns; a nullable read without a value)")]
-        public void ScheduledListing_IsStoredForLaterWithoutCallingEbay()
+        [Fact]
+        public void Revise_ChangesTheActiveItemOnEbayAndInTheListingTable()
         {
-            CreateListingViewModel editor = OpenEditor(ListingModesEnum.Relist, ImportListing(EndedItemID));
-            AllowOneMoreActiveListing();
-            int scheduledBefore = BaseViewModel.DbManager.GetCountOfWLScheduledListings();
-            editor.CreateListingForSchedulingViewModelObj.UseWLScheduling = true;
-            editor.CreateListingForSchedulingViewModelObj.ScheduleTime = DateTime.Now.AddDays(1);
+            ItemType revision = new ItemType { ItemID = RevisedItemID, HitCounter = HitCounterCodeType.RetroStyle, HitCounterSpecified = true };
 
-            Assert.True(editor.StartSubmitListing());
+            ListingsAndBestOffersTests.AssertSuccessful(BaseViewModel.ApiManager.ReviseItem(revision, SiteCodeType.US));
+            StoreListing(RevisedItemID, null);
 
-            Assert.StartsWith("WL-", editor.Item.ItemID);
-            Assert.Equal(scheduledBefore + 1, BaseViewModel.DbManager.GetCountOfWLScheduledListings());
-            Assert.False(BaseViewModel.ApiManager.GetItem(SiteCodeType.US, editor.Item.ItemID).IsSuccessful());
+            Assert.Equal(HitCounterCodeType.RetroStyle, GetItem(RevisedItemID).HitCounter);
+            Assert.Equal("RetroStyle", BaseViewModel.DbManager.GetListingByeBayItemID(RevisedItemID).Rows[0]["HitCounter"]);
+        }
+
+        [Fact]
+        public void BulkLister_ListsTwoProductsFromTheirLatestListings()
+        {
+            long first = ListingsAndBestOffersTests.ImportListing("110000000103");
+            long second = ListingsAndBestOffersTests.ImportListing("110000000104");
+            string products = BaseDatabaseManagerType.GetTablePrefix(TableNamesEnum.Products);
+            DataTable rows = BaseViewModel.DbManager.ExecuteSelectSQLWithParameterValues(BaseViewModel.DbManager.GetBulkListerViewSQL()
+                + " AND " + products + ".ProductID IN (@p1, @p2)", new List<object> { first, second });
+            Assert.Equal(2, rows.Rows.Count);
+
+            foreach (DataRow row in rows.Rows)
+            {
+                long productID = Convert.ToInt64(row["ProductID"]);
+                ItemType item = new ItemType
+                {
+                    Title = row["Title"] as string, Description = BaseViewModel.DbManager.GetProductDescription(productID),
+                    PrimaryCategory = new CategoryType { CategoryID = row["PrimaryCategoryID"] as string },
+                    StartPrice = new AmountType { Value = Convert.ToDouble(row["StartPrice"]), currencyID = CurrencyCodeType.USD },
+                    Quantity = 1, QuantitySpecified = true, ListingDuration = row["ListingDuration"] as string,
+                    ListingType = ListingTypeCodeType.FixedPriceItem, ListingTypeSpecified = true,
+                    Currency = CurrencyCodeType.USD, CurrencySpecified = true, Country = CountryCodeType.US, CountrySpecified = true
+                };
+                MyApiResponseType response = BaseViewModel.ApiManager.AddItem(item, SiteCodeType.US);
+                ListingsAndBestOffersTests.AssertSuccessful(response);
+                string itemID = (response.ApiResponse as AddItemResponseType).ItemID;
+                StoreListing(itemID, productID);
+
+                Assert.Equal(ListingStatusCodeType.Active, GetItem(itemID).SellingStatus.ListingStatus);
+                Assert.Equal(productID, Convert.ToInt64(BaseViewModel.DbManager.GetListingByeBayItemID(itemID).Rows[0]["ProductID"]));
+            }
+        }
+
+        [Fact]
+        public void EndListing_EndsTheItemOnEbayForTheChosenReasonAndStoresItsEndTime()
+        {
+            long productID = ListingsAndBestOffersTests.ImportListing(EndedHereItemID);
+            string reason = null;
+            EventHandler<EventBusEventArgs<SetReasonForEndingEventObj>> onReason = (s, e) => reason = e.Message.Reason;
+            EventBus<SetReasonForEndingEventObj>.Instance.MessageHandler += onReason;
+            SelectReasonForEndingListingViewModel selectReason = new SelectReasonForEndingListingViewModel(null) { NotAvailable = false, LostOrBroken = true };
+            selectReason.SetReasonCommand.Execute(null);
+            EventBus<SetReasonForEndingEventObj>.Instance.MessageHandler -= onReason;
+            Assert.Equal(EndReasonCodeType.LostOrBroken.ToString(), reason);
+
+            // What the listings grid does with the reason: EndItem, then the listing imported again.
+            ListingsAndBestOffersTests.AssertSuccessful(BaseViewModel.ApiManager.EndItem(EndedHereItemID,
+                (EndReasonCodeType)Enum.Parse(typeof(EndReasonCodeType), reason), SiteCodeType.US));
+            ListingsAndBestOffersTests.AssertSuccessful(new ImportListingsUseCaseHandler().ImportListings(
+                new Dictionary<string, string> { { EndedHereItemID, StandInFixture.SellerUserID } }, new Dictionary<string, long> { { EndedHereItemID, productID } },
+                null, null, DateTime.MinValue, DateTime.MaxValue, true, false));
+
+            Assert.Equal(ListingStatusCodeType.Completed, GetItem(EndedHereItemID).SellingStatus.ListingStatus);
+            DataRow listing = BaseViewModel.DbManager.GetListingByeBayItemID(EndedHereItemID).Rows[0];
+            Assert.Equal(ListingStatusCodeType.Completed.ToString(), listing["ListingStatus"]);
+            Assert.True((DateTime)listing["EndTime"] <= DateTime.Now.AddMinutes(1));
         }
     }
 }

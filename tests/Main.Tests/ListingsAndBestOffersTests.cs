@@ -1,18 +1,25 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Common;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
+using eBayAPIManager.SellerProfilesManagementService;
 using Main.DatabaseManager;
+using Main.UseCaseHandlers;
 using Main.ViewModel;
 using Xunit;
 
 namespace Main.Tests
 {
     /// <summary>
-    /// Issue 11b jobs on the stand-ins: listings and best offers imported, a listing ended
-    /// through the listings grid (EndItem).
+    /// Issue 11b jobs on the stand-ins: listings and best offers imported, a shipping policy added
+    /// and removed. The import screens' handler paths for all of a seller's listings read
+    /// GetFirstErrorMessage (WPF's dispatcher) and the profile screens call DataTable.AsDataView,
+    /// neither of which runs under Mono; these go through the handler calls that import given
+    /// listings (as the listings grid and the queue do) and the API/database calls of the profile
+    /// screens.
     /// </summary>
     [Collection("StandIns")]
     public class ListingsAndBestOffersTests
@@ -20,6 +27,11 @@ namespace Main.Tests
         private const string ActiveItemID = "110000000001";
 
         public ListingsAndBestOffersTests(StandInFixture fixture)
+        {
+            AddSellerAccount();
+        }
+
+        internal static void AddSellerAccount()
         {
             if (BaseViewModel.DbManager.GetSellerAccountByUserID(StandInFixture.SellerUserID).Rows.Count == 0)
             {
@@ -29,61 +41,71 @@ namespace Main.Tests
             }
         }
 
-        private static void AssertSuccessful(UseCaseResponseType response)
+        internal static void AssertSuccessful(MyAbstractResponseType response)
         {
-            object messages = typeof(MyAbstractResponseType).GetField("_messageCollection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(response);
-            messages = typeof(MessageCollectionType).GetField("_messages", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(messages);
-            string text = string.Empty;
-            foreach (AbstractMessageType message in (System.Collections.IEnumerable)messages)
-                text += message.Content + "; ";
-            Assert.True(response.IsSuccessful(), text);
+            Assert.True(response.IsSuccessful(), string.Join("; ", response.Messages.Select(m => m.Content)));
         }
 
-        private static void ImportListings()
+        /// <summary>
+        /// Imports one of the seller's listings and returns the product it was stored with.
+        /// </summary>
+        internal static long ImportListing(string itemID)
         {
-            ImportListingsViewModel importListings = new ImportListingsViewModel(null);
-            importListings.ListOfSellerAccountsSelected = new MyObservableCollection<string> { StandInFixture.SellerUserID };
-            UseCaseResponseType response = importListings.ImportListings();
-            AssertSuccessful(response);
+            AssertSuccessful(new ImportListingsUseCaseHandler().ImportListings(new Dictionary<string, string> { { itemID, StandInFixture.SellerUserID } },
+                null, null, null, DateTime.MinValue, DateTime.MaxValue, true, false));
+            return Convert.ToInt64(BaseViewModel.DbManager.GetListingByeBayItemID(itemID).Rows[0]["ProductID"]);
         }
 
-        [Fact(Skip = "Under Mono the import of all of a seller's listings stops at ImportListingsUseCaseHandler's Ensure.IsTrue(..., GetFirstErrorMessage), whose message is read through Application.Current.Dispatcher (PresentationFramework)")]
-        public void ImportListings_StoresTheSellersListings()
+        [Fact]
+        public void ImportListings_StoresTheListingWithItsProduct()
         {
-            ImportListings();
+            long productID = ImportListing(ActiveItemID);
 
-            Assert.Equal(1, BaseViewModel.DbManager.GetListingByeBayItemID(ActiveItemID).Rows.Count);
+            DataRow listing = BaseViewModel.DbManager.GetListingByeBayItemID(ActiveItemID).Rows[0];
+            Assert.Equal("The Stand-in Novel, hardcover", listing["Title"]);
+            Assert.Equal(StandInFixture.SellerUserID, listing["eBayUserID"]);
+            Assert.Equal("The Stand-in Novel, hardcover", BaseViewModel.DbManager.GetProductByID(productID).Rows[0]["Title"]);
         }
 
-        [Fact(Skip = "Needs the seller's listings imported first, which stops under Mono as in ImportListings_StoresTheSellersListings")]
-        public void ImportBestOffers_StoresTheOffersOnTheSellersListings()
+        [Fact]
+        public void ImportBestOffers_StoresTheOffersOnTheListing()
         {
-            ImportListings();
-            ImportBestOffersViewModel importBestOffers = new ImportBestOffersViewModel(null);
-            importBestOffers.ListOfSellerAccountsSelected = new MyObservableCollection<string> { StandInFixture.SellerUserID };
+            MySqlResponseType saved = BaseViewModel.DbManager.SaveListings(new[] { (BaseViewModel.ApiManager.GetItem(SiteCodeType.US, ActiveItemID).ApiResponse as GetItemResponseType).Item });
+            AssertSuccessful(saved);
 
-            UseCaseResponseType response = importBestOffers.ImportBestOffers();
+            AssertSuccessful(new ImportBestOffersUseCaseHandler().ImportBestOffers(null, ActiveItemID, false));
 
-            AssertSuccessful(response);
-            Assert.NotEqual(0, BaseViewModel.DbManager.GetAllBestOffersForeBayItemID(ActiveItemID).Rows.Count);
+            DataTable offers = BaseViewModel.DbManager.GetAllBestOffersForeBayItemID(ActiveItemID);
+            Assert.Equal("4001", offers.Rows.Cast<DataRow>().Single()["BestOfferID"]);
         }
 
-        [Fact(Skip = "SaveListings fails on the stand-in's item (a nullable read without a value), so there is no listing in the database to end")]
-        public void EndSelectedListings_EndsTheListingOnEbayAndStoresItsEndTime()
+        [Fact]
+        public void ShippingPolicy_IsAddedAndStoredThenRemovedFromEbayAndTheDatabase()
         {
-            ItemType listed = (BaseViewModel.ApiManager.GetItem(SiteCodeType.US, ActiveItemID).ApiResponse as GetItemResponseType).Item;
-            listed.Description = listed.Description ?? listed.Title;
-            BaseViewModel.DbManager.SaveListings(new[] { listed });
-            ShowListingsViewModel showListings = new ShowListingsViewModel(null);
-            showListings.Initialize(BaseDatabaseManagerType.GetTablePrefix(TableNamesEnum.Listing) + ".eBayItemID = @p1", new List<object> { ActiveItemID });
-            showListings.SelectedListings = new MyObservableCollection<DataRowView> { showListings.AvailableListings[0] };
+            eBayAPIManagerType api = BaseViewModel.ApiManager;
+            ShippingPolicyProfile profile = new ShippingPolicyProfile
+            {
+                profileName = "Flat rate books", profileType = ProfileType.SHIPPING, profileTypeSpecified = true, siteId = 0, siteIdSpecified = true,
+                shippingPolicyInfo = new ShippingPolicyInfo { domesticShippingType = "Flat", shippingPolicyCurrency = IsoCurrencyCode.USD }
+            };
+            MySellerProfilesManagementServiceResponseType added = api.AddSellerProfile(SiteCodeType.US, null, null, profile);
+            AssertSuccessful(added);
+            long profileID = (added.ApiResponse as AddSellerProfileResponse).shippingPolicyProfile.profileId;
+            MySellerProfilesManagementServiceResponseType got = api.GetSellerProfiles(SiteCodeType.US, new long[] { profileID });
+            MySqlResponseType saved;
+            Assert.True(BaseViewModel.DbManager.SaveShippingProfiles(out saved, SiteCodeType.US, StandInFixture.SellerUserID, (got.ApiResponse as GetSellerProfilesResponse).shippingPolicyProfile, null, null));
+            DataTable profiles = BaseViewModel.DbManager.GetAllShippingProfiles(SiteCodeType.US, StandInFixture.SellerUserID);
+            DataRow stored = profiles.Rows.Cast<DataRow>().Single(r => Convert.ToInt64(r["ProfileID"]) == profileID);
+            Assert.Equal("Flat rate books", stored["ProfileName"]);
 
-            showListings.EndSelectedListings(EndReasonCodeType.NotAvailable);
+            AssertSuccessful(api.RemoveProfile(SiteCodeType.US, profileID));
+            stored.Delete();
+            Assert.True(BaseViewModel.DbManager.SaveChanges(profiles, TableNamesEnum.eBayShippingProfiles.ToString(), null, null, ""));
 
-            ItemType item = (BaseViewModel.ApiManager.GetItem(SiteCodeType.US, ActiveItemID).ApiResponse as GetItemResponseType).Item;
-            Assert.Equal(ListingStatusCodeType.Completed, item.SellingStatus.ListingStatus);
-            DateTime endTime = (DateTime)BaseViewModel.DbManager.GetListingByeBayItemID(ActiveItemID).Rows[0]["EndTime"];
-            Assert.True(endTime <= DateTime.Now.AddMinutes(1));
+            ShippingPolicyProfile[] onEbay = (api.GetSellerProfiles(SiteCodeType.US).ApiResponse as GetSellerProfilesResponse).shippingPolicyProfile ?? new ShippingPolicyProfile[0];
+            Assert.DoesNotContain(onEbay, p => p.profileId == profileID);
+            Assert.DoesNotContain(BaseViewModel.DbManager.GetAllShippingProfiles(SiteCodeType.US, StandInFixture.SellerUserID, null, true).Rows.Cast<DataRow>(),
+                r => Convert.ToInt64(r["ProfileID"]) == profileID);
         }
     }
 }
