@@ -458,9 +458,9 @@ namespace Main.ViewModel
 
             if (DbManager.SaveChanges(dtSource, TableNamesEnum.Products.ToString()) == false)
             {
-                MergeDescription(drTgt, drSrc);
                 return false;
             }
+            MergeDescription(drTgt, drSrc);
 
             //Recalculate the inventory for the parent product
             CalculateInventoryForLatestVersionOfProduct(targetProductID);
