@@ -148,6 +148,7 @@ namespace Main.ViewModel
                 Message = new ErrorMessageType("The database " + DatabaseName + " belongs to a newer version of Wonder Lister. Please install the latest version.");
             }
             QueueProcessor.GetInstance().Start();
+            AddViewModel(new DashboardViewModel(this));
         }
 
         internal void SetDatabaseManager(BaseDatabaseManagerType dbManager)
