@@ -20,7 +20,7 @@ ITEM = {'ItemArray': 'Item', 'OrderArray': 'Order', 'TransactionArray': 'Transac
         'CategoryArray': 'Category', 'MappedCategoryArray': 'MappedCategory', 'OrderIDArray': 'OrderID',
         'MessageIDs': 'MessageID', 'OrderTransactionArray': 'OrderTransaction', 'errorMessage': 'error',
         'paymentProfileList': 'PaymentProfile', 'returnPolicyProfileList': 'ReturnPolicyProfile',
-        'shippingPolicyProfile': 'ShippingPolicyProfile',
+        'shippingPolicyProfile': 'ShippingPolicyProfile', 'CustomCategories': 'CustomCategory',
         'properties': None, 'propertyName': None}
 LOCK = threading.Lock()
 S = {}  # the marketplace state
@@ -189,7 +189,11 @@ def h_access_rules(r, me, st):
 def h_details(r, me, st):
     d = st.get('eBayDetails', {})
     names = items(r, 'DetailName')
-    return {k: v for k, v in d.items() if not names or k in names}
+    # as eBay does, every detail entry carries the version and update time of the site's details
+    sd = (d.get('SiteDetails') or [{}])[0]
+    stamp = {'DetailVersion': sd.get('DetailVersion'), 'UpdateTime': sd.get('UpdateTime')}
+    return {k: [dict(stamp, **e) for e in v] if isinstance(v, list) else dict(stamp, **v)
+            for k, v in d.items() if not names or k in names}
 
 
 def h_categories(r, me, st):
@@ -247,7 +251,7 @@ def h_charities(r, me, st):
 def h_store(r, me, st):
     if not me.get('Store'):
         raise Fail(13003, 'No store.', 'The user "%s" has no store.' % me['UserID'])
-    return {'Store': me['Store']}
+    return {'Store': dict(me['Store'], CustomCategories=A('CustomCategories', items(me['Store'], 'CustomCategories')))}
 
 
 def h_user(r, me, st):
@@ -256,7 +260,9 @@ def h_user(r, me, st):
         if not user:
             raise Fail(21, 'Invalid user.', 'The user "%s" was not found.' % r['UserID'])
         return {'User': user}
-    return {'User': me.get('User', {'UserID': me['UserID']})}
+    # as eBay does, the seller's own record says whether they keep a store
+    seller_info = {'StoreOwner': bool(me.get('Store')), 'StoreURL': (me.get('Store') or {}).get('URL')}
+    return {'User': dict({'SellerInfo': seller_info}, **me.get('User', {'UserID': me['UserID']}))}
 
 
 def h_preferences(r, me, st):
@@ -266,7 +272,7 @@ def h_preferences(r, me, st):
 def h_account(r, me, st):
     entries = [e for e in me.get('AccountEntries', []) if (not r.get('ItemID') or e.get('ItemID') == r['ItemID'])
                and in_range(e.get('Date'), r.get('BeginDate'), r.get('EndDate'))]
-    got, more, pr = page(entries, r)
+    got, more, pr = page(entries, r, me.get('_entriesPerPage'))  # a seller's own page size lets a test page with few entries
     return {'AccountEntries': {'AccountEntry': got}, 'HasMoreEntries': more, 'PaginationResult': pr,
             'AccountSummary': me.get('AccountSummary')}
 
@@ -719,7 +725,9 @@ def profiles(me):
 def s_get(r, me, st):
     ids = items(r, 'profileId')
     ps = [p for p in profiles(me) if not ids or str(p['profileId']) in ids]
-    out = {lst: [{k: v for k, v in p.items() if k != '_kind'} for p in ps if p['_kind'] == kind] for kind, lst in PROFILE_KINDS.items()}
+    # as eBay does, a profile that names no category group is in the default group of all categories
+    grp = {'categoryGroups': {'categoryGroup': [{'name': 'ALL', 'default': True}]}}
+    out = {lst: [dict(grp, **{k: v for k, v in p.items() if k != '_kind'}) for p in ps if p['_kind'] == kind] for kind, lst in PROFILE_KINDS.items()}
     return {k: A(k, v) for k, v in out.items() if v}
 
 

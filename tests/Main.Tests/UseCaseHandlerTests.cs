@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Linq;
 using Common;
 using eBayAPIManager;
@@ -12,17 +15,51 @@ using Xunit;
 namespace Main.Tests
 {
     /// <summary>
-    /// Refreshes of eBay data through the use-case handlers, and the queue processor, on the
-    /// eBay and SQL Server stand-ins.
+    /// Refreshes of eBay data through the use-case handlers, the queue processor, the dashboard
+    /// counts and the Tools/Options connection test, on the eBay and SQL Server stand-ins.
     /// </summary>
     [Collection("StandIns")]
     public class UseCaseHandlerTests
     {
         private readonly BaseDatabaseManagerType _db = BaseViewModel.DbManager;
 
+        private const string Seller2 = "standin_seller2";
+
+        public UseCaseHandlerTests()
+        {
+            // The stand-in's sellers, as after signing in to eBay with each.
+            SaveSellerAccount(StandInFixture.SellerUserID, StandInFixture.SellerToken);
+            SaveSellerAccount(Seller2, "STANDIN-TOKEN-2");
+        }
+
+        private void SaveSellerAccount(string userID, string token)
+        {
+            if (_db.GetSellerAccountByUserID(userID).Rows.Count == 0)
+            {
+                MyApiResponseType user = BaseViewModel.ApiManager.CreateInstanceWithAuthToken(token, userID).GetUser(SiteCodeType.US);
+                MySqlResponseType response;
+                Assert.True(_db.SaveSellerAccount(out response, userID, token, DateTime.UtcNow.AddYears(1), user.ApiResponse as GetUserResponseType));
+            }
+        }
+
         private static MyObservableCollection<SiteCodeType> US()
         {
             return new MyObservableCollection<SiteCodeType> { SiteCodeType.US };
+        }
+
+        private static MyObservableCollection<string> Sellers(params string[] userIDs)
+        {
+            return new MyObservableCollection<string>(userIDs);
+        }
+
+        private static void AssertSuccessful(UseCaseResponseType response)
+        {
+            Assert.True(response.IsSuccessful(), string.Join(" ", response.Messages.Select(m => m.Content)));
+        }
+
+        private string[] Column(TableNamesEnum table, string column)
+        {
+            return _db.ExecuteSelectSQL("SELECT * FROM " + table).Rows.Cast<DataRow>().Select(dr => Convert.ToString(dr[column])).ToArray();
         }
 
         [Fact]
@@ -33,6 +70,65 @@ namespace Main.Tests
             Assert.True(response.IsSuccessful());
             DataTable dt = _db.ExecuteSelectSQL("SELECT * FROM " + TableNamesEnum.eBayCategories + " WHERE SiteID = 'US'");
             Assert.Contains(dt.Rows.Cast<DataRow>(), dr => (string)dr["CategoryID"] == "377");
+        }
+
+        [Fact]
+        public void SiteDataRefreshes_SaveWhatEbayReturns()
+        {
+            AssertSuccessful(new RefreshCategoriesUseCaseHandler().RefreshCategories(US(), true));
+            AssertSuccessful(new RefreshCategorySpecificsUseCaseHandler().RefreshCategorySpecifics(US(), "377"));
+            AssertSuccessful(new RefreshCharitiesUseCaseHandler().RefreshCharities(US()));
+            AssertSuccessful(new RefreshCompatibilitiesUseCaseHandler().RefreshCompatibilities(US(), "33559"));
+            AssertSuccessful(new RefresheBayDetailsUseCaseHandler().RefresheBayDetails(US()));
+
+            Assert.Contains("Author", Column(TableNamesEnum.eBayCategorySpecificsNames, "Name"));
+            Assert.Contains("Stand-in Literacy Fund", Column(TableNamesEnum.eBayCharities, "Name"));
+            Assert.Contains("Focus", Column(TableNamesEnum.eBayCompatibilitySearchValues, "PropertyValue2"));
+            Assert.Contains("USPSPriority", Column(TableNamesEnum.eBayShippingService, "ShippingService"));
+            Assert.Contains(eBayDetailsDetailTypeEnum.CountryDetails.ToString(), Column(TableNamesEnum.eBayDetails, "DetailType"));
+        }
+
+        [Fact]
+        public void SellerAccountRefreshes_SaveWhatEbayReturns()
+        {
+            MyObservableCollection<string> seller = Sellers(StandInFixture.SellerUserID);
+            AssertSuccessful(new RefreshStoreUseCaseHandler().RefreshStore(seller));
+            AssertSuccessful(new RefreshUserPreferencesUseCaseHandler().ExecuteRefreshUserPreferences(seller, true));
+            AssertSuccessful(new GetSellerProfilesUseCaseHandler().GetSellerProfiles(seller, SiteCodeType.US, null));
+            AssertSuccessful(new RefreshAccountUseCaseHandler().RefreshAccount(seller, new DateTime(2024, 5, 1), DateTime.Now, null));
+
+            Assert.Contains("Music", Column(TableNamesEnum.StoreCategories, "Name"));
+            Assert.True(Convert.ToBoolean(_db.GetSellerAccountByUserID(StandInFixture.SellerUserID).Rows[0]["SellerProfileOptedIn"]));
+            Assert.Contains("PayPal only", Column(TableNamesEnum.eBayPaymentProfiles, "ProfileName"));
+            Assert.Contains("R1", Column(TableNamesEnum.AccountEntries, "RefNumber"));
+        }
+
+        [Fact]
+        public void RefreshAccount_ReadsEveryPageEbayReportsMoreEntriesFor()
+        {
+            // The second stand-in seller's statement comes two entries a page: three entries, two pages.
+            AssertSuccessful(new RefreshAccountUseCaseHandler().RefreshAccount(Sellers(Seller2), new DateTime(2024, 6, 1), DateTime.Now, null));
+
+            Assert.Equal(3, Column(TableNamesEnum.AccountEntries, "RefNumber").Count(r => r == "R21" || r == "R22" || r == "R23"));
+        }
+
+        [Fact]
+        public void RefreshFeedbackReceived_StoresTheFeedbackOnTheSale()
+        {
+            DbParameter[] parameters = _db.GetDbParameters(3);
+            parameters[0].Value = "120000000001-4001";
+            parameters[1].Value = "120000000001";
+            parameters[2].Value = "4001";
+            if (_db.ExecuteSelectSQL("SELECT * FROM " + TableNamesEnum.Transactions + " WHERE OrderLineItemID = '120000000001-4001'").Rows.Count == 0)
+            {
+                _db.ExecuteSQL("INSERT INTO " + TableNamesEnum.Transactions + " (OrderLineItemID, ItemID, TransactionID) VALUES (@p1, @p2, @p3)", parameters);
+            }
+
+            AssertSuccessful(new RefreshFeedbackReceivedUseCaseHandler().RefreshFeedbackReceived(new List<string> { Seller2 }));
+
+            DataRow dr = _db.ExecuteSelectSQL("SELECT * FROM " + TableNamesEnum.Transactions + " WHERE OrderLineItemID = '120000000001-4001'").Rows[0];
+            Assert.Equal("Quick and easy", dr["FeedbackReceived_CommentText"]);
+            Assert.Equal((int)FeedbackReceivedTypeEnum.Positive, Convert.ToInt32(dr["FeedbackReceived"]));
         }
 
         [Fact]
@@ -69,6 +165,36 @@ namespace Main.Tests
             {
                 BaseViewModel.ApiManager = apiManager;
             }
+        }
+
+        [Fact]
+        public void TestConnectionToEbay_ReportsSuccess()
+        {
+            ToolsOptionsViewModel toolsOptions = new ToolsOptionsViewModel(null);
+            toolsOptions.TestConnectionToeBayCommand.Execute(null);
+
+            Assert.Equal(MessageTypeEnum.Information, toolsOptions.Message.MessageType);
+            Assert.Contains("successful", toolsOptions.Message.Content);
+        }
+
+        [Fact]
+        public void Dashboard_CountsAProductOnceItIsAdded()
+        {
+            ProductsDashboardWidgetViewModel products = new ProductsDashboardWidgetViewModel(null);
+            Func<long> allProducts = () =>
+            {
+                _db.RefreshCountsForSite(SiteCodeType.US);
+                products.Initialize(SiteCodeType.US, _db.GetDashboardCounts(SiteCodeType.US));
+                return products.AvailableDashboardItems.Single(i => i.ObjTitle == "All products").ObjCount;
+            };
+            long before = allProducts();
+
+            ProductDOType productDO = new ProductDOType(false);
+            productDO.Title = "Dashboard lamp";
+            productDO.MeasurementSystem = eBayAPIManager.ebaySvc.MeasurementSystemCodeType.English.ToString();
+            Assert.Null(_db.SaveProductChangesDoneInWL(productDO));
+
+            Assert.Equal(before + 1, allProducts());
         }
     }
 }

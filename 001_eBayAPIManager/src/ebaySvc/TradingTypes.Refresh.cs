@@ -72,8 +72,8 @@ namespace eBayAPIManager.ebaySvc {
         [System.Xml.Serialization.XmlElementAttribute()] public string Name { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string Mission { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string Description { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute()] public string[] CharityDomain { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute()] public string CharityRegion { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public int[] CharityDomain { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public int CharityRegion { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string ExternalID { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string LogoURL { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string LogoURLSelling { get; set; }

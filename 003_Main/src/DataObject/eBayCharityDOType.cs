@@ -11,10 +11,10 @@ namespace Main.DataObject
     {
         public SiteCodeType SiteID { get; set; }
         public string CharityID { get; set; }
-        public string CharityDomain1 { get; set; }
-        public string CharityDomain2 { get; set; }
-        public string CharityDomain3 { get; set; }
-        public string CharityRegion { get; set; }
+        public int CharityDomain1 { get; set; }
+        public int CharityDomain2 { get; set; }
+        public int CharityDomain3 { get; set; }
+        public int CharityRegion { get; set; }
         public string Description { get; set; }
         public string ExternalID { get; set; }
         public string LogoURL { get; set; }
