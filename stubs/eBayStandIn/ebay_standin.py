@@ -18,7 +18,7 @@ NS_SP = 'http://www.ebay.com/marketplace/selling/v1/services'
 ITEM = {'ItemArray': 'Item', 'OrderArray': 'Order', 'TransactionArray': 'Transaction', 'BidArray': 'Bid',
         'BestOfferArray': 'BestOffer', 'FeedbackDetailArray': 'FeedbackDetail', 'DisputeArray': 'Dispute',
         'CategoryArray': 'Category', 'MappedCategoryArray': 'MappedCategory', 'OrderIDArray': 'OrderID',
-        'MessageIDs': 'MessageID', 'OrderTransactionArray': 'OrderTransaction', 'errorMessage': 'error',
+        'MessageIDs': 'MessageID', 'Messages': 'Message', 'OrderTransactionArray': 'OrderTransaction', 'errorMessage': 'error',
         'paymentProfileList': 'PaymentProfile', 'returnPolicyProfileList': 'ReturnPolicyProfile',
         'shippingPolicyProfile': 'ShippingPolicyProfile', 'CustomCategories': 'CustomCategory',
         'properties': None, 'propertyName': None}
@@ -399,7 +399,7 @@ def h_messages(r, me, st):
     ms = [m for m in me.get('Messages', []) if (m.get('MessageID') in ids if ids else
                                                 in_range(m.get('ReceiveDate'), r.get('StartTime'), r.get('EndTime')))]
     got, more, pr = page(ms, r)
-    return {'Messages': got, 'Summary': {'TotalMessageCount': len(ms),
+    return {'Messages': A('Messages', got), 'Summary': {'TotalMessageCount': len(ms),
                                          'NewMessageCount': sum(1 for m in ms if str(m.get('Read')).lower() != 'true')}}
 
 
@@ -516,7 +516,7 @@ def h_leave_feedback(r, me, st):
     if t.get('FeedbackLeft'):
         raise Fail(55, 'Feedback already left.', 'Feedback was already left for this transaction.')
     fid = new_id('feedback', 9000)
-    t['FeedbackLeft'] = {'CommentType': r.get('CommentType'), 'CommentingUser': me['UserID'], 'CommentTime': iso()}
+    t['FeedbackLeft'] = {'CommentText': r.get('CommentText'), 'CommentType': r.get('CommentType'), 'TargetUser': r.get('TargetUser')}
     me.setdefault('Feedback', []).append({'_type': 'FeedbackLeft', 'FeedbackID': fid, 'CommentingUser': me['UserID'],
                                           'CommentText': r.get('CommentText'), 'CommentType': r.get('CommentType'),
                                           'CommentTime': iso(), 'ItemID': r.get('ItemID'), 'Role': 'Buyer',

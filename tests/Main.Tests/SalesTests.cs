@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data;
+using System.Data.Common;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using Common;
+using Common.DataObject;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
 using Main.DatabaseManager;
@@ -11,10 +17,16 @@ using Xunit;
 
 namespace Main.Tests
 {
+    /// <summary>
+    /// Issue 12 jobs on the stand-ins: orders imported, paid, shipped, tracked, feedback left,
+    /// invoiced, combined and disputed; messages imported; pick tickets and the sales report.
+    /// </summary>
     [Collection("StandIns")]
     public class SalesTests
     {
+        private const SiteCodeType US = SiteCodeType.US;
         private readonly BaseDatabaseManagerType _db = BaseViewModel.DbManager;
+        private readonly eBayAPIManagerType _api = BaseViewModel.ApiManager;
 
         public SalesTests(StandInFixture fixture)
         {
@@ -27,17 +39,34 @@ namespace Main.Tests
             }
         }
 
-        private static void ImportOrders()
+        private static string Errors(MyAbstractResponseType response)
+        {
+            return string.Join("; ", response.Messages.Select(m => m.Content));
+        }
+
+        private static void ImportOrders(int month = 6, int lastMonth = 6)
         {
             UseCaseResponseType response = new ImportOrdersUseCaseHandler().ImportOrders(
-                new MyObservableCollection<string> { StandInFixture.SellerUserID }, true, new DateTime(2024, 4, 1), new DateTime(2024, 5, 31), false);
-            Assert.True(response.IsSuccessful(), string.Join("; ", response.Messages.Select(m => m.Content)));
+                new MyObservableCollection<string> { StandInFixture.SellerUserID }, true, new DateTime(2024, month, 1), new DateTime(2024, lastMonth + 1, 1), false);
+            Assert.True(response.IsSuccessful(), Errors(response));
+        }
+
+        private DataRow Order(string orderID)
+        {
+            return _db.GetOrderByID(orderID).Rows[0];
+        }
+
+        // As the order screen does after each change the eBay call reports.
+        private static void RefreshOrder(string orderID)
+        {
+            UseCaseResponseType response = BLManager.RefreshOrder(orderID);
+            Assert.True(response.IsSuccessful(), Errors(response));
         }
 
         [Fact]
         public void ImportOrders_StoresTheStandInsOrderAndItsTransaction()
         {
-            ImportOrders();
+            ImportOrders(4, 5);
 
             DataTable order = _db.GetOrderByID("110000000001-3001");
             Assert.Equal(1, order.Rows.Count);
@@ -47,9 +76,129 @@ namespace Main.Tests
         }
 
         [Fact]
-        public void SalesReport_TotalsTheSalesOfTheDateRange()
+        public void AnOrder_IsMarkedPaid_ThenShippedWithATrackingNumber_ThenGetsFeedback()
+        {
+            const string id = "110000000001-3101";
+            ImportOrders();
+
+            // The paid screen's start needs WPF's dispatcher: its eBay call, as it makes it.
+            MyApiResponseType paid = _api.MarkOrderAsPaid(US, Order(id), 24.99m, BuyerPaymentMethodCodeType.CustomCode);
+            Assert.True(paid.IsSuccessful(), Errors(paid));
+            RefreshOrder(id);
+            Assert.NotEqual(DBNull.Value, Order(id)["PaidTime"]);
+
+            MarkOrderAsShippedViewModel shipped = new MarkOrderAsShippedViewModel(null);
+            shipped.Initialize(Order(id));
+            shipped.MarkAsShippedCommand.Execute(null);
+            ShipmentTrackingViewModel tracking = new ShipmentTrackingViewModel(null);
+            tracking.Initialize(Order(id), _db.GetAllTransactionsForOrder(id).DefaultView);
+            tracking.ShipmentTrackingDOs[0].ListOfTrackingData.Add(new TrackingData { ShippingCarrier = "USPS", TrackingNumber = "9400100000000000000001" });
+            tracking.SaveTrackingInfoCommand.Execute(null);
+            RefreshOrder(id);
+            Assert.NotEqual(DBNull.Value, Order(id)["ShippedTime"]);
+            Assert.Equal("ShipmentTrackingNumber=9400100000000000000001;|;ShippingCarrierUsed=USPS", _db.GetTransactionByOrderLineItemID(id).Rows[0]["ShipmentTrackingDetails"]);
+
+            LeaveFeedbackViewModel feedback = new LeaveFeedbackViewModel(null);
+            feedback.Initialize(Order(id));
+            feedback.CommentText = "Prompt payment, thank you";
+            feedback.LeaveFeedbackCommand.Execute(null);
+            TransactionType sold = (_api.GetItemTransactions(US, "110000000001", DateTime.Now).ApiResponse as GetItemTransactionsResponseType)
+                .TransactionArray.Single(t => t.OrderLineItemID == id);
+            Assert.Equal("Prompt payment, thank you", sold.FeedbackLeft.CommentText);
+            Assert.Equal("Prompt payment, thank you", _db.GetTransactionByOrderLineItemID(id).Rows[0]["FeedbackLeft_CommentText"]);
+        }
+
+        [Fact]
+        public void SendInvoice_MarksTheOrdersLinesInvoiced()
+        {
+            const string id = "110000000001-3102";
+            ImportOrders();
+
+            // The invoice screen's start needs WPF's dispatcher: its eBay call, as it makes it.
+            ShippingServiceOptionsType priority = new ShippingServiceOptionsType { ShippingService = "USPSPriority", ShippingServiceCost = new AmountType { Value = 5, currencyID = CurrencyCodeType.USD } };
+            MyApiResponseType sent = _api.SendInvoice(US, id, new[] { BuyerPaymentMethodCodeType.CustomCode }, "seller@example.test", new[] { priority }, null);
+            Assert.True(sent.IsSuccessful(), Errors(sent));
+
+            RefreshOrder(id);
+            Assert.NotEqual(DBNull.Value, _db.GetTransactionByOrderLineItemID(id).Rows[0]["InvoiceSentTime"]);
+        }
+
+        [Fact]
+        public void CombiningABuyersTwoUnpaidPurchases_MakesOneOrderOfBoth()
         {
             ImportOrders();
+
+            // The combine screen's start needs DataSetExtensions (Mono lacks them): its queries and
+            // calls, as CombineSelectedTransactions makes them.
+            string t = BaseDatabaseManagerType.GetTablePrefix(TableNamesEnum.Transactions);
+            DbParameter[] parameters = _db.GetDbParameters(3);
+            parameters[0].Value = US.ToString();
+            parameters[1].Value = StandInFixture.SellerUserID;
+            parameters[2].Value = "standin_buyer2";
+            DataView purchases = _db.ExecuteSelectSQL(_db.GetAllUnpaidUnshippedOrdersForBuyerWhereClause(US, StandInFixture.SellerUserID, "standin_buyer2")
+                + " AND " + t + ".OrderID = " + t + ".OrderLineItemID", parameters).DefaultView;
+            Assert.Equal(2, purchases.Count);
+
+            MyApiResponseType added = _api.AddOrder(US, new Collection<DataRowView>(purchases.Cast<DataRowView>().ToList()), new[] { BuyerPaymentMethodCodeType.CustomCode }, null, null);
+            Assert.True(added.IsSuccessful(), Errors(added));
+            string orderID = (added.ApiResponse as AddOrderResponseType).OrderID;
+            foreach (DataRowView purchase in purchases)
+            {
+                _db.DeleteOrder(purchase["OrderID"] as string);
+            }
+            MySqlResponseType saved;
+            _db.SaveOrders(out saved, (_api.GetOrders(US, new[] { orderID }).ApiResponse as GetOrdersResponseType).OrderArray, US, StandInFixture.SellerUserID);
+
+            Assert.Equal(new[] { "110000000001-3104", "110000000001-3105" },
+                _db.GetAllTransactionsForOrder(orderID).Rows.Cast<DataRow>().Select(r => (string)r["OrderLineItemID"]).OrderBy(s => s));
+            Assert.Empty(_db.GetOrderByID("110000000001-3104").Rows);
+        }
+
+        [Fact]
+        public void AddDispute_OpensTheDisputeAndStoresItsID()
+        {
+            const string id = "110000000001-3103";
+            ImportOrders();
+
+            AddDisputeViewModel dispute = new AddDisputeViewModel(null, id);
+            dispute.AddDisputeCommand.Execute(null);
+
+            Assert.Equal("Dispute successfully added", dispute.Message.Content);
+            string disputeID = _db.GetTransactionByOrderLineItemID(id).Rows[0]["DisputeID"] as string;
+            GetUserDisputesResponseType disputes = _api.GetUserDisputes(US, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1), false, 1).ApiResponse as GetUserDisputesResponseType;
+            Assert.Contains(disputes.DisputeArray, d => d.DisputeID == disputeID && d.OrderLineItemID == id);
+        }
+
+        [Fact]
+        public void GetMyMessages_StoresTheSellersMessagesWithTheirText()
+        {
+            UseCaseResponseType response = BLManager.GetMyMessages(new MyObservableCollection<string> { StandInFixture.SellerUserID });
+
+            Assert.True(response.IsSuccessful(), Errors(response));
+            DataRow message = _db.GetAllMessages().Rows.Cast<DataRow>().Single(m => (string)m["MessageID"] == "6001");
+            Assert.Equal("Is it signed?", message["MessageText"]);
+        }
+
+        [Fact]
+        public void PickTicket_ListsTwoOrdersAndIsWrittenAsPdf()
+        {
+            ImportOrders();
+
+            DataTable pickList = _db.GetPickListReport(new List<string> { "110000000001-3101", "110000000001-3102" });
+            Assert.Equal(new[] { 1, 2 }, pickList.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["QuantityPurchased"])).OrderBy(q => q));
+            Assert.All(pickList.Rows.Cast<DataRow>(), r => Assert.Equal("The Stand-in Novel, hardcover", r["Title"]));
+
+            // The pick ticket's grid needs DataSetExtensions (Mono lacks them): its PDF writer on the report.
+            string pdf = Path.Combine(Path.GetTempPath(), "PickTicket_" + Guid.NewGuid().ToString("N") + ".pdf");
+            typeof(PickTicketReportViewModel).GetMethod("CreatePdf", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { pickList, pdf, "Pick Ticket" });
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+            File.Delete(pdf);
+        }
+
+        [Fact]
+        public void SalesReport_TotalsTheSalesOfTheDateRange()
+        {
+            ImportOrders(4, 5);
 
             MyObservableCollection<Main.DataObject.SaleReportItemDO> report = BLManager.GetSalesReport(new DateTime(2024, 4, 1), new DateTime(2024, 5, 31));
             Main.DataObject.SaleReportItemDO totals = report[report.Count - 1];
