@@ -177,11 +177,10 @@ namespace Main.DatabaseManager
                 dr["HideFromSearch"] = ebListing.HideFromSearch;
                 dr["ReasonHideFromSearch"] = ebListing.ReasonHideFromSearch;
 
-                // Only a new row is added to the table (with IsArchived, which may not be null); an
-                // existing row is already part of it, keeps its archive flag and is saved as modified.
+                // Only a new row is added to the table; an existing row is already part of it and
+                // is saved as modified.
                 if (isNewRow)
                 {
-                    dr["IsArchived"] = ebListing.IsArchived;
                     dtNoTrans.Rows.Add(dr);
                 }
 

@@ -48,16 +48,6 @@ namespace Main.DatabaseManager
                 DataTable dtOrder = GetOrderByID(order.OrderID);
                 bool isNew = dtOrder.Rows.Count == 0;
                 DataRow dr = isNew ? dtOrder.NewRow() : dtOrder.Rows[0];
-                if (isNew)
-                {
-                    // NOT NULL columns: a NULL sent for them fails the insert, so they start at 0.
-                    foreach (string column in new[] { "ActualHandlingCost", "ActualShippingCost", "AmountSaved", "ML_TotalShippingCost", "RefundAmount", "ShippingServiceCost",
-                        "SalesTaxPercent", "SalesTaxAmount", "PaymentTotals_Amount", "PaymentTotals_FeeOrCreditAmount", "RefundTotals_Amount", "RefundTotals_FeeOrCreditAmount" })
-                    {
-                        dr[column] = 0;
-                    }
-                    dr["ShippingIncludedInTax"] = false;
-                }
 
                 dr["OrderID"] = order.OrderID;
                 dr["SellerUserID"] = order.SellerUserID;
@@ -111,9 +101,6 @@ namespace Main.DatabaseManager
                 dr["IsMultiLegShipping"] = order.MultiLegShippingDetails != null;
                 if (isNew)
                 {
-                    dr["IsPureBTImported"] = false;
-                    dr["IsArchived"] = false;
-                    dr["IsReimbursed"] = false;
                     dtOrder.Rows.Add(dr);
                 }
 

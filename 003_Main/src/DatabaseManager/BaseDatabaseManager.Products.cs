@@ -202,12 +202,6 @@ namespace Main.DatabaseManager
 
             if (isNew)
             {
-                // NOT NULL counters that the inventory update fills later; a NULL sent for them fails the insert.
-                foreach (string column in new[] { "TotalQtyInwards", "TotalQtySold", "TotalQtySoldAndShipped", "TotalQtyShippedReturned", "TotalQtyInStock",
-                    "TotalQtyScheduled", "TotalQtyActive", "TotalQtyToShip", "TotalQtyAvailableToList", "NumListings" })
-                {
-                    dr[column] = 0;
-                }
                 dtProduct.Rows.Add(dr);
             }
             if (!SaveChanges(dtProduct, TableNamesEnum.Products.ToString(), dbConnection, dbTransaction, "ProductID"))
@@ -330,7 +324,6 @@ namespace Main.DatabaseManager
                 dr["UploadedPath"] = (object)pictureDO.UploadedPath ?? DBNull.Value;
                 dr["Title"] = (object)pictureDO.PictureTitle ?? DBNull.Value;
                 dr["CreationDate"] = DateTime.UtcNow;
-                dr["ReUploadNeeded"] = false;
                 dt.Rows.Add(dr);
                 if (SaveChanges(dt, TableNamesEnum.Pictures.ToString(), dbConnection, dbTransaction, "PictureID"))
                 {

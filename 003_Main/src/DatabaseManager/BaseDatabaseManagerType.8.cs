@@ -55,12 +55,6 @@ namespace Main.DatabaseManager
             {
                 dataRow = dtSellerAccount.NewRow();
                 isNew = true;
-                // The insert names every column, so the flags not set below take the table's
-                // default (false) here instead of NULL, which their NOT NULL columns refuse.
-                foreach (DataColumn column in dtSellerAccount.Columns)
-                {
-                    if (column.DataType == typeof(bool)) dataRow[column] = false;
-                }
             }
 
 

@@ -603,7 +603,6 @@ namespace Main.ViewModel
 					pictureRow["DateUploaded"] = DBNull.Value;
 					pictureRow["CreationDate"] = DateTime.UtcNow;
                     pictureRow["Title"] = new FileInfo(filename).Name;
-                    pictureRow["ReUploadNeeded"] = false;
 
 					dtPictures.Rows.Add(pictureRow);
                     
