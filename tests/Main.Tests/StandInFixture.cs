@@ -20,7 +20,7 @@ namespace Main.Tests
     /// </summary>
     public class StandInFixture : IDisposable
     {
-        public const string DatabaseName = "WonderLister";
+        public const string DatabaseName = "SellerToolTests";
         public const string SellerUserID = "standin_seller";
         public const string SellerToken = "STANDIN-TOKEN-1";
 

@@ -145,7 +145,7 @@ namespace Main.ViewModel
             Version version = Assembly.GetExecutingAssembly().GetName().Version;
             if (BLManager.UpgradeDatabaseIfRequired(this, version.Major, version.Minor, version.Build))
             {
-                Message = new ErrorMessageType("The database " + DatabaseName + " belongs to a newer version of Wonder Lister. Please install the latest version.");
+                Message = new ErrorMessageType("The database " + DatabaseName + " belongs to a newer version of the program. Please install the latest version.");
             }
             QueueProcessor.GetInstance().Start();
             AddViewModel(new DashboardViewModel(this));

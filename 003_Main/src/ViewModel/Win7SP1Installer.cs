@@ -53,7 +53,7 @@ namespace Main.ViewModel
 
             if (e.Error != null)
             {
-                MainWindowViewModel.Instance.Message = new ErrorMessageType(e.Error.Message + ", Wonder Lister will now close.");
+                MainWindowViewModel.Instance.Message = new ErrorMessageType(e.Error.Message + ", the program will now close.");
                 MainWindowViewModel.Instance.Shutdown();
             }
             else
@@ -71,7 +71,7 @@ namespace Main.ViewModel
 
         private void InstallWin7SP1()
         {
-            Owner.Message = new ErrorMessageType("Installing Microsoft Windows 7 Service Pack 1. Please be patient as this may take as much as an hour or more. Once the Service Pack is installed, your computer will reboot. To continue configuring Wonder Lister, double-click the desktop icon.");
+            Owner.Message = new ErrorMessageType("Installing Microsoft Windows 7 Service Pack 1. Please be patient as this may take as much as an hour or more. Once the Service Pack is installed, your computer will reboot. To continue configuring the program, double-click the desktop icon.");
             LogManagerType.LogDebug(LogManager, Owner.Message.Content);
 
             ProcessStartInfo psi = new ProcessStartInfo();
@@ -86,7 +86,7 @@ namespace Main.ViewModel
             }
             LogManagerType.LogDebug(LogManager, "Windows 7 Service pack 1 install completed. ExitCode: " + exitCode);
 
-            MessageBox.Show("Microsoft Windows 7 Service Pack 1 install has completed. Your computer needs to restart. After your computer has restarted, Double click the desktop icon of Wonder Lister to continue setting up Wonder Lister. Click 'OK' now to restart your computer.", "Restart Computer", MessageBoxButton.OK);
+            MessageBox.Show("Microsoft Windows 7 Service Pack 1 install has completed. Your computer needs to restart. After your computer has restarted, Double click the desktop icon of the program to continue setting it up. Click 'OK' now to restart your computer.", "Restart Computer", MessageBoxButton.OK);
 
             LogManagerType.LogDebug(LogManager, "Restarting computer");
             Process.Start("shutdown", "/r /t 0");
