@@ -269,6 +269,27 @@ namespace Main.Tests
         }
 
         [Fact]
+        public void Preferences_AreAppliedWhenSaved()
+        {
+            ManagePreferencesViewModel preferences = new ManagePreferencesViewModel(null);
+            try
+            {
+                preferences.IsDebugModeEnabled = true;
+                preferences.EnableViewInstructions = false;
+                preferences.SaveCommand.Execute(null);
+
+                Assert.True(MainWindowViewModel.Instance.IsDebugModeEnabled);
+                Assert.False(new HelpViewModel(null).AreViewInstructionsVisible);
+            }
+            finally
+            {
+                preferences.IsDebugModeEnabled = false;
+                preferences.EnableViewInstructions = true;
+                preferences.SaveCommand.Execute(null);
+            }
+        }
+
+        [Fact]
         public void Backup_ThenRestore_BringsBackTheSavedData()
         {
             string backupFile = Path.Combine(_fixture.TempDir, "wl.bak");

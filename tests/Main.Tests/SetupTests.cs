@@ -75,6 +75,32 @@ namespace Main.Tests
         }
 
         [Fact]
+        public void RunTimeEnvironmentQAInTheConfigFile_TakesTheeBayServicesFromTheEndPointFile()
+        {
+            XDocument config = XDocument.Load(Path.Combine(_fixture.RepoRoot, "003_Main", "App.config"));
+            config.Descendants("add").Single(e => (string)e.Attribute("key") == "RunTimeEnvironment").SetAttributeValue("value", "QA");
+            string configFile = Path.Combine(_fixture.TempDir, "Main.exe.qa.config");
+            config.Save(configFile);
+
+            AppDomain domain = AppDomain.CreateDomain("RunTimeEnvironment", null,
+                new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = configFile });
+            try
+            {
+                domain.DoCallBack(CreateApiManager);
+                Assert.Equal(_fixture.eBayEndPoint, domain.GetData("trading"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        static void CreateApiManager()
+        {
+            AppDomain.CurrentDomain.SetData("trading", MainWindowViewModel.CreateApiManager().eBayTradingApiEndPoint);
+        }
+
+        [Fact]
         public void ConnectionParametersValidated_NewDatabaseCreatedWithTablesAndDefaultRows()
         {
             string setupFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), MainNonUIConstantsType.RELATIVE_SETUP_PATH_AND_FILE_NAME);
@@ -113,7 +139,7 @@ namespace Main.Tests
         }
 
         [Fact]
-        public void eBayAccountAuthorisedAndSaved_RefusedWhenFetchTokenFails()
+        public void eBayAccountAuthorisedAndSaved_AndUsedAfterARestart_RefusedWhenFetchTokenFails()
         {
             eBayAPIManagerType apiManager = BaseViewModel.ApiManager;
             try
@@ -133,9 +159,39 @@ namespace Main.Tests
                 Assert.Contains(StandInFixture.SellerUserID, vm.ListOfeBayAccounts);
                 DataTable account = BaseViewModel.DbManager.GetSellerAccountByUserID(StandInFixture.SellerUserID);
                 Assert.Equal(StandInFixture.SellerToken, account.Rows[0]["eBayAuthToken"]);
+
+                // Started again: the eBay services, created without a token, get a stored account's.
+                BaseViewModel.ApiManager = MainWindowViewModel.CreateApiManager();
+                MainWindowViewModel.Instance.UseStoredSellerAccount();
+                ToolsOptionsViewModel toolsOptions = new ToolsOptionsViewModel(null);
+                toolsOptions.TestConnectionToeBayCommand.Execute(null);
+                Assert.Equal(MessageTypeEnum.Information, toolsOptions.Message.MessageType);
             }
             finally
             {
+                BaseViewModel.ApiManager = apiManager;
+            }
+        }
+
+        [Fact]
+        public void SellerSubscribedToSellerAssistant_IsSaved_AndTheImportIsOffered()
+        {
+            eBayAPIManagerType apiManager = BaseViewModel.ApiManager;
+            ManageeBayAccountsViewModel vm = new ManageeBayAccountsViewModel(null);
+            try
+            {
+                vm.ConfigureAdditionaleBayAccountCommand.Execute(null);
+                // Signed in on the stand-in's sign-in page as its seller with that subscription.
+                new WebClient().DownloadString(vm.eBaySignInURL + "&user=standin_assistant");
+                vm.FetchTokenCommand.Execute(null);
+
+                Assert.Contains("standin_assistant", vm.ListOfeBayAccounts);
+                Assert.Equal("SellerAssistant", BaseViewModel.DbManager.GetSellerAccountByUserID("standin_assistant").Rows[0]["UserSubscription"]);
+                Assert.True(BaseViewModel.DbManager.IsAnyeBayUserIDSubscribedToJalrerix());
+            }
+            finally
+            {
+                vm.RemoveAccountCommand.Execute(null);
                 BaseViewModel.ApiManager = apiManager;
             }
         }

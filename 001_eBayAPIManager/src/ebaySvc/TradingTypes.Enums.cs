@@ -260,6 +260,8 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public enum EBaySubscriptionTypeCodeType {
+        SellerAssistant,
+        SellerAssistantPro,
         CustomCode,
     }
 

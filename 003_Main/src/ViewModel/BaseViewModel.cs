@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Data;
 using System.Linq.Expressions;
 using Common;
@@ -24,7 +25,18 @@ namespace Main.ViewModel
         public static eBayAPIManagerType ApiManager { get; set; }
         public static LogManagerType LogManager { get; internal set; }
         public static LogManagerType SetupLogManager { get; set; }
-        public static RunTimeEnvironmentEnum RunTimeEnvironment { get; internal set; } = RunTimeEnvironmentEnum.Production;
+        /// <summary>
+        /// The configuration file's appSettings RunTimeEnvironment (QA, Sandbox or Production);
+        /// Production when the key is absent.
+        /// </summary>
+        public static RunTimeEnvironmentEnum RunTimeEnvironment { get; internal set; } =
+            (RunTimeEnvironmentEnum)Enum.Parse(typeof(RunTimeEnvironmentEnum), ConfigurationManager.AppSettings["RunTimeEnvironment"] ?? RunTimeEnvironmentEnum.Production.ToString());
+
+        /// <summary>
+        /// Whether a screen opens with its instructions visible: the stored preference, which
+        /// MainWindowViewModel.ApplyPreferences sets.
+        /// </summary>
+        public static bool AreViewInstructionsVisibleByDefault { get; internal set; } = true;
 
         /// <summary>
         /// Identifies this run of the program among the computers sharing the database.
@@ -62,7 +74,7 @@ namespace Main.ViewModel
         private AbstractMessageType _message;
         private string _header;
         private string _viewTitle;
-        private bool _areViewInstructionsVisible = true;
+        private bool _areViewInstructionsVisible = AreViewInstructionsVisibleByDefault;
         private bool _isDisplayCloseButtonVisible = true;
         private RelayCommand _closeCommand;
 

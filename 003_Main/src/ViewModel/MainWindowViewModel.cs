@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Windows;
@@ -76,7 +77,7 @@ namespace Main.ViewModel
 
         /// <summary>
         /// Set by the last setup step; the date is stored so that later starts know the system is
-        /// configured.
+        /// configured, and the program goes on as a start does once the database is connected.
         /// </summary>
         public bool SetupCompletedSuccessfully
         {
@@ -88,6 +89,7 @@ namespace Main.ViewModel
                 {
                     DbManager.SaveSettings(SettingNameEnum.SystemSuccessfullyConfiguredOn.ToString(), DateTime.UtcNow.ToString());
                     InSetupMode = false;
+                    StartWithDatabase();
                 }
             }
         }
@@ -147,8 +149,69 @@ namespace Main.ViewModel
             {
                 Message = new ErrorMessageType("The database " + DatabaseName + " belongs to a newer version of the program. Please install the latest version.");
             }
+            StartWithDatabase();
+        }
+
+        /// <summary>
+        /// What a start does once the database is connected: the stored preferences, a stored
+        /// seller account's token for the shared eBay API manager (as adding an account gives it),
+        /// the queue processor and the dashboard.
+        /// </summary>
+        private void StartWithDatabase()
+        {
+            ApplyPreferences();
+            UseStoredSellerAccount();
             QueueProcessor.GetInstance().Start();
             AddViewModel(new DashboardViewModel(this));
+        }
+
+        /// <summary>
+        /// Gives the shared eBay API manager the token of the default stored seller account, if any.
+        /// </summary>
+        internal void UseStoredSellerAccount()
+        {
+            DataTable sellerAccount = DbManager.GetDefaultSellerAccount();
+            if (sellerAccount.Rows.Count > 0)
+            {
+                ApiManager = ApiManager.CreateInstanceWithAuthToken(sellerAccount.Rows[0]["eBayAuthToken"] as string, sellerAccount.Rows[0]["UserID"] as string);
+            }
+        }
+
+        /// <summary>
+        /// Applies the preferences ManagePreferencesViewModel stores: debug mode (and with it the
+        /// log categories), the error-report option and whether screens show their instructions.
+        /// </summary>
+        internal void ApplyPreferences()
+        {
+            string isDebugModeEnabledPref = DbManager.GetSettingValue(SettingNameEnum.IsDebugModeEnabled);
+            if (!string.IsNullOrWhiteSpace(isDebugModeEnabledPref))
+            {
+                IsDebugModeEnabled = Boolean.Parse(isDebugModeEnabledPref);
+                if (IsDebugModeEnabled == true)
+                {
+                    LogManager.EnableAll();
+                }
+                else
+                {
+                    // With debug mode off, all logging is switched off and then only ERROR and
+                    // APPLICATION categories are re-enabled.
+                    LogManager.DisableAll();
+                    LogManager.Enable(LogCategory.ERROR);
+                    LogManager.Enable(LogCategory.APPLICATION);
+                }
+            }
+
+            string sendErrorReportToCSOptionPref = DbManager.GetSettingValue(SettingNameEnum.SendErrorReportsToCSOption);
+            if (!string.IsNullOrWhiteSpace(sendErrorReportToCSOptionPref))
+            {
+                SendErrorReportsTOCSOption = (SendErrorReportsToCSEnum)Enum.Parse(typeof(SendErrorReportsToCSEnum), sendErrorReportToCSOptionPref);
+            }
+
+            string viewInstructionsPref = DbManager.GetSettingValue(SettingNameEnum.AreViewInstructionsVisible);
+            if (!string.IsNullOrWhiteSpace(viewInstructionsPref))
+            {
+                AreViewInstructionsVisibleByDefault = Boolean.Parse(viewInstructionsPref);
+            }
         }
 
         internal void SetDatabaseManager(BaseDatabaseManagerType dbManager)

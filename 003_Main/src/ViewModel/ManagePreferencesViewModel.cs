@@ -202,8 +202,8 @@ namespace Main.ViewModel
 
         #region Action Methods
         /// <summary>
-        /// Saves every preference in turn and applies the debug and error-report choices
-        /// immediately.
+        /// Saves every preference in turn, then applies them all (MainWindowViewModel.ApplyPreferences)
+        /// so that they take effect without a restart.
         /// </summary>
         private void Save()
         {
@@ -231,19 +231,6 @@ namespace Main.ViewModel
             pref.SettingValue = IsDebugModeEnabled.ToString();
             DbManager.SaveSettings(pref);
 
-            if (IsDebugModeEnabled == true)
-            {
-                LogManager.EnableAll();
-            }
-            else
-            {
-                // With debug mode off, all logging is switched off and then only ERROR and
-                // APPLICATION categories are re-enabled.
-                LogManager.DisableAll();
-                LogManager.Enable(LogCategory.ERROR);
-                LogManager.Enable(LogCategory.APPLICATION);
-            }
-
 
             //save the Send Error Report option
             pref = new SettingsDOType();
@@ -253,24 +240,21 @@ namespace Main.ViewModel
             if (SendErrorReportOption_Automatically == true)
             {
                 pref.SettingValue = SendErrorReportsToCSEnum.Automatically.ToString();
-                MainWindowViewModel.Instance.SendErrorReportsTOCSOption = SendErrorReportsToCSEnum.Automatically;
             }
             else if (SendErrorReportOption_Prompt == true)
             {
                 pref.SettingValue = SendErrorReportsToCSEnum.Prompt.ToString();
-                MainWindowViewModel.Instance.SendErrorReportsTOCSOption = SendErrorReportsToCSEnum.Prompt;
             }
             else if (SendErrorReportOption_Never == true)
             {
                 pref.SettingValue = SendErrorReportsToCSEnum.Never.ToString();
-                MainWindowViewModel.Instance.SendErrorReportsTOCSOption = SendErrorReportsToCSEnum.Never;
             }
             else
             {
                 pref.SettingValue = SendErrorReportsToCSEnum.Automatically.ToString();
-                MainWindowViewModel.Instance.SendErrorReportsTOCSOption = SendErrorReportsToCSEnum.Automatically;
             }
             DbManager.SaveSettings(pref);
+            MainWindowViewModel.Instance.ApplyPreferences();
 
             Message = new InfoMessageType("Settings successfully saved.");
             if (this.AutoCloseOnSave)
