@@ -15,7 +15,7 @@ namespace Main.Tests
 {
     /// <summary>
     /// Issue 11b jobs on the stand-ins: listings and best offers imported, a shipping policy added
-    /// and removed. The import screens' handler paths for all of a seller's listings read
+    /// and removed, a payment policy added and stored. The import screens' handler paths for all of a seller's listings read
     /// GetFirstErrorMessage (WPF's dispatcher) and the profile screens call DataTable.AsDataView,
     /// neither of which runs under Mono; these go through the handler calls that import given
     /// listings (as the listings grid and the queue do) and the API/database calls of the profile
@@ -106,6 +106,26 @@ namespace Main.Tests
             Assert.DoesNotContain(onEbay, p => p.profileId == profileID);
             Assert.DoesNotContain(BaseViewModel.DbManager.GetAllShippingProfiles(SiteCodeType.US, StandInFixture.SellerUserID, null, true).Rows.Cast<DataRow>(),
                 r => Convert.ToInt64(r["ProfileID"]) == profileID);
+        }
+
+        [Fact]
+        public void PaymentPolicy_WithNoOfflinePaymentMethod_IsAddedAndStored()
+        {
+            // As the payment policy editor sends a new policy with no payment method picked.
+            PaymentProfile profile = new PaymentProfile
+            {
+                profileName = "Managed payments", profileType = ProfileType.SellerPaymentProfile, profileTypeSpecified = true, siteId = 0, siteIdSpecified = true,
+                paymentInfo = new PaymentInfo { acceptedPaymentMethod = new string[0], immediatePaySpecified = true }
+            };
+            MySellerProfilesManagementServiceResponseType added = BaseViewModel.ApiManager.AddSellerProfile(SiteCodeType.US, profile, null, null);
+            AssertSuccessful(added);
+            long profileID = (added.ApiResponse as AddSellerProfileResponse).paymentProfile.profileId;
+            MySellerProfilesManagementServiceResponseType got = BaseViewModel.ApiManager.GetSellerProfiles(SiteCodeType.US, new long[] { profileID });
+            MySqlResponseType saved;
+            Assert.True(BaseViewModel.DbManager.SavePaymentProfiles(out saved, SiteCodeType.US, StandInFixture.SellerUserID, (got.ApiResponse as GetSellerProfilesResponse).paymentProfileList, null, null));
+
+            DataRow stored = BaseViewModel.DbManager.GetAllPaymentProfiles(SiteCodeType.US, StandInFixture.SellerUserID).Rows.Cast<DataRow>().Single(r => Convert.ToInt64(r["ProfileID"]) == profileID);
+            Assert.Equal("Managed payments", stored["ProfileName"]);
         }
     }
 }

@@ -104,6 +104,31 @@ namespace Main.Tests
         }
 
         [Fact]
+        public void RefreshStore_SavesEachSellersOwnStore()
+        {
+            // The shared ApiManager holds the first seller's token.
+            AssertSuccessful(new RefreshStoreUseCaseHandler().RefreshStore(Sellers(StandInFixture.SellerUserID, Seller2)));
+
+            DbParameter[] parameters = _db.GetDbParameters(1);
+            parameters[0].Value = Seller2;
+            string[] store2 = _db.ExecuteSelectSQL("SELECT * FROM " + TableNamesEnum.StoreCategories + " WHERE eBayUserID = @p1", parameters).Rows.Cast<DataRow>().Select(dr => Convert.ToString(dr["Name"])).ToArray();
+            Assert.Contains("Brake kits", store2);
+            Assert.DoesNotContain("Music", store2);
+        }
+
+        [Fact]
+        public void RefreshCompatibilities_WithoutACategory_RefreshesALeafOfEachVehicleType()
+        {
+            AssertSuccessful(new RefreshCategoriesUseCaseHandler().RefreshCategories(US(), true));
+            _db.ExecuteSQL("DELETE FROM " + TableNamesEnum.eBayCompatibilitySearchValues);
+
+            // 33559 inherits its vehicle type from 6000 and has no ItemCompatibilityEnabled value up its chain.
+            AssertSuccessful(new RefreshCompatibilitiesUseCaseHandler().RefreshCompatibilities(US()));
+
+            Assert.Contains("Civic", Column(TableNamesEnum.eBayCompatibilitySearchValues, "PropertyValue2"));
+        }
+
+        [Fact]
         public void RefreshAccount_ReadsEveryPageEbayReportsMoreEntriesFor()
         {
             // The second stand-in seller's statement comes two entries a page: three entries, two pages.
@@ -147,6 +172,20 @@ namespace Main.Tests
             Assert.Equal(CurrentStatusCodeType.Completed.ToString(), dr["CurrentStatus"]);
             Assert.Equal(CompletionStatusCodeType.Success.ToString(), dr["CompletionStatus"]);
             Assert.NotEmpty(_db.ExecuteSelectSQL("SELECT * FROM " + TableNamesEnum.eBayDescTemplates).Rows);
+        }
+
+        [Fact]
+        public void QueueProcessor_SchedulesARecurringEntryAgainAfterItsFractionalFrequency()
+        {
+            // InitSystem's own ExecuteAutomationRules entry, its frequency stored as 0.17 hours, made due first.
+            DbParameter[] parameters = _db.GetDbParameters(1);
+            parameters[0].Value = RequestCodeType.ExecuteAutomationRules.ToString();
+            _db.ExecuteSQL("UPDATE " + TableNamesEnum.Queue + " SET Priority = 'Normal', ScheduledTime = NULL WHERE RequestCode = @p1 AND CurrentStatus = 'Ready'", parameters);
+
+            Assert.True(QueueProcessor.GetInstance().RunNextQueueEntry());
+
+            DataRow next = _db.ExecuteSelectSQL("SELECT * FROM " + TableNamesEnum.Queue + " WHERE RequestCode = 'ExecuteAutomationRules' AND CurrentStatus = 'Ready'").Rows[0];
+            Assert.InRange(Convert.ToDateTime(next["ScheduledTime"]), DateTime.UtcNow.AddMinutes(5), DateTime.UtcNow.AddMinutes(15));
         }
 
         [Fact]

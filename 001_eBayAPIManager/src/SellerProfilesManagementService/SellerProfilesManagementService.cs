@@ -144,7 +144,7 @@ namespace eBayAPIManager.SellerProfilesManagementService {
     }
 
     [Serializable, XmlType(Namespace = "http://www.ebay.com/marketplace/selling/v1/services")]
-    public enum ProfileType { SellerPaymentProfile, SHIPPING, RETURN_POLICY }
+    public enum ProfileType { [XmlEnum("PAYMENT")] SellerPaymentProfile, SHIPPING, RETURN_POLICY }
 
     [Serializable, XmlType(Namespace = "http://www.ebay.com/marketplace/selling/v1/services")]
     public enum IsoCurrencyCode { AUD, CAD, CHF, EUR, GBP, HKD, INR, MYR, PHP, PLN, SGD, USD }

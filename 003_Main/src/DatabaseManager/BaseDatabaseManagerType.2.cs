@@ -795,18 +795,18 @@ namespace Main.DatabaseManager
                 MyObservableCollection<string> leafCategoriesOfMainCategoryID = GetAllLeafCategoriesForSpecifiedCategory(siteCode, mainCategoryID);
                 foreach (string thisLeafCategoryID in leafCategoriesOfMainCategoryID)
                 {
-                    // GetCompatibleVehicleType returns an empty string when nothing is found up
-                    // the chain. Such leaves never match here. The comparison is ordinal and
-                    // case-sensitive.
-                    if (!GetCompatibleVehicleType(siteCode, thisLeafCategoryID).Equals(compatibleVehicleType))
+                    // GetCompatibleVehicleType returns an empty string or null when nothing is
+                    // found up the chain. Such leaves never match here. The comparison is ordinal
+                    // and case-sensitive.
+                    if (!string.Equals(GetCompatibleVehicleType(siteCode, thisLeafCategoryID), compatibleVehicleType))
                     {
                         continue;
                     }
 
-                    // An empty result here means compatibility is not disabled, so such a leaf is
-                    // accepted.
+                    // An empty or null result here means compatibility is not disabled, so such a
+                    // leaf is accepted.
                     string enabled = GetFeatureValueAsString(siteCode, thisLeafCategoryID, "ItemCompatibilityEnabled");
-                    if (enabled.Equals("Disabled"))
+                    if (string.Equals(enabled, "Disabled"))
                     {
                         continue;
                     }

@@ -150,8 +150,9 @@ namespace Main.DatabaseManager
                     // accepted payment methods
                     sb = new StringBuilder();
                     // Payment method names are joined the same way as the category groups, for
-                    // example "PayPal,CreditCard".
-                    foreach (string paymentMethod in paymentProfile.paymentInfo.acceptedPaymentMethod)
+                    // example "PayPal,CreditCard". eBay sends none for a policy without offline
+                    // payment methods, which gives an empty string.
+                    foreach (string paymentMethod in paymentProfile.paymentInfo.acceptedPaymentMethod ?? new string[0])
                     {
                         sb.Append(paymentMethod);
                         sb.Append(",");

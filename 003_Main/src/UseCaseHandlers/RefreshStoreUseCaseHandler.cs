@@ -76,9 +76,9 @@ namespace Main.UseCaseHandlers
                     progressMessageHandler.ShowProgressMessage(new InfoMessageType("Reading store data for eBay account '" + eBayUserID + "'"));
                 }
 
-                // Unlike the other handlers, no per-seller API instance is created with this
-                // seller's token; only the site code is passed.
-                MyApiResponseType apiGetStoreResponse = ApiManager.GetStore(siteCode);
+                // eBay is asked with this seller's own token, as the other handlers do.
+                eBayAPIManagerType eBayApi = ApiManager.CreateInstanceWithAuthToken(drSeller["eBayAuthToken"] as string, eBayUserID);
+                MyApiResponseType apiGetStoreResponse = eBayApi.GetStore(siteCode);
                 useCaseResponse.MergeResponse(apiGetStoreResponse);
 
                 if (apiGetStoreResponse.IsSuccessful())

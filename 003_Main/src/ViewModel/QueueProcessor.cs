@@ -283,12 +283,12 @@ namespace Main.ViewModel
         /// <summary>
         /// The request's frequency setting (SaveSystemTasksSchedulingPlan), a day when none is stored.
         /// </summary>
-        private static int GetFrequencyInHours(RequestCodeType requestCode)
+        private static double GetFrequencyInHours(RequestCodeType requestCode)
         {
             string settingName = requestCode == RequestCodeType.RefreshCompatibilitiesSearchNamesAndValues
                 ? SettingNameEnum.RefreshCompatibilitiesFrequency.ToString() : requestCode + "Frequency";
-            int hours;
-            return int.TryParse(DbManager.GetSettingValue(settingName), out hours) ? hours : 24;
+            double hours;
+            return double.TryParse(DbManager.GetSettingValue(settingName), out hours) ? hours : 24;
         }
     }
 }
