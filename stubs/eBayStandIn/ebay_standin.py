@@ -547,12 +547,19 @@ def h_add_order(r, me, st):
     if len(picked) < 2 or len({o.get('BuyerUserID') for o, _ in picked}) > 1:
         raise Fail(21877, 'Cannot combine.', 'At least two transactions of one buyer are needed to combine an order.')
     oid = new_id('order', 500000)
+    # as eBay does, the new order's subtotal and selected shipping are those of the purchases it combines
+    cur = picked[0][1].get('TransactionPrice', {}).get('@currencyID')
+    sub = sum(float(text(t.get('TransactionPrice'))) * int(t.get('QuantityPurchased', 1)) for _, t in picked)
+    sel = [o['ShippingServiceSelected'] for o in {id(o): o for o, _ in picked}.values() if o.get('ShippingServiceSelected')]
+    ship = dict(sel[0], ShippingServiceCost={'#text': '%.2f' % sum(float(text(x.get('ShippingServiceCost')) or 0) for x in sel),
+                                             '@currencyID': cur}) if sel else None
     for o, t in picked:
         o['TransactionArray'] = A('TransactionArray', [x for x in items(o, 'TransactionArray') if x is not t])
     S['orders'] = [o for o in S['orders'] if items(o, 'TransactionArray')]
     new = {'OrderID': oid, 'OrderStatus': 'Active', 'SellerUserID': me['UserID'], 'BuyerUserID': picked[0][0].get('BuyerUserID'),
            'CreatedTime': iso(), 'CreatingUserRole': src.get('CreatingUserRole'), 'PaymentMethods': src.get('PaymentMethods'),
            'ShippingDetails': src.get('ShippingDetails'), 'Total': src.get('Total'), 'ShippingAddress': picked[0][0].get('ShippingAddress'),
+           'Subtotal': {'#text': '%.2f' % sub, '@currencyID': cur}, 'ShippingServiceSelected': ship,
            'TransactionArray': A('TransactionArray', [t for _, t in picked])}
     touch(new)
     S['orders'].append(new)
@@ -565,7 +572,7 @@ def h_add_dispute(r, me, st):
     me.setdefault('Disputes', []).append({
         'DisputeID': did, 'OtherPartyName': o.get('BuyerUserID'), 'OrderLineItemID': t.get('OrderLineItemID'),
         'TransactionID': t.get('TransactionID'), 'Item': {'ItemID': t.get('Item', {}).get('ItemID')},
-        'DisputeReason': r.get('DisputeReason'), 'DisputeExplanation': r.get('DisputeExplanation'),
+        'DisputeReason': r.get('DisputeReason'), 'DisputeExplanation': r.get('DisputeExplanation'), 'DisputeState': 'UnpaidItemOpen',
         'DisputeCreatedTime': iso(), 'DisputeModifiedTime': iso()})
     touch(o, t)
     return {'DisputeID': did}

@@ -218,6 +218,7 @@ namespace Main.Tests
 
             Assert.Single(import.ListOfImportErrors);
             Assert.Equal(3, import.ListOfImportErrors[0].Linenum);
+            Assert.Equal("One or more products could not be imported. Please see errors table for additional details.", import.Message.Content);
             DataTable products = _db.GetAllProducts();
             DataRow gadget = products.Select("SKU = 'CSV-1'").Single();
             Assert.Equal("Gadget, blue", _db.GetProductDescription(Convert.ToInt64(gadget["ProductID"])));

@@ -82,10 +82,12 @@ namespace Main.Tests
             ImportOrders();
 
             // The paid screen's start needs WPF's dispatcher: its eBay call, as it makes it.
-            MyApiResponseType paid = _api.MarkOrderAsPaid(US, Order(id), 24.99m, BuyerPaymentMethodCodeType.CustomCode);
+            MyApiResponseType paid = _api.MarkOrderAsPaid(US, Order(id), 24.99m, BuyerPaymentMethodCodeType.PayPal);
             Assert.True(paid.IsSuccessful(), Errors(paid));
             RefreshOrder(id);
             Assert.NotEqual(DBNull.Value, Order(id)["PaidTime"]);
+            Assert.Equal("Complete", Order(id)["CheckoutStatus_Status"]);
+            Assert.Equal("PayPal", Order(id)["CheckoutStatus_PaymentMethod"]);
 
             MarkOrderAsShippedViewModel shipped = new MarkOrderAsShippedViewModel(null);
             shipped.Initialize(Order(id));
@@ -116,7 +118,7 @@ namespace Main.Tests
 
             // The invoice screen's start needs WPF's dispatcher: its eBay call, as it makes it.
             ShippingServiceOptionsType priority = new ShippingServiceOptionsType { ShippingService = "USPSPriority", ShippingServiceCost = new AmountType { Value = 5, currencyID = CurrencyCodeType.USD } };
-            MyApiResponseType sent = _api.SendInvoice(US, id, new[] { BuyerPaymentMethodCodeType.CustomCode }, "seller@example.test", new[] { priority }, null);
+            MyApiResponseType sent = _api.SendInvoice(US, id, new[] { BuyerPaymentMethodCodeType.PayPal }, "seller@example.test", new[] { priority }, null);
             Assert.True(sent.IsSuccessful(), Errors(sent));
 
             RefreshOrder(id);
@@ -139,7 +141,7 @@ namespace Main.Tests
                 + " AND " + t + ".OrderID = " + t + ".OrderLineItemID", parameters).DefaultView;
             Assert.Equal(2, purchases.Count);
 
-            MyApiResponseType added = _api.AddOrder(US, new Collection<DataRowView>(purchases.Cast<DataRowView>().ToList()), new[] { BuyerPaymentMethodCodeType.CustomCode }, null, null);
+            MyApiResponseType added = _api.AddOrder(US, new Collection<DataRowView>(purchases.Cast<DataRowView>().ToList()), new[] { BuyerPaymentMethodCodeType.PayPal }, null, null);
             Assert.True(added.IsSuccessful(), Errors(added));
             string orderID = (added.ApiResponse as AddOrderResponseType).OrderID;
             foreach (DataRowView purchase in purchases)
@@ -152,6 +154,15 @@ namespace Main.Tests
             Assert.Equal(new[] { "110000000001-3104", "110000000001-3105" },
                 _db.GetAllTransactionsForOrder(orderID).Rows.Cast<DataRow>().Select(r => (string)r["OrderLineItemID"]).OrderBy(s => s));
             Assert.Empty(_db.GetOrderByID("110000000001-3104").Rows);
+            Assert.Equal(39.98m, Convert.ToDecimal(Order(orderID)["Subtotal"]));
+            Assert.Equal("USPSPriority", Order(orderID)["ShippingServiceSelected"]);
+
+            // The order, made today, is imported with "Date range" unticked and the pickers left on January 2025.
+            _db.DeleteOrder(orderID);
+            UseCaseResponseType imported = new ImportOrdersUseCaseHandler().ImportOrders(
+                new MyObservableCollection<string> { StandInFixture.SellerUserID }, false, new DateTime(2025, 1, 1), new DateTime(2025, 1, 31), false);
+            Assert.True(imported.IsSuccessful(), Errors(imported));
+            Assert.Single(_db.GetOrderByID(orderID).Rows);
         }
 
         [Fact]
@@ -167,6 +178,11 @@ namespace Main.Tests
             string disputeID = _db.GetTransactionByOrderLineItemID(id).Rows[0]["DisputeID"] as string;
             GetUserDisputesResponseType disputes = _api.GetUserDisputes(US, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1), false, 1).ApiResponse as GetUserDisputesResponseType;
             Assert.Contains(disputes.DisputeArray, d => d.DisputeID == disputeID && d.OrderLineItemID == id);
+
+            // The open dispute keeps the sale in the sales report.
+            UseCaseResponseType refreshed = BLManager.RefreshDisputesSummary(new MyObservableCollection<string> { StandInFixture.SellerUserID });
+            Assert.True(refreshed.IsSuccessful(), Errors(refreshed));
+            Assert.Contains(BLManager.GetSalesReport(new DateTime(2024, 6, 1), new DateTime(2024, 6, 30)), r => r.OrderLineItemID == id);
         }
 
         [Fact]

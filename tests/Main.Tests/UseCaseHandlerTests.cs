@@ -86,6 +86,7 @@ namespace Main.Tests
             Assert.Contains("Focus", Column(TableNamesEnum.eBayCompatibilitySearchValues, "PropertyValue2"));
             Assert.Contains("USPSPriority", Column(TableNamesEnum.eBayShippingService, "ShippingService"));
             Assert.Contains(eBayDetailsDetailTypeEnum.CountryDetails.ToString(), Column(TableNamesEnum.eBayDetails, "DetailType"));
+            Assert.Contains(BuyerPaymentMethodCodeType.PayPal.ToString(), Column(TableNamesEnum.eBayDetails, "ExtraInfo"));
         }
 
         [Fact]

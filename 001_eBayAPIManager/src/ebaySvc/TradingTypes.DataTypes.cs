@@ -486,6 +486,15 @@ namespace eBayAPIManager.ebaySvc {
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
+    public partial class CheckoutStatusType {
+        [System.Xml.Serialization.XmlElementAttribute()] public BuyerPaymentMethodCodeType PaymentMethod { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool PaymentMethodSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public CompleteStatusCodeType Status { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool StatusSpecified { get; set; }
+    }
+
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class ConditionType {
         [System.Xml.Serialization.XmlElementAttribute()] public int ID { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool IDSpecified { get; set; }
@@ -1054,6 +1063,7 @@ namespace eBayAPIManager.ebaySvc {
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool OrderStatusSpecified { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public AmountType AdjustmentAmount { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public AmountType AmountPaid { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public CheckoutStatusType CheckoutStatus { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public System.DateTime CreatedTime { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public ShippingServiceOptionsType ShippingServiceSelected { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public AmountType Subtotal { get; set; }

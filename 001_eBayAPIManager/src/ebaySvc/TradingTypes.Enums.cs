@@ -80,7 +80,44 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public enum BuyerPaymentMethodCodeType {
+        None,
+        MOCC,
+        AmEx,
+        PaymentSeeDescription,
+        CCAccepted,
+        PersonalCheck,
+        COD,
+        VisaMC,
+        PaisaPayAccepted,
+        Other,
+        PayPal,
+        Discover,
+        CashOnPickup,
+        MoneyXferAccepted,
+        MoneyXferAcceptedInCheckout,
+        OtherOnlinePayments,
+        Escrow,
+        PrePayDelivery,
+        CODPrePayDelivery,
+        PostalTransfer,
         CustomCode,
+        LoanCheck,
+        CashInPerson,
+        ELV,
+        PaisaPayEscrow,
+        PaisaPayEscrowEMI,
+        IntegratedMerchantCreditCard,
+        Moneybookers,
+        Paymate,
+        ProPay,
+        PayOnPickup,
+        Diners,
+        StandardPayment,
+        DirectDebit,
+        CreditCard,
+        PayUponInvoice,
+        QIWI,
+        PayPalCredit,
     }
 
     [System.SerializableAttribute()]
@@ -198,6 +235,25 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public enum DisputeExplanationCodeType {
+        BuyerHasNotResponded,
+        BuyerRefusedToPay,
+        BuyerNotClearedToPay,
+        BuyerReturnedItemForRefund,
+        UnableToResolveTerms,
+        BuyerNoLongerWantsItem,
+        BuyerPurchasingMistake,
+        ShipCountryNotSupported,
+        ShippingAddressNotConfirmed,
+        PaymentMethodNotSupported,
+        BuyerNoLongerRegistered,
+        OtherExplanation,
+        Unspecified,
+        UPIAssistance,
+        BuyerPaymentNotReceivedOrCleared,
+        SellerDoesntShipToCountry,
+        BuyerNotPaid,
+        UPIAssistanceDisabled,
+        SellerRanOutOfStock,
         CustomCode,
     }
 
@@ -222,6 +278,12 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public enum DisputeReasonCodeType {
+        BuyerHasNotPaid,
+        TransactionMutuallyCanceled,
+        ItemNotReceived,
+        SignificantlyNotAsDescribed,
+        NoRefund,
+        ReturnPolicyUnpaidItem,
         CustomCode,
     }
 
@@ -246,9 +308,37 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public enum DisputeStateCodeType {
+        Locked,
         Closed,
         CLOSED,
         CLOSED_AS_LOST,
+        BuyerFirstResponsePayOption,
+        BuyerFirstResponseNoPayOption,
+        BuyerFirstResponsePayOptionLateResponse,
+        BuyerFirstResponseNoPayOptionLateResponse,
+        MutualCommunicationPayOption,
+        MutualCommunicationNoPayOption,
+        PendingResolve,
+        MutualWithdrawalAgreement,
+        MutualWithdrawalAgreementLate,
+        NotReceivedNoSellerResponse,
+        NotAsDescribedNoSellerResponse,
+        NotReceivedMutualCommunication,
+        NotAsDescribedMutualCommunication,
+        MutualAgreementOrBuyerReturningItem,
+        ClaimOpened,
+        NoDocumentation,
+        ClaimClosed,
+        ClaimDenied,
+        ClaimPending,
+        ClaimPaymentPending,
+        ClaimPaid,
+        ClaimResolved,
+        ClaimSubmitted,
+        UnpaidItemOpen,
+        UPIAssistanceDisabledByeBay,
+        UPIAssistanceDisabledBySeller,
+        CustomCode,
     }
 
     [System.SerializableAttribute()]

@@ -79,6 +79,17 @@ namespace Main.DatabaseManager
                 {
                     dr["PaymentMethods"] = string.Join(",", order.PaymentMethods.Select(m => m.ToString()));
                 }
+                if (order.CheckoutStatus != null)
+                {
+                    if (order.CheckoutStatus.StatusSpecified)
+                    {
+                        dr["CheckoutStatus_Status"] = order.CheckoutStatus.Status.ToString();
+                    }
+                    if (order.CheckoutStatus.PaymentMethodSpecified)
+                    {
+                        dr["CheckoutStatus_PaymentMethod"] = order.CheckoutStatus.PaymentMethod.ToString();
+                    }
+                }
                 if (order.ShippingServiceSelected != null)
                 {
                     dr["ShippingServiceSelected"] = (object)order.ShippingServiceSelected.ShippingService ?? DBNull.Value;

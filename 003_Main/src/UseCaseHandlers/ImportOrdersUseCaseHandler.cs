@@ -59,8 +59,8 @@ namespace Main.UseCaseHandlers
         {
             _listOfSellerAccountsSelected = ListOfSellerAccountsSelected;
             _isUsingDateRange = IsUsingDateRange;
-            _startDate = StartDate;
-            _endDate = EndDate;
+            _startDate = IsUsingDateRange ? StartDate : null;
+            _endDate = IsUsingDateRange ? EndDate : null;
             _forceRefresh = ForceRefresh;
             _inRefreshMode = inRefreshMode;
             _progressMessageHandler = progressMessageHandler;

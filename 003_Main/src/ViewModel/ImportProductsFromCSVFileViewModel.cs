@@ -237,7 +237,7 @@ namespace Main.ViewModel
 
             if (errorRows == 0) {
                 Message = new InfoMessageType("File successfully imported");
-            }else if (Message == null) {
+            }else if (!(Message is ErrorMessageType)) {
                 Message = new ErrorMessageType("One or more products could not be imported. Please see errors table for additional details.");
             }
         }
