@@ -369,13 +369,19 @@ def h_bidders(r, me, st):
 
 
 def h_best_offers(r, me, st):
-    offers = [o for i in ([item(r['ItemID'], me)] if r.get('ItemID') else my_items(me))
+    offers = [(i, o) for i in ([item(r['ItemID'], me)] if r.get('ItemID') else my_items(me))
               for o in S.get('bestOffers', {}).get(i['ItemID'], [])
               if (o.get('BestOfferID') == r['BestOfferID'] if r.get('BestOfferID') else
                   r.get('BestOfferStatus') == 'All' or o.get('Status') in ('Active', 'Pending'))]
     got, more, pr = page(offers, r)
-    return {'BestOfferArray': A('BestOfferArray', got), 'PaginationResult': pr,
-            'Item': item(r['ItemID']) if r.get('ItemID') else None}
+    if not r.get('ItemID'):
+        # Without an ItemID the seller's offers come grouped by item, in ItemBestOffersArray.
+        groups = {}
+        for i, o in got:
+            groups.setdefault(i['ItemID'], (i, []))[1].append(o)
+        return {'ItemBestOffersArray': {'ItemBestOffers': [{'Role': 'Seller', 'BestOfferArray': A('BestOfferArray', os), 'Item': i}
+                                                           for i, os in groups.values()]}, 'PaginationResult': pr}
+    return {'BestOfferArray': A('BestOfferArray', [o for i, o in got]), 'PaginationResult': pr, 'Item': item(r['ItemID'])}
 
 
 def h_respond_offer(r, me, st):

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Common;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
@@ -59,6 +60,50 @@ namespace Main.Tests
             DataTable listing = BaseViewModel.DbManager.GetListingByeBayItemID(itemID);
             Assert.Equal("Old paperback lot", listing.Rows[0]["Title"]);
             Assert.Equal(productID, Convert.ToInt64(listing.Rows[0]["ProductID"]));
+        }
+
+        [Fact]
+        public void ScheduledListing_OnceDue_IsPostedAndItsRowTakesEbaysItemID()
+        {
+            // As the editor schedules a listing: stored under a WL- ID with its schedule time.
+            long productID = ListingsAndBestOffersTests.ImportListing(EndedItemID);
+            ItemType item = GetItem(EndedItemID);
+            string wlItemID = "WL-" + new Random().Next(100000000, 999999999);
+            item.ItemID = wlItemID;
+            item.ScheduleTime = DateTime.UtcNow.AddMinutes(-1);
+            ListingsAndBestOffersTests.AssertSuccessful(BaseViewModel.DbManager.SaveListings(new[] { item }, new Dictionary<string, long> { { wlItemID, productID } }));
+            DataRow scheduled = BaseViewModel.DbManager.GetAllWLUnprocessedScheduledListings().Rows.Cast<DataRow>().Single(r => (string)r["eBayItemID"] == wlItemID);
+            long listingID = Convert.ToInt64(scheduled["ListingID"]);
+
+            // What the queue processor's editor (SubmitScheduled) does once it is due: AddItem, the
+            // row takes eBay's item ID and is stamped processed, then eBay's listing is stored.
+            item.ItemID = null;
+            MyApiResponseType response = BaseViewModel.ApiManager.AddItem(item, SiteCodeType.US);
+            ListingsAndBestOffersTests.AssertSuccessful(response);
+            string itemID = (response.ApiResponse as AddItemResponseType).ItemID;
+            Assert.True(BaseViewModel.DbManager.UpdateWLScheduleProcessedOnForListing(listingID, itemID));
+            StoreListing(itemID, productID);
+
+            DataRow listing = BaseViewModel.DbManager.GetListingByeBayItemID(itemID).Rows.Cast<DataRow>().Single();
+            Assert.Equal(listingID, Convert.ToInt64(listing["ListingID"]));
+            Assert.NotEqual(DBNull.Value, listing["WLScheduleProcessedOn"]);
+            Assert.DoesNotContain(BaseViewModel.DbManager.GetAllWLUnprocessedScheduledListings().Rows.Cast<DataRow>(), r => Convert.ToInt64(r["ListingID"]) == listingID);
+        }
+
+        [Fact]
+        public void AutomationRule_SavedWithANewPriceButNoPercentage_StoresNulls()
+        {
+            AutomaticListingRulesEditorViewModel editor = new AutomaticListingRulesEditorViewModel { RuleName = "Relist later, new price" };
+            editor.OriginalPrice = false;
+            editor.Immediately = false;
+
+            editor.SaveRuleCommand.Execute(null);
+
+            Assert.Equal("Rule successfully saved.", editor.Message.Content);
+            DataRow rule = BaseViewModel.DbManager.ExecuteSelectSQLWithParameterValues("SELECT * FROM ListingAutomationRules WHERE RuleName = @p1",
+                new List<object> { editor.RuleName }).Rows.Cast<DataRow>().Single();
+            Assert.Equal(DBNull.Value, rule["NewPricePercentage"]);
+            Assert.Equal(DBNull.Value, rule["Hours"]);
         }
 
         [Fact]

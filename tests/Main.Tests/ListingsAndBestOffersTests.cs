@@ -7,6 +7,7 @@ using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
 using eBayAPIManager.SellerProfilesManagementService;
 using Main.DatabaseManager;
+using Main.DataObject;
 using Main.UseCaseHandlers;
 using Main.ViewModel;
 using Xunit;
@@ -77,6 +78,47 @@ namespace Main.Tests
 
             DataTable offers = BaseViewModel.DbManager.GetAllBestOffersForeBayItemID(ActiveItemID);
             Assert.Equal("4001", offers.Rows.Cast<DataRow>().Single()["BestOfferID"]);
+        }
+
+        [Fact]
+        public void ImportBestOffers_PerSellerFromTheScreen_StoresEachOfferUnderItsItem()
+        {
+            BaseViewModel.DbManager.ExecuteSQL("DELETE FROM ListingBestOffers WHERE BestOfferID = '4001'");
+            ImportBestOffersViewModel import = new ImportBestOffersViewModel(null);
+            import.ListOfSellerAccountsSelected = new MyObservableCollection<string> { StandInFixture.SellerUserID };
+
+            AssertSuccessful(import.ImportBestOffers());
+
+            DataTable offers = BaseViewModel.DbManager.GetAllBestOffersForeBayItemID(ActiveItemID);
+            Assert.Equal("4001", offers.Rows.Cast<DataRow>().Single()["BestOfferID"]);
+        }
+
+        [Fact]
+        public void ManageListings_UserFolder_HoldsTheListingsDroppedOnIt()
+        {
+            ImportListing(ActiveItemID);
+            ManageListingsViewModel manage = new ManageListingsViewModel(null);
+            try
+            {
+                // The folder editor can't run here (DataTable.AsDataView); a user-managed folder's
+                // condition is its own FolderID.
+                FolderDO saved = new FolderDO { Title = "Shelf A listings", FolderType = FolderTypeEnum.Listings, IsRuleBased = false };
+                BaseViewModel.DbManager.SaveFolder(saved);
+                saved.SQLStatement = saved.CountSQLStatement = BaseDatabaseManagerType.GetTablePrefix(TableNamesEnum.Listing) + ".FolderID = " + saved.FolderID;
+                BaseViewModel.DbManager.SaveFolder(saved);
+                manage.NewFoldersViewModelObj.Initialize();
+                FolderDO folder = manage.NewFoldersViewModelObj.AvailableFolders[0].SubFolders.Single(f => f.FolderID == -3).SubFolders.Single(f => f.Title == "Shelf A listings");
+
+                manage.NewFoldersViewModelObj.UpdateFolderIDForListings(folder.FolderID,
+                    new MyObservableCollection<DataRowView> { new DataView(BaseViewModel.DbManager.GetListingByeBayItemID(ActiveItemID))[0] });
+                manage.ComputeCountForFolder(folder);
+
+                Assert.Equal("1", folder.ItemCount);
+            }
+            finally
+            {
+                manage.Cleanup();
+            }
         }
 
         [Fact]

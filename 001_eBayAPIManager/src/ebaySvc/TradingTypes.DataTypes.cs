@@ -678,6 +678,13 @@ namespace eBayAPIManager.ebaySvc {
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
+    public partial class ItemBestOffersType {
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("BestOffer", IsNullable=false)] public BestOfferType[] BestOfferArray { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ItemType Item { get; set; }
+    }
+
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class ItemCompatibilityListType {
         [System.Xml.Serialization.XmlElementAttribute()] public ItemCompatibilityType[] Compatibility { get; set; }
     }

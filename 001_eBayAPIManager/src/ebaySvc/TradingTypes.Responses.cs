@@ -85,6 +85,7 @@ namespace eBayAPIManager.ebaySvc {
     public partial class GetBestOffersResponseType : AbstractResponseType {
         [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("BestOffer", IsNullable=false)] public BestOfferType[] BestOfferArray { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public PaginationResultType PaginationResult { get; set; }
+        [System.Xml.Serialization.XmlArrayAttribute()] [System.Xml.Serialization.XmlArrayItemAttribute("ItemBestOffers", IsNullable=false)] public ItemBestOffersType[] ItemBestOffersArray { get; set; }
     }
 
     [System.SerializableAttribute()]

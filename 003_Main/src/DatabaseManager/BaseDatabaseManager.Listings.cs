@@ -232,6 +232,21 @@ namespace Main.DatabaseManager
         }
 
         /// <summary>
+        /// Stamps a scheduled listing as processed now (UTC) and sets its item ID: eBay's once eBay
+        /// took the listing, else the stored WL- one. True only when exactly one row changed.
+        /// </summary>
+        public bool UpdateWLScheduleProcessedOnForListing(long listingID, string eBayItemID, DbConnection dbConnection = null, DbTransaction dbTransaction = null)
+        {
+            string updateSQLStr = "UPDATE " + TableNamesEnum.Listing + " " +
+            "SET eBayItemID = @p1, WLScheduleProcessedOn = @p2 WHERE ListingID = @p3";
+            DbParameter[] dbParams = GetDbParameters(3);
+            dbParams[0].Value = eBayItemID;
+            dbParams[1].Value = DateTime.UtcNow;
+            dbParams[2].Value = listingID;
+            return ExecuteSQL(updateSQLStr, dbParams, dbConnection, dbTransaction) == 1;
+        }
+
+        /// <summary>
         /// Copies ProductID and consignor policy from the product mapped to each listing's
         /// eBayItemID. The dictionary must hold every listing's eBayItemID, or the indexer throws
         /// KeyNotFoundException.

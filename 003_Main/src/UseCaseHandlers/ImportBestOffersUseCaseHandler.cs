@@ -159,13 +159,22 @@ namespace Main.UseCaseHandlers
 
 				if (bestOffersResponse.IsSuccessful())
 				{
-					// Offers are saved only when importing for one item; in a per-seller import
-					// the pages are fetched but not stored.
+					// An import for one item gets that item's offers; a per-seller import gets them
+					// grouped by item, and each group is stored under its item.
 					if (!string.IsNullOrWhiteSpace(eBayItemID))
 					{
 						MySqlResponseType dbResponse = null;
 						DbManager.SaveBestOffers(out dbResponse, eBayItemID, (bestOffersResponse.ApiResponse as GetBestOffersResponseType));
 						bestOffersResponse.MergeResponse(dbResponse);
+					}
+					else if ((bestOffersResponse.ApiResponse as GetBestOffersResponseType).ItemBestOffersArray != null)
+					{
+						foreach (ItemBestOffersType itemBestOffers in (bestOffersResponse.ApiResponse as GetBestOffersResponseType).ItemBestOffersArray)
+						{
+							MySqlResponseType dbResponse = null;
+							DbManager.SaveBestOffers(out dbResponse, itemBestOffers.Item.ItemID, new GetBestOffersResponseType { BestOfferArray = itemBestOffers.BestOfferArray });
+							bestOffersResponse.MergeResponse(dbResponse);
+						}
 					}
 				}
 

@@ -420,8 +420,8 @@ namespace Main.ViewModel
             }
             else
             {
-                // A null percentage or delay is stored as a null value here, not as DBNull.
-                drRule["NewPricePercentage"] = this.NewPricePercentage;
+                // A missing percentage or delay is stored as DBNull too.
+                drRule["NewPricePercentage"] = (object)this.NewPricePercentage ?? DBNull.Value;
             }
 
             drRule["Immediately"] = this.Immediately;
@@ -432,8 +432,8 @@ namespace Main.ViewModel
             }
             else
             {
-                drRule["Hours"] = this.Hours;
-                drRule["Minutes"] = this.Minutes;
+                drRule["Hours"] = (object)this.Hours ?? DBNull.Value;
+                drRule["Minutes"] = (object)this.Minutes ?? DBNull.Value;
             }
 
             drRule["WillBorrow"] = this.WillBorrow;

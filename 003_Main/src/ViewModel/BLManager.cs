@@ -216,6 +216,7 @@ namespace Main.ViewModel
             }
 
             bool scheduleForFuture = false;
+            DateTime scheduleTime = DateTime.UtcNow;
 
             //Schedule For Later?
             bool? immediately = drListingAutomationRule["Immediately"] as bool?;
@@ -225,14 +226,16 @@ namespace Main.ViewModel
                 int minutes = Convert.ToInt32(drListingAutomationRule["Minutes"]);
                 // With Immediately false, the relist is scheduled for UTC now plus the rule's
                 // hours and minutes. For example, 2 h 30 m from 10:00 UTC gives 12:30 UTC.
-                drListing["ScheduleTime"] = DateTime.UtcNow.AddHours(hours).AddMinutes(minutes);
+                scheduleTime = DateTime.UtcNow.AddHours(hours).AddMinutes(minutes);
+                drListing["ScheduleTime"] = scheduleTime;
                 scheduleForFuture = true;
             }
 
             CreateListingViewModel createListingVM = new CreateListingViewModel(null);
             try
             {
-                createListingVM.Initialize(ListingModesEnum.Relist, Convert.ToInt64(drListing["ListingID"]));
+                // The editor takes the listing row as the rule changed it (quantity, prices).
+                createListingVM.Initialize(ListingModesEnum.Relist, Convert.ToInt64(drListing["ListingID"]), drListing);
                 // Initialize completes asynchronously. This thread is blocked, polling every half
                 // second, until the view model reports that it is ready.
                 while (createListingVM.IsInitializationCompleted == false)
@@ -242,6 +245,7 @@ namespace Main.ViewModel
                 // The scheduling choice must be applied after initialization, or Initialize would
                 // reset it.
                 createListingVM.CreateListingForSchedulingViewModelObj.UseWLScheduling = scheduleForFuture;
+                createListingVM.CreateListingForSchedulingViewModelObj.ScheduleTime = scheduleTime.ToLocalTime();
                 string listingSubmitMessage = string.Empty;
                 // isSuccessful starts from the messages already present before submission. It is
                 // forced to false only when StartSubmitListing itself fails.
@@ -305,6 +309,46 @@ namespace Main.ViewModel
                 createListingVM.CloseCommand.Execute(null);
             }
             return useCaseResponse;
+        }
+
+        /// <summary>
+        /// Submits, through the listing editor, each scheduled (WL-) listing whose schedule time
+        /// has come. One that eBay took gets eBay's item ID; each is stamped as processed, and one
+        /// that could not be submitted also gets the reason as its scheduling error.
+        /// </summary>
+        public static void SubmitDueScheduledListings()
+        {
+            foreach (DataRow drListing in DbManager.GetAllWLUnprocessedScheduledListings().Rows)
+            {
+                if (Convert.ToDateTime(drListing["ScheduleTime"]) > DateTime.UtcNow)
+                {
+                    continue;
+                }
+                long listingID = Convert.ToInt64(drListing["ListingID"]);
+                CreateListingViewModel createListingVM = new CreateListingViewModel(null);
+                try
+                {
+                    createListingVM.Initialize(ListingModesEnum.SubmitScheduled, listingID);
+                    while (createListingVM.IsInitializationCompleted == false)
+                    {
+                        System.Threading.Thread.Sleep(500);
+                    }
+                    if (createListingVM.StartSubmitListing() == false)
+                    {
+                        string schedulingError = createListingVM.Message.Content;
+                        foreach (AbstractMessageType message in createListingVM.CreateListingSubmissionResultsViewModelObj.MessageCollection.Messages)
+                        {
+                            schedulingError += Environment.NewLine + message.MessageType.ToString() + ": " + message.Content;
+                        }
+                        DbManager.UpdateWLSchedulingErrorForListing(listingID, schedulingError);
+                        DbManager.UpdateWLScheduleProcessedOnForListing(listingID, drListing["eBayItemID"] as string);
+                    }
+                }
+                finally
+                {
+                    createListingVM.CloseCommand.Execute(null);
+                }
+            }
         }
         #endregion LISTING AUTOMATION
 

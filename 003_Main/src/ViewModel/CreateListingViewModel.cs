@@ -154,21 +154,22 @@ namespace Main.ViewModel
         #region Initialize
         /// <summary>
         /// Starts reading the listing (none for Create) and initializing the children in the
-        /// background; IsInitializationCompleted turns true when done.
+        /// background; IsInitializationCompleted turns true when done. A listing row given
+        /// (drListing) is used as it is, instead of being read by listingID.
         /// </summary>
-        public void Initialize(ListingModesEnum listingMode, long? listingID)
+        public void Initialize(ListingModesEnum listingMode, long? listingID, DataRow drListing = null)
         {
             _isInitializationCompleted = false;
             _listingMode = listingMode;
             Message = new InfoMessageType("Initializing Listing Editor. Please stand by...");
-            CreateBackgroundWorker().RunWorkerAsync(listingID);
+            CreateBackgroundWorker().RunWorkerAsync((object)drListing ?? listingID);
         }
 
         protected override void DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
-                _drListing = null;
+                _drListing = e.Argument as DataRow;
                 _productID = null;
                 long? listingID = e.Argument as long?;
                 if (listingID != null)
@@ -180,6 +181,9 @@ namespace Main.ViewModel
                         return;
                     }
                     _drListing = dtListing.Rows[0];
+                }
+                if (_drListing != null)
+                {
                     _productID = _drListing["ProductID"] as long?;
                 }
                 SelectCategorySpecificListingPropertiesViewModelObj.Initialize(_listingMode, _drListing);
@@ -209,8 +213,10 @@ namespace Main.ViewModel
         #region Submit
         /// <summary>
         /// Builds the item from the children and submits it (or stores it for later submission
-        /// when scheduled). Returns false when it could not be submitted; eBay's own answers are in
-        /// CreateListingSubmissionResultsViewModelObj.MessageCollection.
+        /// when scheduled). Returns false when it could not be submitted or eBay refused it; eBay's
+        /// own answers are in CreateListingSubmissionResultsViewModelObj.MessageCollection. A
+        /// scheduled listing (SubmitScheduled) that eBay took keeps its row, with eBay's item ID in
+        /// place of its WL- one.
         /// </summary>
         public bool StartSubmitListing()
         {
@@ -259,9 +265,14 @@ namespace Main.ViewModel
                 messages.SetMessages(response.Messages);
                 if (!response.IsSuccessful())
                 {
-                    return true;
+                    Message = new ErrorMessageType("eBay did not accept the listing.");
+                    return false;
                 }
                 Item.ItemID = itemID;
+                if (_listingMode == ListingModesEnum.SubmitScheduled)
+                {
+                    DbManager.UpdateWLScheduleProcessedOnForListing(Convert.ToInt64(_drListing["ListingID"]), itemID);
+                }
                 messages.AddInfoMessage("The listing was submitted successfully. eBay item ID: " + itemID);
                 SaveListing(apiManager.GetItem(Item.Site, itemID).ApiResponse as GetItemResponseType);
                 return true;

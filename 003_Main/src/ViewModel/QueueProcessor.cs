@@ -118,6 +118,7 @@ namespace Main.ViewModel
                     DbManager.UpdateMyPingTime(BaseViewModel.SessionID);
                     if (!IsPaused && DbManager.IsInQueueProcessorRole(BaseViewModel.SessionID))
                     {
+                        BLManager.SubmitDueScheduledListings();
                         entryRun = RunNextQueueEntry();
                     }
                 }
