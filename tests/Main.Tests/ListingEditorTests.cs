@@ -91,6 +91,25 @@ namespace Main.Tests
         }
 
         [Fact]
+        public void ScheduledListings_NotYetDueOrScheduledByEbay_AreLeftByTheQueueProcessor()
+        {
+            long productID = ListingsAndBestOffersTests.ImportListing(EndedItemID);
+            ItemType byEbay = GetItem(EndedItemID), later = GetItem(EndedItemID);
+            byEbay.ItemID = "990000000777";
+            byEbay.ScheduleTime = DateTime.UtcNow.AddMinutes(-5);
+            later.ItemID = "WL-555000111";
+            later.ScheduleTime = DateTime.UtcNow.AddDays(1);
+            ListingsAndBestOffersTests.AssertSuccessful(BaseViewModel.DbManager.SaveListings(new[] { byEbay, later },
+                new Dictionary<string, long> { { byEbay.ItemID, productID }, { later.ItemID, productID } }));
+
+            // Neither is handed to the listing editor (which Mono could not build).
+            BLManager.SubmitDueScheduledListings();
+
+            Assert.Equal(2, BaseViewModel.DbManager.GetAllWLUnprocessedScheduledListings().Rows.Cast<DataRow>()
+                .Count(r => r["eBayItemID"].Equals(byEbay.ItemID) || r["eBayItemID"].Equals(later.ItemID)));
+        }
+
+        [Fact]
         public void AutomationRule_SavedWithANewPriceButNoPercentage_StoresNulls()
         {
             AutomaticListingRulesEditorViewModel editor = new AutomaticListingRulesEditorViewModel { RuleName = "Relist later, new price" };

@@ -320,7 +320,8 @@ namespace Main.ViewModel
         {
             foreach (DataRow drListing in DbManager.GetAllWLUnprocessedScheduledListings().Rows)
             {
-                if (Convert.ToDateTime(drListing["ScheduleTime"]) > DateTime.UtcNow)
+                // Only the program's own (WL-) schedules; eBay's scheduled listings carry eBay's item ID.
+                if (!Convert.ToString(drListing["eBayItemID"]).StartsWith("WL-") || Convert.ToDateTime(drListing["ScheduleTime"]) > DateTime.UtcNow)
                 {
                     continue;
                 }
