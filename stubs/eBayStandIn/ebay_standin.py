@@ -553,18 +553,21 @@ def h_add_order(r, me, st):
     if len(picked) < 2 or len({o.get('BuyerUserID') for o, _ in picked}) > 1:
         raise Fail(21877, 'Cannot combine.', 'At least two transactions of one buyer are needed to combine an order.')
     oid = new_id('order', 500000)
-    # as eBay does, the new order's subtotal and selected shipping are those of the purchases it combines
+    # as eBay does, the new order's subtotal is that of the purchases it combines, and its shipping is the
+    # first service the seller offers in the request; the total adds that shipping to the subtotal
     cur = picked[0][1].get('TransactionPrice', {}).get('@currencyID')
     sub = sum(float(text(t.get('TransactionPrice'))) * int(t.get('QuantityPurchased', 1)) for _, t in picked)
-    sel = [o['ShippingServiceSelected'] for o in {id(o): o for o, _ in picked}.values() if o.get('ShippingServiceSelected')]
-    ship = dict(sel[0], ShippingServiceCost={'#text': '%.2f' % sum(float(text(x.get('ShippingServiceCost')) or 0) for x in sel),
-                                             '@currencyID': cur}) if sel else None
+    sd = src.get('ShippingDetails') or {}
+    offered = (items(sd, 'ShippingServiceOptions') or items(sd, 'InternationalShippingServiceOption'))[:1]
+    ship = {k: x.get(k) for x in offered for k in ('ShippingService', 'ShippingServiceCost')} or None
+    cost = float(text((ship or {}).get('ShippingServiceCost')) or 0)
     for o, t in picked:
         o['TransactionArray'] = A('TransactionArray', [x for x in items(o, 'TransactionArray') if x is not t])
     S['orders'] = [o for o in S['orders'] if items(o, 'TransactionArray')]
     new = {'OrderID': oid, 'OrderStatus': 'Active', 'SellerUserID': me['UserID'], 'BuyerUserID': picked[0][0].get('BuyerUserID'),
            'CreatedTime': iso(), 'CreatingUserRole': src.get('CreatingUserRole'), 'PaymentMethods': src.get('PaymentMethods'),
-           'ShippingDetails': src.get('ShippingDetails'), 'Total': src.get('Total'), 'ShippingAddress': picked[0][0].get('ShippingAddress'),
+           'ShippingDetails': src.get('ShippingDetails'), 'Total': {'#text': '%.2f' % (sub + cost), '@currencyID': cur},
+           'ShippingAddress': picked[0][0].get('ShippingAddress'),
            'Subtotal': {'#text': '%.2f' % sub, '@currencyID': cur}, 'ShippingServiceSelected': ship,
            'TransactionArray': A('TransactionArray', [t for _, t in picked])}
     touch(new)
@@ -574,11 +577,20 @@ def h_add_order(r, me, st):
 
 def h_add_dispute(r, me, st):
     o, t = order(me, None, r.get('OrderLineItemID'))
+    # the state eBay gives a seller's new dispute: an Unpaid Item reminder with or without Pay Now, or a mutual
+    # cancellation waiting for the buyer; sellers open no disputes of other reasons
+    reason, why = r.get('DisputeReason'), r.get('DisputeExplanation')
+    if reason == 'BuyerHasNotPaid':
+        state = 'BuyerFirstResponse%sPayOption' % ('' if why in ('BuyerHasNotResponded', 'ShippingAddressNotConfirmed') else 'No')
+    elif reason == 'TransactionMutuallyCanceled':
+        state = 'MutualWithdrawalAgreement'
+    else:
+        raise Fail(10004, 'Invalid dispute reason.', 'A seller can open a dispute only for BuyerHasNotPaid or TransactionMutuallyCanceled.')
     did = new_id('dispute', 7000)
     me.setdefault('Disputes', []).append({
         'DisputeID': did, 'OtherPartyName': o.get('BuyerUserID'), 'OrderLineItemID': t.get('OrderLineItemID'),
         'TransactionID': t.get('TransactionID'), 'Item': {'ItemID': t.get('Item', {}).get('ItemID')},
-        'DisputeReason': r.get('DisputeReason'), 'DisputeExplanation': r.get('DisputeExplanation'), 'DisputeState': 'UnpaidItemOpen',
+        'DisputeReason': reason, 'DisputeExplanation': why, 'DisputeState': state,
         'DisputeCreatedTime': iso(), 'DisputeModifiedTime': iso()})
     touch(o, t)
     return {'DisputeID': did}
@@ -594,7 +606,9 @@ def h_fetch_token(r, me, st):
     sid = r.get('SessionID')
     if sid not in S['_sessions']:
         raise Fail(21916017, 'Session not found.', 'The session "%s" is unknown or has expired.' % sid)
-    who = S['_sessions'].pop(sid) or S['sellers'][0]
+    if not S['_sessions'][sid]:
+        raise Fail(21916016, 'No sign-in for this session.', 'Nobody has signed in for the session "%s" yet.' % sid)
+    who = S['_sessions'].pop(sid)
     return {'eBayAuthToken': who['Token'], 'HardExpirationTime': who.get('HardExpirationTime') or iso(now() + timedelta(days=540))}
 
 

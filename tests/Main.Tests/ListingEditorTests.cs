@@ -91,22 +91,28 @@ namespace Main.Tests
         }
 
         [Fact]
-        public void ScheduledListings_NotYetDueOrScheduledByEbay_AreLeftByTheQueueProcessor()
+        public void ScheduledListings_NotYetDueOrScheduledByEbay_AreLeftByTheQueueProcessor_OneThatThrowsIsStampedWithTheError()
         {
             long productID = ListingsAndBestOffersTests.ImportListing(EndedItemID);
-            ItemType byEbay = GetItem(EndedItemID), later = GetItem(EndedItemID);
+            ItemType byEbay = GetItem(EndedItemID), later = GetItem(EndedItemID), due = GetItem(EndedItemID);
             byEbay.ItemID = "990000000777";
             byEbay.ScheduleTime = DateTime.UtcNow.AddMinutes(-5);
             later.ItemID = "WL-555000111";
             later.ScheduleTime = DateTime.UtcNow.AddDays(1);
-            ListingsAndBestOffersTests.AssertSuccessful(BaseViewModel.DbManager.SaveListings(new[] { byEbay, later },
-                new Dictionary<string, long> { { byEbay.ItemID, productID }, { later.ItemID, productID } }));
+            due.ItemID = "WL-555000222";
+            due.ScheduleTime = DateTime.UtcNow.AddMinutes(-5);
+            ListingsAndBestOffersTests.AssertSuccessful(BaseViewModel.DbManager.SaveListings(new[] { byEbay, later, due },
+                new Dictionary<string, long> { { byEbay.ItemID, productID }, { later.ItemID, productID }, { due.ItemID, productID } }));
 
-            // Neither is handed to the listing editor (which Mono could not build).
+            // Neither of the first two is handed to the listing editor. The due one is, and building
+            // the editor throws here (Mono lacks DataTable.AsDataView): it is stamped with that error.
             BLManager.SubmitDueScheduledListings();
 
             Assert.Equal(2, BaseViewModel.DbManager.GetAllWLUnprocessedScheduledListings().Rows.Cast<DataRow>()
                 .Count(r => r["eBayItemID"].Equals(byEbay.ItemID) || r["eBayItemID"].Equals(later.ItemID)));
+            DataRow thrown = BaseViewModel.DbManager.GetListingByeBayItemID(due.ItemID).Rows[0];
+            Assert.NotEqual(DBNull.Value, thrown["WLScheduleProcessedOn"]);
+            Assert.False(string.IsNullOrEmpty(thrown["WLSchedulingError"] as string));
         }
 
         [Fact]

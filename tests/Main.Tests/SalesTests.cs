@@ -10,6 +10,7 @@ using Common;
 using Common.DataObject;
 using eBayAPIManager;
 using eBayAPIManager.ebaySvc;
+using Main.DataObject;
 using Main.DatabaseManager;
 using Main.UseCaseHandlers;
 using Main.ViewModel;
@@ -141,7 +142,8 @@ namespace Main.Tests
                 + " AND " + t + ".OrderID = " + t + ".OrderLineItemID", parameters).DefaultView;
             Assert.Equal(2, purchases.Count);
 
-            MyApiResponseType added = _api.AddOrder(US, new Collection<DataRowView>(purchases.Cast<DataRowView>().ToList()), new[] { BuyerPaymentMethodCodeType.PayPal }, null, null);
+            ShippingServiceOptionsType offered = new ShippingServiceOptionsType { ShippingService = "USPSPriority", ShippingServiceCost = new AmountType { currencyID = CurrencyCodeType.USD, Value = 7.00 } };
+            MyApiResponseType added = _api.AddOrder(US, new Collection<DataRowView>(purchases.Cast<DataRowView>().ToList()), new[] { BuyerPaymentMethodCodeType.PayPal }, new[] { offered }, null);
             Assert.True(added.IsSuccessful(), Errors(added));
             string orderID = (added.ApiResponse as AddOrderResponseType).OrderID;
             foreach (DataRowView purchase in purchases)
@@ -156,6 +158,8 @@ namespace Main.Tests
             Assert.Empty(_db.GetOrderByID("110000000001-3104").Rows);
             Assert.Equal(39.98m, Convert.ToDecimal(Order(orderID)["Subtotal"]));
             Assert.Equal("USPSPriority", Order(orderID)["ShippingServiceSelected"]);
+            Assert.Equal(7.00m, Convert.ToDecimal(Order(orderID)["ShippingServiceCost"]));
+            Assert.Equal(46.98m, Convert.ToDecimal(Order(orderID)["Total"]));
 
             // The order, made today, is imported with "Date range" unticked and the pickers left on January 2025.
             _db.DeleteOrder(orderID);
@@ -171,18 +175,27 @@ namespace Main.Tests
             const string id = "110000000001-3103";
             ImportOrders();
 
+            // The reason and explanation the user picks on the screen.
             AddDisputeViewModel dispute = new AddDisputeViewModel(null, id);
+            dispute.SelectedDisputeReasonCode = DisputeReasonCodeType.TransactionMutuallyCanceled;
+            dispute.SelectedDisputeExplanationCode = DisputeExplanationCodeType.BuyerNoLongerWantsItem;
             dispute.AddDisputeCommand.Execute(null);
 
             Assert.Equal("Dispute successfully added", dispute.Message.Content);
             string disputeID = _db.GetTransactionByOrderLineItemID(id).Rows[0]["DisputeID"] as string;
             GetUserDisputesResponseType disputes = _api.GetUserDisputes(US, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1), false, 1).ApiResponse as GetUserDisputesResponseType;
-            Assert.Contains(disputes.DisputeArray, d => d.DisputeID == disputeID && d.OrderLineItemID == id);
+            DisputeType opened = disputes.DisputeArray.Single(d => d.DisputeID == disputeID && d.OrderLineItemID == id);
+            Assert.Equal(DisputeReasonCodeType.TransactionMutuallyCanceled, opened.DisputeReason);
+            Assert.Equal(DisputeStateCodeType.MutualWithdrawalAgreement, opened.DisputeState);
 
-            // The open dispute keeps the sale in the sales report.
+            // The open dispute keeps the sale in the sales report, and the dashboard counts it as open.
             UseCaseResponseType refreshed = BLManager.RefreshDisputesSummary(new MyObservableCollection<string> { StandInFixture.SellerUserID });
             Assert.True(refreshed.IsSuccessful(), Errors(refreshed));
             Assert.Contains(BLManager.GetSalesReport(new DateTime(2024, 6, 1), new DateTime(2024, 6, 30)), r => r.OrderLineItemID == id);
+            _db.RefreshCountsForSite(US);
+            OrdersDashboardWidgetViewModel orders = new OrdersDashboardWidgetViewModel(null);
+            orders.Initialize(US, _db.GetDashboardCounts(US));
+            Assert.True(orders.AvailableDashboardItems.Single(i => i.ObjTitle == "Orders with open disputes").ObjCount >= 1);
         }
 
         [Fact]
@@ -223,6 +236,42 @@ namespace Main.Tests
 
             report = BLManager.GetSalesReport(new DateTime(2023, 1, 1), new DateTime(2023, 1, 31));
             Assert.Single(report);
+
+            // One order of 2 x 18.50 and 3 x 11.25 with 8.50 shipping: each line brings in its own share of the 79.25.
+            ImportOrders(7, 7);
+            report = BLManager.GetSalesReport(new DateTime(2024, 7, 1), new DateTime(2024, 7, 31));
+            Assert.Equal(79.25, report.Where(r => r.OrderID == "400001").Sum(r => r.TotalIn), 2);
+        }
+
+        [Fact]
+        public void ImportOrders_StoresOrdersCarryingEbaysOtherStatusAndCountryCodes()
+        {
+            ImportOrders(9, 9);
+
+            Assert.Equal("Incomplete", Order("110000000001-3401")["CheckoutStatus_Status"]);
+            Assert.Equal("Completed", Order("110000000001-3402")["OrderStatus"]);
+            Assert.Equal("PaidWithPayPal", _db.GetTransactionByOrderLineItemID("110000000001-3402").Rows[0]["BuyerPaidStatus"]);
+            Assert.Equal("Cancelled", Order("110000000001-3403")["OrderStatus"]);
+        }
+
+        [Fact]
+        public void QueuedOrderRefresh_TakesAnOrderPaidSinceTheLastRun_EvenOfAListingNoLongerOnEbay()
+        {
+            const string id = "110000000009-3301";
+            // Imported once; its listing is no longer on eBay, so the program never stores it.
+            new ImportOrdersUseCaseHandler().ImportOrders(new MyObservableCollection<string> { StandInFixture.SellerUserID }, true, new DateTime(2024, 8, 1), new DateTime(2024, 9, 1), false);
+            Assert.Empty(_db.GetListingByeBayItemID("110000000009").Rows);
+            // Paid on eBay just before the queue's periodic refresh.
+            MyApiResponseType paid = _api.MarkOrderAsPaid(US, Order(id), 15.00m, BuyerPaymentMethodCodeType.PayPal);
+            Assert.True(paid.IsSuccessful(), Errors(paid));
+
+            QueueEntryDOType entry = new QueueEntryDOType { RequestCode = RequestCodeType.RefreshOrders, IsOneTimeOnly = true, eBayUserID = StandInFixture.SellerUserID };
+            // The entry as the running queue processor runs it (its completion message needs WPF's dispatcher).
+            UseCaseResponseType refreshed = (UseCaseResponseType)typeof(QueueProcessor).GetMethod("RunQueueEntry", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(QueueProcessor.GetInstance(), new object[] { entry });
+
+            Assert.NotEqual(DBNull.Value, Order(id)["PaidTime"]);
+            Assert.DoesNotContain(refreshed.Messages, m => m.MessageType == MessageTypeEnum.Exception);
         }
     }
 }

@@ -144,15 +144,16 @@ namespace Main.Tests
             eBayAPIManagerType apiManager = BaseViewModel.ApiManager;
             try
             {
-                ManageeBayAccountsViewModel refused = new ManageeBayAccountsViewModel(null);
-                int accounts = refused.ListOfeBayAccounts.Count;
-                refused.FetchTokenCommand.Execute(null);
-                Assert.Equal(MessageTypeEnum.Error, refused.Message.MessageType);
-                Assert.Equal(accounts, new ManageeBayAccountsViewModel(null).ListOfeBayAccounts.Count);
-
+                // Fetched before signing in on the page the program opens: refused, nothing saved.
                 ManageeBayAccountsViewModel vm = new ManageeBayAccountsViewModel(null);
+                int accounts = vm.ListOfeBayAccounts.Count;
                 vm.ConfigureAdditionaleBayAccountCommand.Execute(null);
                 Assert.Contains("SessID=", vm.eBaySignInURL);
+                vm.FetchTokenCommand.Execute(null);
+                Assert.Equal(MessageTypeEnum.Error, vm.Message.MessageType);
+                Assert.Equal(accounts, new ManageeBayAccountsViewModel(null).ListOfeBayAccounts.Count);
+
+                new WebClient().DownloadString(vm.eBaySignInURL);
                 vm.FetchTokenCommand.Execute(null);
 
                 Assert.Equal(MessageTypeEnum.Information, vm.Message.MessageType);

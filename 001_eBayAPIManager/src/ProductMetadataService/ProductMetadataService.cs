@@ -49,7 +49,7 @@ namespace eBayAPIManager.ProductMetadataService {
 	}
 
 	[Serializable, XmlType(Namespace = "http://www.ebay.com/marketplace/marketplacecatalog/v1/services")]
-	public enum AckValue { Success, Failure, Warning }
+	public enum AckValue { Success, Failure, Warning, PartialFailure }
 
 	[Serializable, XmlType(Namespace = "http://www.ebay.com/marketplace/marketplacecatalog/v1/services")]
 	public enum ErrorSeverity { Error, Warning }

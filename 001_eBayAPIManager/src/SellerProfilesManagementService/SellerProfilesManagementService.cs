@@ -76,7 +76,7 @@ namespace eBayAPIManager.SellerProfilesManagementService {
     }
 
     [Serializable, XmlType(Namespace = "http://www.ebay.com/marketplace/selling/v1/services")]
-    public enum AckValue { Success, Failure, Warning }
+    public enum AckValue { Success, Failure, Warning, PartialFailure }
 
     [Serializable, XmlType(Namespace = "http://www.ebay.com/marketplace/selling/v1/services")]
     public enum ErrorSeverity { Error, Warning }
@@ -144,10 +144,10 @@ namespace eBayAPIManager.SellerProfilesManagementService {
     }
 
     [Serializable, XmlType(Namespace = "http://www.ebay.com/marketplace/selling/v1/services")]
-    public enum ProfileType { [XmlEnum("PAYMENT")] SellerPaymentProfile, SHIPPING, RETURN_POLICY }
+    public enum ProfileType { [XmlEnum("PAYMENT")] SellerPaymentProfile, SHIPPING, RETURN_POLICY, SHIPPING_DISCOUNT, SHIPPING_EXCLUSION, SHIPPING_RATE }
 
     [Serializable, XmlType(Namespace = "http://www.ebay.com/marketplace/selling/v1/services")]
-    public enum IsoCurrencyCode { AUD, CAD, CHF, EUR, GBP, HKD, INR, MYR, PHP, PLN, SGD, USD }
+    public enum IsoCurrencyCode { AUD, CAD, CHF, EUR, GBP, HKD, INR, MYR, PHP, PLN, SGD, USD, ANG, ATS, AWG, BBD, BEF, BGN, BMD, BND, BOB, BRL, BSD, CLP, CNY, COP, CRC, CZK, DEM, DKK, DOP, ESP, FIM, FRF, GRD, GTQ, HNL, HUF, IDR, IEP, ILS, ITL, JMD, JPY, KRW, KYD, MVR, MXN, NIO, NLG, NOK, NZD, PEN, PTE, PYG, QAR, RON, RUB, RUR, SAR, SEK, THB, TRY, TTD, TWD, UAH, UYU, VEF, VND, XCD, XPF, ZAR }
 
     [Serializable, XmlType(Namespace = "http://www.ebay.com/marketplace/selling/v1/services")]
     public abstract class SellerProfile {

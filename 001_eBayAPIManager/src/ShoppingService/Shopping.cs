@@ -47,13 +47,13 @@ namespace eBayAPIManager.ShoppingService {
     }
 
     [Serializable, XmlType(Namespace = "urn:ebay:apis:eBLBaseComponents")]
-    public enum AckCodeType { Success, Failure, Warning }
+    public enum AckCodeType { Success, Failure, Warning, CustomCode, PartialFailure }
 
     [Serializable, XmlType(Namespace = "urn:ebay:apis:eBLBaseComponents")]
-    public enum SeverityCodeType { Warning, Error }
+    public enum SeverityCodeType { Warning, Error, CustomCode }
 
     [Serializable, XmlType(Namespace = "urn:ebay:apis:eBLBaseComponents")]
-    public enum ProductIDCodeType { Keywords, Reference, ReferenceID, EAN, ISBN, MPN, UPC }
+    public enum ProductIDCodeType { Keywords, Reference, ReferenceID, EAN, ISBN, MPN, UPC, CatalogItem, CustomCode }
 
     [Serializable, XmlType(Namespace = "urn:ebay:apis:eBLBaseComponents")]
     public class ProductIDType {

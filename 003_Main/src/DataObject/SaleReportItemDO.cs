@@ -19,6 +19,7 @@ namespace Main.DataObject
         public string TransactionCurrency { get; set; }
         public string CheckoutStatus_Status { get; set; }
         public int Quantity { get; set; }
+        public double TransactionPrice { get; set; }
         public double OrderSubTotal { get; set; }
         public double ItemCost { get; set; }
         public double OriginalItemCost { get; set; }
@@ -44,11 +45,12 @@ namespace Main.DataObject
         public double AmountPayableToConsignor { get; set; }
 
         /// <summary>
-        /// What the buyer paid for this sale: subtotal, shipping, tax and adjustment, less refunds.
+        /// What the buyer paid for this sale: its price times its quantity, its shares of shipping
+        /// and adjustment, and its tax, less refunds.
         /// </summary>
         public double TotalIn
         {
-            get { return OrderSubTotal + ShippingServiceCost + Taxes_TotalTaxAmount + AdjustmentAmount - RefundAmount; }
+            get { return TransactionPrice * Quantity + ShippingServiceCost + Taxes_TotalTaxAmount + AdjustmentAmount - RefundAmount; }
         }
     }
 }

@@ -91,8 +91,11 @@ namespace Main.DatabaseManager
 
                 DataTable dtListing = GetListingByeBayItemID(itemID, dbConnection, dbTransaction);
 
-                // This assumes the listing row exists. It is read back after the fee update, so
-                // the quantity comes from the same connection and transaction.
+                // An item whose listing is not stored (an older listing never imported) has no
+                // quantity to spread its fees by, so its transactions are left as they are. The
+                // listing is read back after the fee update, on the same connection and transaction.
+                if (dtListing.Rows.Count == 0)
+                    continue;
                 int quantity = Convert.ToInt32 (dtListing.Rows[0]["Quantity"]);
 
                 DataTable dtTransaction = GetAllTransactionsForItem(itemID, dbConnection, dbTransaction);

@@ -617,6 +617,9 @@ namespace Main.DatabaseManager
             dashboardDO = GetCountOfOrdersWithDisputes(siteCode, dbConnection, dbTransaction);
             dashboardDOs.Add(dashboardDO);
 
+            dashboardDO = GetCountOfOrdersWithOpenDisputes(siteCode, dbConnection, dbTransaction);
+            dashboardDOs.Add(dashboardDO);
+
             dashboardDO = GetCountOfListings(siteCode, dbConnection, dbTransaction);
             dashboardDOs.Add(dashboardDO);
 

@@ -291,6 +291,7 @@ namespace Main.DatabaseManager
             saleReportItemDO.TransactionSiteID = drTransaction["TransactionSiteID"] as string;
             saleReportItemDO.TransactionCurrency = dtOrder.Rows[0]["Currency"] as string;
             saleReportItemDO.Quantity = Convert.ToInt32(drTransaction["QuantityPurchased"]);
+            saleReportItemDO.TransactionPrice = Convert.ToDouble(drTransaction["TransactionPrice"]);
             saleReportItemDO.OrderSubTotal = Convert.ToDouble(dtOrder.Rows[0]["SubTotal"]);
             saleReportItemDO.ItemCost = Convert.ToDouble(drTransaction["ItemCost"]);
             saleReportItemDO.OriginalItemCost = saleReportItemDO.ItemCost;

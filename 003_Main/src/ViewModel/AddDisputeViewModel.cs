@@ -54,7 +54,7 @@ namespace Main.ViewModel
                 return _selectedDisputeExplanationCode;
             }
 
-            private set
+            set
             {
                 if (_selectedDisputeExplanationCode != value)
                 {
@@ -88,7 +88,7 @@ namespace Main.ViewModel
                 return _selectedDisputeReasonCode;
             }
 
-            private set
+            set
             {
                 if (_selectedDisputeReasonCode != value)
                 {

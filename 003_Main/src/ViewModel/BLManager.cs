@@ -222,8 +222,9 @@ namespace Main.ViewModel
             bool? immediately = drListingAutomationRule["Immediately"] as bool?;
             if (!(immediately.GetValueOrDefault()) && immediately != null)
             {
-                int hours = Convert.ToInt32(drListingAutomationRule["Hours"]);
-                int minutes = Convert.ToInt32(drListingAutomationRule["Minutes"]);
+                // A delay saved with empty fields is stored as null and read as 0, as the rule editor shows it.
+                int hours = drListingAutomationRule["Hours"] == DBNull.Value ? 0 : Convert.ToInt32(drListingAutomationRule["Hours"]);
+                int minutes = drListingAutomationRule["Minutes"] == DBNull.Value ? 0 : Convert.ToInt32(drListingAutomationRule["Minutes"]);
                 // With Immediately false, the relist is scheduled for UTC now plus the rule's
                 // hours and minutes. For example, 2 h 30 m from 10:00 UTC gives 12:30 UTC.
                 scheduleTime = DateTime.UtcNow.AddHours(hours).AddMinutes(minutes);
@@ -326,9 +327,10 @@ namespace Main.ViewModel
                     continue;
                 }
                 long listingID = Convert.ToInt64(drListing["ListingID"]);
-                CreateListingViewModel createListingVM = new CreateListingViewModel(null);
+                CreateListingViewModel createListingVM = null;
                 try
                 {
+                    createListingVM = new CreateListingViewModel(null);
                     createListingVM.Initialize(ListingModesEnum.SubmitScheduled, listingID);
                     while (createListingVM.IsInitializationCompleted == false)
                     {
@@ -345,9 +347,19 @@ namespace Main.ViewModel
                         DbManager.UpdateWLScheduleProcessedOnForListing(listingID, drListing["eBayItemID"] as string);
                     }
                 }
+                catch (Exception exc)
+                {
+                    // A listing whose build or submit throws is stamped as a refused one is, and the
+                    // other due listings and the queue's entries go on.
+                    DbManager.UpdateWLSchedulingErrorForListing(listingID, exc.Message);
+                    DbManager.UpdateWLScheduleProcessedOnForListing(listingID, drListing["eBayItemID"] as string);
+                }
                 finally
                 {
-                    createListingVM.CloseCommand.Execute(null);
+                    if (createListingVM != null)
+                    {
+                        createListingVM.CloseCommand.Execute(null);
+                    }
                 }
             }
         }

@@ -134,7 +134,7 @@ namespace Main.ViewModel
             {
                 if (_closeCommand == null)
                 {
-                    _closeCommand = new RelayCommand(p => OnRequestClose());
+                    _closeCommand = new RelayCommand(p => OnRequestClose(p));
                 }
                 return _closeCommand;
             }

@@ -223,7 +223,7 @@ namespace Main.ViewModel
                     {
                         return BLManager.RefreshOrders(new HashSet<string> { queueEntry.OrderID });
                     }
-                    return new ImportOrdersUseCaseHandler().ImportOrders(sellerAccounts, queueEntry.StartDate_01.HasValue, startDate, endDate, true);
+                    return new ImportOrdersUseCaseHandler().ImportOrders(sellerAccounts, true, startDate, endDate, true);
                 case RequestCodeType.ClearOldMessages:
                     DbManager.ClearOldMessages();
                     return new UseCaseResponseType();
