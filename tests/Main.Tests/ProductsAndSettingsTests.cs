@@ -85,6 +85,9 @@ namespace Main.Tests
             show.MarkObsoleteSelectedProductsCommand.Execute(null);
             Assert.True(Convert.ToBoolean(_db.GetProductByID(targetID).Rows[0]["IsObsolete"]));
             Assert.True(Convert.ToBoolean(_db.GetProductByID(duplicate.ProductID).Rows[0]["IsObsolete"]));
+            show.SelectedProducts = new MyObservableCollection<ProductDOType>(show.AvailableProducts.Where(p => p.ProductID == targetID));
+            show.UnMarkObsoleteSelectedProductsCommand.Execute(null);
+            Assert.False(Convert.ToBoolean(_db.GetProductByID(targetID).Rows[0]["IsObsolete"]));
 
             show.SelectedProducts = new MyObservableCollection<ProductDOType>(show.AvailableProducts.OrderBy(p => p.ProductID == targetID));
             show.MergeSelectedProductsCommand.Execute(null);

@@ -241,6 +241,21 @@ namespace Main.Tests
             ImportOrders(7, 7);
             report = BLManager.GetSalesReport(new DateTime(2024, 7, 1), new DateTime(2024, 7, 31));
             Assert.Equal(79.25, report.Where(r => r.OrderID == "400001").Sum(r => r.TotalIn), 2);
+            Assert.Equal(report.Take(report.Count - 1).Sum(r => r.TotalIn), report[report.Count - 1].TotalIn, 2);
+
+            // A sale of an item whose listing the program never stored: no listing fees, no title.
+            ImportOrders(8, 8);
+            report = BLManager.GetSalesReport(new DateTime(2024, 8, 1), new DateTime(2024, 8, 31));
+            Assert.Equal("", Assert.Single(report, r => r.OrderID == "110000000009-3301").ItemTitle);
+        }
+
+        [Fact]
+        public void ImportOrdersScreen_ShowsTheErrorOfAnImportThatThrows()
+        {
+            // With no account list the handler throws; the screen leaves its progress message for the error.
+            ImportOrdersViewModel screen = new ImportOrdersViewModel(null) { ListOfSellerAccountsSelected = null };
+            screen.ImportOrdersCommand.Execute(null);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => screen.Message is ErrorMessageType, 20000));
         }
 
         [Fact]

@@ -84,7 +84,7 @@ namespace Main.Tests
             Assert.Contains("Author", Column(TableNamesEnum.eBayCategorySpecificsNames, "Name"));
             Assert.Contains("Stand-in Literacy Fund", Column(TableNamesEnum.eBayCharities, "Name"));
             Assert.Contains("Focus", Column(TableNamesEnum.eBayCompatibilitySearchValues, "PropertyValue2"));
-            Assert.Contains("USPSPriority", Column(TableNamesEnum.eBayShippingService, "ShippingService"));
+            Assert.Contains("USPSPriority", _db.GetDomesticShippingServices(SiteCodeType.US).Rows.Cast<DataRow>().Select(dr => (string)dr["ShippingService"]));
             Assert.Contains(eBayDetailsDetailTypeEnum.CountryDetails.ToString(), Column(TableNamesEnum.eBayDetails, "DetailType"));
             Assert.Contains(BuyerPaymentMethodCodeType.PayPal.ToString(), Column(TableNamesEnum.eBayDetails, "ExtraInfo"));
         }

@@ -19,7 +19,7 @@ namespace Main.DataObject
         public string TransactionCurrency { get; set; }
         public string CheckoutStatus_Status { get; set; }
         public int Quantity { get; set; }
-        public double TransactionPrice { get; set; }
+        public double TotalTransactionPrice { get; set; }
         public double OrderSubTotal { get; set; }
         public double ItemCost { get; set; }
         public double OriginalItemCost { get; set; }
@@ -50,7 +50,7 @@ namespace Main.DataObject
         /// </summary>
         public double TotalIn
         {
-            get { return TransactionPrice * Quantity + ShippingServiceCost + Taxes_TotalTaxAmount + AdjustmentAmount - RefundAmount; }
+            get { return TotalTransactionPrice + ShippingServiceCost + Taxes_TotalTaxAmount + AdjustmentAmount - RefundAmount; }
         }
     }
 }

@@ -222,8 +222,9 @@ namespace Main.DatabaseManager
         #region Get Sales Report
 
         /// <summary>
-        /// This builds one report row for a single order line item. It expects the order and
-        /// listing lookups to return at least one row, since Rows[0] is read without checking.
+        /// This builds one report row for a single order line item. It expects the order lookup to
+        /// return a row, since Rows[0] is read without checking. A sale whose listing is not stored
+        /// gets no listing fees and an empty title.
         /// </summary>
         public SaleReportItemDO GetSalesReport(DataRow drTransaction)
         {
@@ -291,7 +292,7 @@ namespace Main.DatabaseManager
             saleReportItemDO.TransactionSiteID = drTransaction["TransactionSiteID"] as string;
             saleReportItemDO.TransactionCurrency = dtOrder.Rows[0]["Currency"] as string;
             saleReportItemDO.Quantity = Convert.ToInt32(drTransaction["QuantityPurchased"]);
-            saleReportItemDO.TransactionPrice = Convert.ToDouble(drTransaction["TransactionPrice"]);
+            saleReportItemDO.TotalTransactionPrice = Convert.ToDouble(drTransaction["TransactionPrice"]) * saleReportItemDO.Quantity;
             saleReportItemDO.OrderSubTotal = Convert.ToDouble(dtOrder.Rows[0]["SubTotal"]);
             saleReportItemDO.ItemCost = Convert.ToDouble(drTransaction["ItemCost"]);
             saleReportItemDO.OriginalItemCost = saleReportItemDO.ItemCost;
@@ -306,7 +307,8 @@ namespace Main.DatabaseManager
             // Item-level fees are spread over the listing's full quantity and then scaled by the
             // units bought: fees of 6 on a listing of 3 give 2 per unit, so a purchase of 2 units
             // is charged 4.
-            saleReportItemDO.TotaleBayFeesAllocatedToThisSale = (totalBayFees / Convert.ToInt32(dtListing.Rows[0]["Quantity"])) * Convert.ToInt32(drTransaction["QuantityPurchased"]);
+            if (dtListing.Rows.Count > 0)
+                saleReportItemDO.TotaleBayFeesAllocatedToThisSale = (totalBayFees / Convert.ToInt32(dtListing.Rows[0]["Quantity"])) * Convert.ToInt32(drTransaction["QuantityPurchased"]);
 
             // Each per-sale share of the order total is computed only when Total is positive,
             // which keeps zero-total orders out of the division. Otherwise the property keeps
@@ -380,7 +382,7 @@ namespace Main.DatabaseManager
             }
 
             saleReportItemDO.CheckoutStatus_Status = dtOrder.Rows[0]["CheckoutStatus_Status"] as string;
-            saleReportItemDO.ItemTitle = Convert.ToString(dtListing.Rows[0]["Title"]);
+            saleReportItemDO.ItemTitle = dtListing.Rows.Count > 0 ? Convert.ToString(dtListing.Rows[0]["Title"]) : String.Empty;
 
             return saleReportItemDO;
         }

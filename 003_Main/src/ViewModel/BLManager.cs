@@ -907,6 +907,7 @@ namespace Main.ViewModel
             foreach(Main.DataObject.SaleReportItemDO item in salesMessages)
             {
                 tempItem.Quantity += item.Quantity;
+                tempItem.TotalTransactionPrice += item.TotalTransactionPrice;
                 tempItem.ShippingServiceCost += item.ShippingServiceCost;
                 tempItem.AdjustmentAmount += item.AdjustmentAmount;
                 tempItem.OrderSubTotal += item.OrderSubTotal;

@@ -70,7 +70,12 @@ namespace Main.ViewModel
         {
             base.RunWorkerCompleted(sender, e);
             _canExecute = true;
-            if (_useCaseResponse != null)
+            if (e.Error != null)
+            {
+                LogManager.LogException(e.Error);
+                Message = new ErrorMessageType(e.Error.Message);
+            }
+            else if (_useCaseResponse != null)
             {
                 if (_useCaseResponse.IsSuccessful())
                     Message = new InfoMessageType("Import orders successfully completed.");

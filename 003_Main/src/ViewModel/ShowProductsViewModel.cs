@@ -570,6 +570,14 @@ namespace Main.ViewModel
 
 
 			DbManager.MarkObsoleteStatus(productsToUpdate, markObsolete);
+			// The products take the stored state, so a later request compares against it; this
+			// leaves no unsaved edit behind.
+			foreach (ProductDOType productDO in SelectedProducts)
+			{
+				bool isDirty = productDO.IsDirty;
+				productDO.IsObsolete = markObsolete;
+				productDO.IsDirty = isDirty;
+			}
 
 
 
