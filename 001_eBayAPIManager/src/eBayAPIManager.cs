@@ -292,10 +292,10 @@ namespace eBayAPIManager
                 if (nodeAck.Count > 0)
                 {
                     string ack = nodeAck[0].InnerText;
-                    // Any Ack other than the exact string "Success" is treated as failure. Only
-                    // the first LongMessage is copied into errorMessage, and the method then
-                    // returns an empty string instead of throwing.
-                    if (!ack.Equals("Success"))
+                    // Any Ack other than the exact strings "Success" or "Warning" is treated as
+                    // failure. Only the first LongMessage is copied into errorMessage, and the
+                    // method then returns an empty string instead of throwing.
+                    if (!ack.Equals("Success") && !ack.Equals("Warning"))
                     {
                         flBool = false;
                         XmlNodeList nodefullURL = xmlResponse.GetElementsByTagName("LongMessage", "urn:ebay:apis:eBLBaseComponents");
