@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Net;
+using System.Globalization;
 
 
 
@@ -17,7 +18,7 @@ namespace Common
             WebClient web = new WebClient();
 
             ///If you want to see the JSON results, just paste the last URL in a browser and press Enter.
-            string url = string.Format("http://www.google.com/ig/calculator?hl=en&q={2}{0}%3D%3F{1}", fromCurrency.ToUpper(), toCurrency.ToUpper(), amount);
+            string url = string.Format(CultureInfo.InvariantCulture, "http://www.google.com/ig/calculator?hl=en&q={2}{0}%3D%3F{1}", fromCurrency.ToUpper(), toCurrency.ToUpper(), amount);
 
             string response = web.DownloadString(url);
 
@@ -28,7 +29,7 @@ namespace Common
             Match match = regex.Match(response);
 
             // With no match the group is empty, and the conversion throws a FormatException.
-            decimal value = System.Convert.ToDecimal(match.Groups[1].Value);
+            decimal value = System.Convert.ToDecimal(match.Groups[1].Value, CultureInfo.InvariantCulture);
             return value;
         }
     }
