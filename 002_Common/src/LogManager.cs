@@ -81,8 +81,9 @@ namespace Common
                 _logConfig.BufferSize = 1;
             }
 
-            // The buffer length is fixed here from the current BufferSize. With the default of 1,
-            // every entry is written as soon as it is logged.
+            // The buffer length is set here from the current BufferSize and resized on the next
+            // Log call if BufferSize changes. With the default of 1, every entry is written as
+            // soon as it is logged.
             _logBuffer = new LogDataType[_logConfig.BufferSize];
 
             // When the file cannot be created, the name is retried with a suffix, for example
@@ -120,8 +121,8 @@ namespace Common
             
 
             // The header is written only in timestamped mode, because raw lines do not follow the
-            // three-column layout.
-            if (autoTimestamp)
+            // three-column layout. Without a writer there is nothing to write it to.
+            if (autoTimestamp && _logWriter != null)
             {
                 string csvFileHeader = "Date/Time,Category,Message";
                 _logWriter.WriteLine(csvFileHeader);
@@ -363,8 +364,13 @@ namespace Common
             {
                 // The buffer index and the flush-on-full check happen under one lock, so
                 // concurrent callers cannot skip a slot or flush twice.
+                if (_logBuffer.Length != Math.Max(_logConfig.BufferSize, 1))
+                {
+                    Commit();
+                    _logBuffer = new LogDataType[Math.Max(_logConfig.BufferSize, 1)];
+                }
                 _logBuffer[_logIdx++] = logData;
-                if (_logIdx == _logConfig.BufferSize)
+                if (_logIdx == _logBuffer.Length)
                 {
                     Commit();
                 }
