@@ -122,17 +122,24 @@ namespace Common
                             // reused, so all items are assumed to share that type.
                             _Properties = dataRow.GetType().GetProperties();
                         }
-                        // Cells follow property declaration order, not grid column order, so cells
-                        // can line up under the wrong headers when the two differ.
-                        foreach (PropertyInfo property in _Properties)
+                        // Cells follow grid column order, so each value lines up under its header.
+                        foreach (DataGridColumn column in dataGrid.Columns)
                         {
-                            if(!visibleColumns.Contains(property.Name))
+                            if (column.Visibility != Visibility.Visible)
                             {
                                 continue;
                             }
-                            var propValue = property.GetValue(dataRow, null);
+                            PropertyInfo property = Array.Find(_Properties, p => p.Name == column.SortMemberPath);
+                            if(property == null || !visibleColumns.Contains(property.Name))
+                            {
+                                // A column with no matching property gets an empty cell, so the
+                                // later cells stay under their headers.
+                                dataGridTable.AddCell(string.Empty);
+                                continue;
+                            }
                             try
                             {
+                                var propValue = property.GetValue(dataRow, null);
                                 // A null property value throws here and is written as an empty
                                 // cell, so the row keeps its column count.
                                 dataGridTable.AddCell(propValue.ToString());
