@@ -653,6 +653,10 @@ namespace Common
             DateTime dateTime = DateTime.UtcNow;
             foreach (DataRow dr in dataTable.Rows)
             {
+                if (dr.RowState == DataRowState.Deleted)
+                {
+                    continue;
+                }
                 if (dr[columnName] != DBNull.Value)
                 {
                     dateTime = Convert.ToDateTime(dr[columnName]); ;
