@@ -236,8 +236,8 @@ namespace eBayAPIManager.ebaySvc {
         [System.Xml.Serialization.XmlElementAttribute()] public bool CombinedFixedPriceTreatmentEnabled { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool CombinedFixedPriceTreatmentEnabledSpecified { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string CompatibleVehicleType { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute()] public bool ConditionEnabledSpecified { get; set; }
-        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool ConditionEnabledSpecifiedSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ConditionEnabledCodeType ConditionEnabled { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool ConditionEnabledSpecified { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public ConditionValuesType ConditionValues { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public bool CrossBorderTradeAustraliaEnabled { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool CrossBorderTradeAustraliaEnabledSpecified { get; set; }
@@ -1548,8 +1548,8 @@ namespace eBayAPIManager.ebaySvc {
         [System.Xml.Serialization.XmlElementAttribute()] public bool CombinedFixedPriceTreatmentEnabled { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool CombinedFixedPriceTreatmentEnabledSpecified { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string CompatibleVehicleType { get; set; }
-        [System.Xml.Serialization.XmlElementAttribute()] public bool ConditionEnabledSpecified { get; set; }
-        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool ConditionEnabledSpecifiedSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public ConditionEnabledCodeType ConditionEnabled { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool ConditionEnabledSpecified { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public ConditionValuesType ConditionValues { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public bool CrossBorderTradeAustraliaEnabled { get; set; }
         [System.Xml.Serialization.XmlIgnoreAttribute()] public bool CrossBorderTradeAustraliaEnabledSpecified { get; set; }

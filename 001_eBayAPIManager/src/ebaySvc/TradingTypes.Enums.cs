@@ -521,6 +521,15 @@ namespace eBayAPIManager.ebaySvc {
 
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
+    public enum ConditionEnabledCodeType {
+        CustomCode,
+        Disabled,
+        Enabled,
+        Required,
+    }
+
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public enum CountryCodeType {
         AU,
         AT,

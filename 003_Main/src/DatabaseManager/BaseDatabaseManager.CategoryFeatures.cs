@@ -129,7 +129,7 @@ namespace Main.DatabaseManager
             dr["ClassifiedAdStreetCount"] = categoryFeature.ClassifiedAdStreetCountSpecified ? (object)categoryFeature.ClassifiedAdStreetCount : DBNull.Value;
             dr["CombinedFixedPriceTreatmentEnabled"] = categoryFeature.CombinedFixedPriceTreatmentEnabledSpecified ? (object)categoryFeature.CombinedFixedPriceTreatmentEnabled : DBNull.Value;
             dr["CompatibleVehicleType"] = categoryFeature.CompatibleVehicleType;
-            dr["ConditionEnabled"] = categoryFeature.ConditionEnabledSpecified ? (object)categoryFeature.ConditionEnabledSpecified : DBNull.Value;
+            dr["ConditionEnabled"] = categoryFeature.ConditionEnabledSpecified ? (object)categoryFeature.ConditionEnabled : DBNull.Value;
             // Flattened as "ConditionHelpURL=<url>||IDsAndNames=" followed by "<id>,<name>;|;" per
             // condition. Two conditions, 1000 "New" and 3000 "Used", give
             // "ConditionHelpURL=<url>||IDsAndNames=1000,New;|;3000,Used;|;", with a trailing
