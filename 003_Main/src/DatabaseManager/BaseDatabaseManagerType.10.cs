@@ -815,10 +815,10 @@ namespace Main.DatabaseManager
             mySqlResponse = new MySqlResponseType();
             mySqlResponse.PerformanceDataObject.EntityName = EntityNameEnum.BestOffer;
             mySqlResponse.PerformanceDataObject.AddInput("ItemID", eBayItemID);
-            // This throws NullReferenceException outside the try block when the response holds no
-            // offer array.
+            // A response that holds no offer array is treated as holding no offers.
+            BestOfferType[] bestOffers = getBestOffersResponse.BestOfferArray ?? new BestOfferType[0];
             mySqlResponse.PerformanceDataObject.AddInput("Number of Offers to save",
-                getBestOffersResponse.BestOfferArray.Length.ToString());
+                bestOffers.Length.ToString());
 
             DateTime start = DateTime.UtcNow;
             bool result = true;
@@ -826,7 +826,7 @@ namespace Main.DatabaseManager
             try
             {
                 // Offers are saved one at a time, stopping at the first that fails to save.
-                foreach (BestOfferType bestOffer in getBestOffersResponse.BestOfferArray)
+                foreach (BestOfferType bestOffer in bestOffers)
                 {
                     result = SaveBestOffers(eBayItemID, bestOffer);
                     if (result == false)
@@ -835,7 +835,7 @@ namespace Main.DatabaseManager
 
                 // The count stored is the number of offers in the response, even when saving
                 // stopped early.
-                UpdateListingBestOfferCount(eBayItemID, getBestOffersResponse.BestOfferArray.Length);
+                UpdateListingBestOfferCount(eBayItemID, bestOffers.Length);
             }
             catch (Exception exc)
             {
