@@ -217,9 +217,9 @@ namespace Main.DatabaseManager
             DataTable data = ExecuteSelectSQL(sql, dbParameters, dbConnection, dbTransaction);
             data.TableName = TableNamesEnum.ListingBestOffers.ToString();
 
-            // This runs the Listing date processing on a best-offers table, while the other
-            // getters here use the best-offers version.
-            ProcessDateColumnsForListingTable(data);
+            // This runs the best-offers date processing on a best-offers table, as the other
+            // getters here do.
+            ProcessDateColumnsForListingBestOffersTable(data);
 
             return data;
         }
