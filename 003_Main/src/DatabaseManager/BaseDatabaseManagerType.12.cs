@@ -644,8 +644,7 @@ namespace Main.DatabaseManager
         /// <summary>
         /// Saves each order's addresses, then the order, then its line items, and merges every
         /// timing response into one. Null or empty input returns true at once. Any exception is
-        /// handled and swallowed, and the result is still true, so the return value does not report
-        /// failure. Work done before the exception stays saved.
+        /// passed on through HandleException. Work done before the exception stays saved.
         /// </summary>
         public bool SaveOrders(out MySqlResponseType mySqlResponse, OrderType[] orders, SiteCodeType siteCode, string sellerUserID)
         {
