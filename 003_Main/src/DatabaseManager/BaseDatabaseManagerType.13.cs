@@ -106,8 +106,8 @@ namespace Main.DatabaseManager
         /// Breadth-first collection of every product linked to productID. Downward steps follow
         /// rows that revised or merged into the current one; the upward step follows its
         /// RevisedFromProductID. The list doubles as the work queue, because the loop bound grows
-        /// as IDs are appended. No ID is checked before it is added, so one already in the list can
-        /// be queued and visited again.
+        /// as IDs are appended. An ID already in the list is not added again, so each product is
+        /// visited once.
         /// </summary>
         public MyObservableCollection<long> GetAllProductIDsRevisedOrMergedThatLedToThisProduct(long productID, bool alsoIncludeSpecifiedProduct = true, DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
@@ -132,7 +132,11 @@ namespace Main.DatabaseManager
                 {
                     foreach (DataRow dr in dtProductsRevisedMergedInto.Rows)
                     {
-                        productIDs.Add((dr["ProductID"] as long?).Value);
+                        long foundID = (dr["ProductID"] as long?).Value;
+                        if (!productIDs.Contains(foundID))
+                        {
+                            productIDs.Add(foundID);
+                        }
                     }
                 }
 
@@ -145,13 +149,16 @@ namespace Main.DatabaseManager
                 {
                     foreach (DataRow dr in dtProductsRevisedMergedFrom.Rows)
                     {
-                        productIDs.Add((dr["RevisedFromProductID"] as long?).Value);
+                        long foundID = (dr["RevisedFromProductID"] as long?).Value;
+                        if (!productIDs.Contains(foundID))
+                        {
+                            productIDs.Add(foundID);
+                        }
                     }
                 }
             }
 
-            // Remove drops only the first occurrence, so if productID also came back from a lookup
-            // it stays in the result.
+            // Each ID appears only once in the list, so Remove drops productID entirely.
             if (!alsoIncludeSpecifiedProduct)
             {
                 productIDs.Remove(productID);
