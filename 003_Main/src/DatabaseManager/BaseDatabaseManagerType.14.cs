@@ -645,12 +645,12 @@ namespace Main.DatabaseManager
                 bool operationResult = false;
                 foreach (ShippingProfileDOType shippingProfileDO in shippingProfileDOs.Values)
                 {
-                    // A profile with no options ends the outer loop here with a true result, so
-                    // profiles after it in the dictionary are not visited.
+                    // A profile with no options is skipped with a true result, and the profiles
+                    // after it in the dictionary are still visited.
                     if (shippingProfileDO.ShippingServiceOptions.Count == 0)
                     {
                         operationResult = true;
-                        break;
+                        continue;
                     }
                     // Options fill the slots in list order, so the first domestic option goes to
                     // ShippingServiceOptionID1 and the first international one goes to
@@ -663,9 +663,8 @@ namespace Main.DatabaseManager
                         operationResult = this.InsertShippingServiceOption(shippingServiceOptionDO, dbConnection, dbTransaction);
                         if (!operationResult)
                         {
-                            // This break leaves only the inner loop. The next profile still runs,
-                            // and a later successful insert sets operationResult back to true.
-                            break;
+                            // A failed insert ends the method with a false result.
+                            return false;
                         }
                         // Only an explicit true counts as domestic. A false or null IsDomestic
                         // sends the option to the international slots.
