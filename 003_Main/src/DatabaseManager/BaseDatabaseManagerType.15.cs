@@ -236,13 +236,14 @@ namespace Main.DatabaseManager
         #region Store Category
 
         /// <summary>
-        /// eBayUserID is not used in the query, so rows for every user are read and flattened
-        /// together.
+        /// Only rows for the given eBayUserID are read and flattened together.
         /// </summary>
         public DataTable GetStoreCategories(string eBayUserID, DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
-            string sql = "SELECT * FROM " + TableNamesEnum.StoreCategories;
-            DataTable dt = ExecuteSelectSQL(sql, null, dbConnection, dbTransaction);
+            string sql = "SELECT * FROM " + TableNamesEnum.StoreCategories + " WHERE eBayUserID = @p1";
+            DbParameter[] parameters = GetDbParameters(1);
+            parameters[0].Value = eBayUserID;
+            DataTable dt = ExecuteSelectSQL(sql, parameters, dbConnection, dbTransaction);
             dt.TableName = TableNamesEnum.StoreCategories.ToString();
 
             HashSet<DataRow> drsToDelete = new HashSet<DataRow>();
@@ -412,6 +413,8 @@ namespace Main.DatabaseManager
                 else
                 {
                     dr = childDrs[0];
+                    dr["Name"] = childCategory.Name;
+                    dr["Order"] = childCategory.OrderSpecified ? (object)childCategory.Order : DBNull.Value;
                 }
 
                 dr["ParentCategoryID"] = parentCategoryID;
