@@ -220,8 +220,11 @@ namespace Main.DatabaseManager
             }
             if (transaction.Taxes != null)
             {
-                // TotalTaxAmount is read without a null check whenever Taxes is present.
-                transactionDO.Taxes_TotalTaxAmount = transaction.Taxes.TotalTaxAmount.Value;
+                // TotalTaxAmount is copied only when the taxes element carries it.
+                if (transaction.Taxes.TotalTaxAmount != null)
+                {
+                    transactionDO.Taxes_TotalTaxAmount = transaction.Taxes.TotalTaxAmount.Value;
+                }
             }
             if (transaction.TotalPrice != null)
             {
