@@ -74,7 +74,7 @@ namespace Main.DatabaseManager
                     // Duplicate feedback from GetFeedback reaches this point again. The check on
                     // FeedbackLeft columns inside DetermineIfToLeaveAutomaticFeedback is what
                     // stops a second leave-feedback queue entry.
-                    bool leaveAutomaticFeedback = this.DetermineIfToLeaveAutomaticFeedback(feedbackDetail);
+                    bool leaveAutomaticFeedback = this.DetermineIfToLeaveAutomaticFeedback(feedbackDetail, dbConnection, dbTransaction);
                     if (!leaveAutomaticFeedback)
                         return;
 
