@@ -579,6 +579,14 @@ namespace Main.DatabaseManager
                 DropIndexOrConstraint(indexName, tne);
             }
 
+            // Drop default constraints
+            DataTable dtDefaults = GetDefaultConstraintsOnTable(tne);
+            foreach (DataRow dr in dtDefaults.Rows)
+            {
+                if (string.Equals(dr["COLUMN_NAME"] as string, columnName, StringComparison.OrdinalIgnoreCase))
+                    DropConstraint(dr["CONSTRAINT_NAME"] as string, tne);
+            }
+
             // Drop column
             string sql = "ALTER TABLE " + tne.ToString() + " DROP COLUMN " + columnName;
             // Errors whose text contains "does not exist" are passed on as a flag, so dropping a
@@ -636,7 +644,7 @@ namespace Main.DatabaseManager
 
         public void AddPrimaryKey(TableNamesEnum tne, List<string> pkColumnNames)
         {
-            string csv = UtilsType.CollectionToCSV<string>(pkColumnNames, true);
+            string csv = string.Join(",", pkColumnNames);
             // The key is always named PK_ followed by the table name, so a table holds at most one
             // key added this way.
             string sql = "ALTER TABLE " + tne.ToString() + " ADD CONSTRAINT PK_" + tne.ToString() +
@@ -652,7 +660,7 @@ namespace Main.DatabaseManager
 
         public void AddIndex(TableNamesEnum tne, string indexName, List<string> listOfColumnNamesInIndex, bool isUnique)
         {
-            string indexCSV = UtilsType.CollectionToCSV<string>(listOfColumnNamesInIndex, true);
+            string indexCSV = string.Join(",", listOfColumnNamesInIndex);
             string sql = "CREATE " + (isUnique ? "UNIQUE" : "") + " INDEX " + indexName + 
                 " ON " + tne.ToString() + " (" + indexCSV + ")";
             try
