@@ -364,7 +364,7 @@ namespace Main.DatabaseManager
                                        saleReportItemDO.HandlingCostToSeller + saleReportItemDO.ShippingCostToSeller;
 
                 // Calculate amount shown on check
-                double saleAmount = saleReportItemDO.OrderSubTotal + saleReportItemDO.ShippingServiceCost +
+                double saleAmount = saleReportItemDO.TotalTransactionPrice + saleReportItemDO.ShippingServiceCost +
                                     saleReportItemDO.AdjustmentAmount - saleReportItemDO.RefundAmount;
 
                 // Net coomission to pay 
@@ -496,7 +496,7 @@ namespace Main.DatabaseManager
             // Parameter order is the start-time cutoff as @p1, then the site as @p2. A WL-prefixed
             // item that has no processed time also counts as scheduled. AND binds tighter than OR
             // in SQL, so the grouping of these terms decides which rows match.
-            whereClause = whereClause + listingTableAlias + ".StartTime > @p1 OR (" + listingTableAlias + ".eBayItemID LIKE 'WL-%' AND " + listingTableAlias + ".WLScheduleProcessedOn IS NULL) AND " + (siteCode != null ? listingTableAlias + ".Site = @p2" : "1 = 1");
+            whereClause = whereClause + "(" + listingTableAlias + ".StartTime > @p1 OR (" + listingTableAlias + ".eBayItemID LIKE 'WL-%' AND " + listingTableAlias + ".WLScheduleProcessedOn IS NULL)) AND " + (siteCode != null ? listingTableAlias + ".Site = @p2" : "1 = 1");
             return whereClause;
         }
 
