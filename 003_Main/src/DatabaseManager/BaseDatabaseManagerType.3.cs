@@ -62,7 +62,7 @@ namespace Main.DatabaseManager
             drCategoryFeature["ClassifiedAdStreetCount"] = categoryFeature.ClassifiedAdStreetCountSpecified ? (object)categoryFeature.ClassifiedAdStreetCount : DBNull.Value;
             drCategoryFeature["CombinedFixedPriceTreatmentEnabled"] = categoryFeature.CombinedFixedPriceTreatmentEnabledSpecified ? (object)categoryFeature.CombinedFixedPriceTreatmentEnabled : DBNull.Value;
             drCategoryFeature["CompatibleVehicleType"] = categoryFeature.CompatibleVehicleType;
-            drCategoryFeature["ConditionEnabled"] = categoryFeature.ConditionEnabledSpecified ? (object)(categoryFeature.ConditionEnabledSpecified) : DBNull.Value;
+            drCategoryFeature["ConditionEnabled"] = categoryFeature.ConditionEnabledSpecified ? (object)(categoryFeature.ConditionEnabled) : DBNull.Value;
             if (categoryFeature.ConditionValues != null)
             {
                 // Builds the packed text that GetConditionValues parses, for example
