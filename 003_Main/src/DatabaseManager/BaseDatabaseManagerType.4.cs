@@ -224,7 +224,7 @@ namespace Main.DatabaseManager
             DataColumn isDeletedColumn = dtCategorySpecifics.Columns["IsDeleted"];
             // Delete only marks an existing row as Deleted, and SaveChanges then issues the
             // delete. A row that was added and never saved is removed from the table instead.
-            foreach (DataRow dataRow in dtCategorySpecifics.Rows)
+            foreach (DataRow dataRow in dtCategorySpecifics.Rows.Cast<DataRow>().ToList())
             {
                 if (Convert.ToBoolean(dataRow[isDeletedColumn]))
                 {
@@ -302,7 +302,7 @@ namespace Main.DatabaseManager
         {
             // Save Category Specifics
             DataColumn isDeletedColumn = dtCategorySpecificsValues.Columns["IsDeleted"];
-            foreach (DataRow dataRow in dtCategorySpecificsValues.Rows)
+            foreach (DataRow dataRow in dtCategorySpecificsValues.Rows.Cast<DataRow>().ToList())
             {
                 if (Convert.ToBoolean(dataRow[isDeletedColumn]))
                 {
