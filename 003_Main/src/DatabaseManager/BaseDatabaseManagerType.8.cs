@@ -441,6 +441,39 @@ namespace Main.DatabaseManager
         }
 
         /// <summary>
+        /// Removes every stored service option of one profile and direction, so that the options
+        /// saved afterwards are the only ones kept.
+        /// </summary>
+        private void DeleteShippingPolicyInfoServices(string eBayUserID, SiteCodeType siteCode, long profileID,
+            bool isDomestic, DbConnection dbConnection, DbTransaction dbTransaction)
+        {
+            string selectSQL = "SELECT * FROM " + TableNamesEnum.eBayShippingPolicyInfoService
+                          + " WHERE eBayUserID = @p1"
+                          + " AND SiteID = @p2"
+                          + " AND ProfileID = @p3"
+                          + " AND IsDomestic = @p4";
+
+            DbParameter[] dbParameters = GetDbParameters(4);
+            dbParameters[0].Value = eBayUserID;
+            dbParameters[1].Value = siteCode.ToString();
+            dbParameters[2].Value = profileID;
+            dbParameters[3].Value = isDomestic;
+
+            DataTable dt = ExecuteSelectSQL(selectSQL, dbParameters, dbConnection, dbTransaction, true);
+            if (dt == null || dt.Rows.Count == 0)
+            {
+                return;
+            }
+
+            foreach (DataRow row in dt.Select())
+            {
+                row.Delete();
+            }
+
+            SaveChanges(dt, TableNamesEnum.eBayShippingPolicyInfoService.ToString(), dbConnection, dbTransaction);
+        }
+
+        /// <summary>
         /// Inserts or updates a single service option identified by user, site, profile, direction
         /// and sortOrderId. Two options that share a sortOrderId therefore overwrite each other,
         /// and the last one saved wins.
@@ -781,7 +814,7 @@ namespace Main.DatabaseManager
 
         /// <summary>
         /// Inserts or updates the profile row identified by user, site and profileId, and first
-        /// saves its service options; those are not deleted when they disappear from the profile.
+        /// replaces its stored service options with the ones in the profile.
         /// </summary>
         private bool SaveShippingProfile(out MySqlResponseType mySqlResponse, string eBayUserID, ShippingPolicyProfile shippingProfile, DbConnection dbConnection, DbTransaction dbTransaction)
         {
@@ -957,6 +990,7 @@ namespace Main.DatabaseManager
                     MySqlResponseType serviceResponse;
 
                     // save the domestic shipping service options
+                    DeleteShippingPolicyInfoServices(eBayUserID, siteID, shippingProfile.profileId, true, dbConnection, dbTransaction);
                     if (shippingProfile.shippingPolicyInfo.domesticShippingPolicyInfoService != null)
                     {
                         foreach (ShippingPolicyInfoService shippingPolicyInfoService in shippingProfile.shippingPolicyInfo.domesticShippingPolicyInfoService)
@@ -969,6 +1003,7 @@ namespace Main.DatabaseManager
                     }
 
                     // save the international shipping service options
+                    DeleteShippingPolicyInfoServices(eBayUserID, siteID, shippingProfile.profileId, false, dbConnection, dbTransaction);
                     if (shippingProfile.shippingPolicyInfo.intlShippingPolicyInfoService != null)
                     {
                         foreach (ShippingPolicyInfoService shippingPolicyInfoService in shippingProfile.shippingPolicyInfo.intlShippingPolicyInfoService)
