@@ -3612,6 +3612,7 @@ namespace Main.DatabaseManager
                 // Update sends each changed row of dataTable through the adapter and returns the
                 // number of rows it reports as affected.
                 var dataAdapter = new SqlDataAdapter(sql, connection);
+                var commandBuilder = new SqlCommandBuilder(dataAdapter);
                 result = dataAdapter.Update(dataTable);
             }
 
@@ -4237,7 +4238,7 @@ namespace Main.DatabaseManager
             // default_object_id, so the query returns the names of the DEFAULT constraints bound
             // to that column on this table.
             string sql = "SELECT Name FROM sys.default_constraints WHERE parent_object_id = OBJECT_ID('" + tableNamesEnum + "') " +
-                                    "AND object_id = (SELECT default_object_id from sys.columns WHERE name = '" + EscapeLiteral(columnName) + "')";
+                                    "AND object_id = (SELECT default_object_id from sys.columns WHERE name = '" + EscapeLiteral(columnName) + "' AND object_id = OBJECT_ID('" + tableNamesEnum + "'))";
             DataTable dt = ExecuteSelectSQL(sql, null, dbConnection, dbTransaction);
             // A null result means nothing is dropped. An empty table also drops nothing.
             if (dt == null)
