@@ -471,8 +471,8 @@ namespace eBayAPIManager.ebaySvc {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="urn:ebay:apis:eBLBaseComponents")]
     public partial class CharityType {
-        [System.Xml.Serialization.XmlElementAttribute()] public bool CharityListingSpecified { get; set; }
-        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool CharityListingSpecifiedSpecified { get; set; }
+        [System.Xml.Serialization.XmlElementAttribute()] public bool CharityListing { get; set; }
+        [System.Xml.Serialization.XmlIgnoreAttribute()] public bool CharityListingSpecified { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string CharityID { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public string CharityName { get; set; }
         [System.Xml.Serialization.XmlElementAttribute()] public int CharityNumber { get; set; }

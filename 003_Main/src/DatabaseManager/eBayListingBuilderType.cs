@@ -351,7 +351,7 @@ namespace Main.DatabaseManager
         #region Charity
         // Charity data is taken only for listings flagged as charity listings, matching the
         // separate charity profile builder.
-        if ((item.Charity != null) && (item.Charity.CharityListingSpecified))
+        if ((item.Charity != null) && (item.Charity.CharityListingSpecified) && (item.Charity.CharityListing))
         {
           dataObj.CharityID = item.Charity.CharityID;
           if (item.Charity.DonationPercentSpecified)

@@ -28,7 +28,7 @@ namespace Main.DatabaseManager
           continue;
         }
 
-        if (!item.Charity.CharityListingSpecified)
+        if (!item.Charity.CharityListingSpecified || !item.Charity.CharityListing)
         {
           continue;
         }
