@@ -152,15 +152,18 @@ namespace Main.DatabaseManager
                 // that case.
                 shippingProfileDO.ShippingType = item.ShippingDetails.ShippingType.ToString();
                 
-                sb = new StringBuilder();
                 // ShipToLocations is read from the item, not from ShippingDetails, and a null
-                // value throws here. The same trailing comma rule applies as above.
-                foreach (string location in item.ShipToLocations)
+                // value leaves the field unset. The same trailing comma rule applies as above.
+                if (item.ShipToLocations != null)
                 {
-                    sb.Append(location);
-                    sb.Append(",");
+                    sb = new StringBuilder();
+                    foreach (string location in item.ShipToLocations)
+                    {
+                        sb.Append(location);
+                        sb.Append(",");
+                    }
+                    shippingProfileDO.ShipToLocation = sb.ToString();
                 }
-                shippingProfileDO.ShipToLocation = sb.ToString();
 
                 // Now the ShippingServiceOptions for both local (domestic) and international are populated
                 // to the same ShippingServiceOption collection in the DO
