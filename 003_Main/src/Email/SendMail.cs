@@ -253,7 +253,16 @@ namespace Main.Email
                 }
             }
 
-            smtpClient.Send(mailMessage);
+            try
+            {
+                smtpClient.Send(mailMessage);
+            }
+            finally
+            {
+                // Disposing the message also releases the attachment file streams.
+                mailMessage.Dispose();
+                smtpClient.Dispose();
+            }
         }
         #endregion
     }
