@@ -18,7 +18,7 @@ namespace HtmlEditor
         public const int E_POINTER = unchecked((int)0x80004003);
         public const int E_ABORT = unchecked((int)0x80004004);
         public const int E_FAIL = unchecked((int)0x80004005);
-        public const int E_ACCESSDENIED = unchecked((int)0x80070006);
+        public const int E_ACCESSDENIED = unchecked((int)0x80070005);
         public const int E_HANDLE = unchecked((int)0x80070006);
         public const int E_INVALIDARG = unchecked((int)0x80070057);
         public const int E_UNEXPECTED = unchecked((int)0x8000FFFF);
