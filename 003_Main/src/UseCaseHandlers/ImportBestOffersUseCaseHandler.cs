@@ -178,7 +178,7 @@ namespace Main.UseCaseHandlers
 					}
 				}
 
-				DbManager.SavePerformanceData(bestOffersResponse.PerformanceDataObject);
+				_useCaseResponse.MergeResponse(bestOffersResponse);
 
 				GetBestOffersResponseType response = bestOffersResponse.ApiResponse as GetBestOffersResponseType;
 				// With no pagination data, or no page total, only one page is fetched.
