@@ -396,12 +396,13 @@ namespace Main.UseCaseHandlers
                     break;
 
                 MyApiResponseType apiResponse = apiManager.GetSellerList(sellersRegisteredSiteCode, startsFromDateUTC, startsTillDateUTC, modifiedFromDateUTC, modifiedTillDateUTC, _adminEndedItemsOnly, _includeVariations, _includeWatchCount, pageNum);
-                _useCaseResponse.MergeResponse(apiResponse);
+                if (apiResponse.IsSuccessful() || attemptsCount >= 4)
+                    _useCaseResponse.MergeResponse(apiResponse);
 
                 if (!apiResponse.IsSuccessful())
                 {
-                    // Failed responses were already merged into the use case response above, so
-                    // retries that later succeed still leave their errors recorded.
+                    // Only the last failed attempt is merged into the use case response above, so
+                    // retries that later succeed leave no errors recorded.
                     attemptsCount++;
                     // The failure counter is never reset, so it counts failed calls across all
                     // pages of this range. The fifth failure abandons the rest of the range.
@@ -529,7 +530,10 @@ namespace Main.UseCaseHandlers
 
         private void bwImportListingsHelper_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            //do nothing
+            if (e.Error != null)
+            {
+                _useCaseResponse.AddExceptionMessage(e.Error);
+            }
         }
 
         private void MakeMyeBaySellingApiCall(string userId, string eBayAuthToken, SiteCodeType sellersRegisteredSiteCode)
