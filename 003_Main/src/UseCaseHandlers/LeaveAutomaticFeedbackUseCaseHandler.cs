@@ -48,7 +48,12 @@ namespace Main.UseCaseHandlers
             string feedbackForUserID = drOrder["BuyerUserID"] as string;
 
             DataTable dtSeller = DbManager.GetSellerAccountByUserID(currentUserID);
-            // Assumes the seller account exists; an empty table throws here.
+            if (dtSeller == null || dtSeller.Rows.Count == 0)
+            {
+                useCaseResponse.AddWarningMessage("Automatic feedback not left. Seller account for UserID: " + currentUserID + " is not present in database.");
+                return useCaseResponse;
+            }
+            // The seller account row exists at this point.
             string eBayAuthToken = dtSeller.Rows[0]["eBayAuthToken"] as string;
 
             string feedbackComment = GetRandomFeedbackComment();
