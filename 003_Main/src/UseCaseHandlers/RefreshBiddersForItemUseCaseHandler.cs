@@ -81,8 +81,12 @@ namespace Main.UseCaseHandlers
 
             GetAllBiddersResponseType biddersResponse = apiResponse.ApiResponse as GetAllBiddersResponseType;
 
-            // BidArray is not null-checked, so an item with no bid array throws, and the outer
-            // catch rethrows that exception.
+            // An item with no bid array has nothing to save.
+            if (biddersResponse.BidArray == null)
+            {
+                return;
+            }
+
             foreach (OfferType b in biddersResponse.BidArray)
             {
                 OfferDO masterObject = new OfferDO();
