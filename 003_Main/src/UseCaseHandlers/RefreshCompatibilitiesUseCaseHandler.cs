@@ -21,9 +21,9 @@ namespace Main.UseCaseHandlers
         UseCaseResponseType _useCaseResponse;
 
         /// <summary>
-        /// Set only by HasCompatibilityVersionChanged. With forceRefresh true that check is
-        /// skipped, so these keep whatever the last check on this instance left, or null, and that
-        /// is what gets saved as the data version.
+        /// Set only by HasCompatibilityVersionChanged, which runs on every refresh, forced or not.
+        /// They are null when the version call fails, and that is what gets saved as the data
+        /// version.
         /// </summary>
         string _namesVersionPerApi;
         string _valuesVersionPerApi;
@@ -185,13 +185,10 @@ namespace Main.UseCaseHandlers
 
                 //NAMES
                 //see if compatibility names changed version
-                if (!_forceRefresh)
+                var hasChanged = HasCompatibilityVersionChanged(siteCode, tmpCategoryId, compatibleVehicleType);
+                if (!_forceRefresh && !hasChanged)
                 {
-                    var hasChanged = HasCompatibilityVersionChanged(siteCode, tmpCategoryId, compatibleVehicleType);
-                    if (!hasChanged)
-                    {
-                        return response;
-                    }
+                    return response;
                 }
 
                 _progressMessageHandler?.ShowProgressMessage(new InfoMessageType("Reading compatibility names from eBay for site: " + siteCode.ToString() + " (" + compatibleVehicleType + ")"));
@@ -305,8 +302,18 @@ namespace Main.UseCaseHandlers
             //check whether product search names version changed
             var productSearchVersionResponse = ApiManager.GetCompatibilitySearchDataVersion(siteCode, tmpCategoryId);
 
-            _namesVersionPerApi = ((GetProductSearchDataVersionResponse)productSearchVersionResponse.ApiResponse).namesDetails.version;
-            _valuesVersionPerApi = ((GetProductSearchDataVersionResponse)productSearchVersionResponse.ApiResponse).valueDetails.version;
+            var versionResponse = productSearchVersionResponse != null && productSearchVersionResponse.IsSuccessful()
+                ? productSearchVersionResponse.ApiResponse as GetProductSearchDataVersionResponse
+                : null;
+            if (versionResponse == null)
+            {
+                _namesVersionPerApi = null;
+                _valuesVersionPerApi = null;
+                return true;
+            }
+
+            _namesVersionPerApi = versionResponse.namesDetails.version;
+            _valuesVersionPerApi = versionResponse.valueDetails.version;
 
             var savedVersions = DbManager.GetCompatibilitiesDataVersion(siteCode, compatibleVehicleType);
             if (savedVersions == null)
@@ -315,12 +322,12 @@ namespace Main.UseCaseHandlers
                 return true;
             }
 
-            if (!savedVersions[0].Equals(_namesVersionPerApi))
+            if (!object.Equals(savedVersions[0], _namesVersionPerApi))
             {
                 return true;
             }
 
-            if (!savedVersions[1].Equals(_valuesVersionPerApi))
+            if (!object.Equals(savedVersions[1], _valuesVersionPerApi))
             {
                 return true;
             }
@@ -365,6 +372,11 @@ namespace Main.UseCaseHandlers
                 }
 
                 categoryTable = DbManager.GetAllChildrenCategoriesForSite(out MySqlResponseType getCategoryResponse, eBaySiteId, tmpCategoryId);
+                if (categoryTable == null || categoryTable.Rows.Count == 0)
+                {
+                    break;
+                }
+
                 tmpCategoryId = categoryTable.Rows[0].Field<string>("CategoryID");
             }
 
