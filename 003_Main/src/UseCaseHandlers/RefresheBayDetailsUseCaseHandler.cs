@@ -996,9 +996,12 @@ namespace Main.UseCaseHandlers
                                 eBayDetailsDO.ExtraInfo += ";|;";
                             }
 
-                            foreach (var alternateText in row2.AlternateText)
+                            if (row2.AlternateText != null)
                             {
-                                eBayDetailsDO.ExtraInfo = eBayDetailsDO.ExtraInfo + alternateText + ",";
+                                foreach (var alternateText in row2.AlternateText)
+                                {
+                                    eBayDetailsDO.ExtraInfo = eBayDetailsDO.ExtraInfo + alternateText + ",";
+                                }
                             }
 
                             // The trailing comma after each unit's alternate texts is removed.
