@@ -32,6 +32,10 @@ namespace Main.View
             ListBox lbAvailableShipToLocations = sender as ListBox;
             // A new collection is assigned each time rather than changing the existing one in
             // place.
+            if (!(DataContext is AddShipToLocationsViewModel))
+            {
+                return;
+            }
             MyObservableCollection<DataRowView> selectedShipToLocations = new MyObservableCollection<DataRowView>();
             foreach (DataRowView drvShipToLocation in lbAvailableShipToLocations.SelectedItems)
             {
@@ -47,7 +51,7 @@ namespace Main.View
         private void SetSelectedShipToLocations()
         {
             this.lbAvailableShipToLocations.SelectedItems.Clear();
-            if ((DataContext as AddShipToLocationsViewModel).SelectedShipToLocations == null)
+            if (!(DataContext is AddShipToLocationsViewModel) || (DataContext as AddShipToLocationsViewModel).SelectedShipToLocations == null)
             {
                 return;
             }
