@@ -103,7 +103,6 @@ namespace Main.View
             // A cancelled edit returns before saving, so the view model never sees that row.
             if (e.EditAction == DataGridEditAction.Cancel)
             {
-                e.Cancel = true;
                 return;
             }
 
