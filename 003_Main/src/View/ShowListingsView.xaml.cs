@@ -341,7 +341,12 @@ namespace Main.View
         private void dgListings_QueryContinueDrag(
           object sender, QueryContinueDragEventArgs e)
         {
-            e.Action = DragAction.Cancel;
+            if (e.EscapePressed)
+                e.Action = DragAction.Cancel;
+            else if ((e.KeyStates & DragDropKeyStates.LeftMouseButton) == 0)
+                e.Action = DragAction.Drop;
+            else
+                e.Action = DragAction.Continue;
         }
 
         #endregion Selection with Drag&Drop
