@@ -74,6 +74,7 @@ namespace Main.View
         private void DataGrid_RowEditEnding(object sender, System.Windows.Controls.DataGridRowEditEndingEventArgs e)
         {
             if ((DataContext as ShowPicturesViewModel) == null) return;
+            if (e.EditAction == System.Windows.Controls.DataGridEditAction.Cancel) return;
             PictureDOType editedRow = e.Row.Item as PictureDOType;
 
             (DataContext as ShowPicturesViewModel).SaveChangesToPicture(editedRow);

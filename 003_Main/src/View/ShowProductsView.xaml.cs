@@ -44,11 +44,13 @@ namespace Main.View
         }
 
         /// <summary>
-        /// Runs whenever a row edit ends. EditAction is not checked here, so every end of an edit
-        /// is passed to SaveChangesToProduct.
+        /// Runs whenever a row edit ends. A cancelled edit is skipped; every committed edit is
+        /// passed to SaveChangesToProduct.
         /// </summary>
         private void DataGrid_RowEditEnding(object sender, DataGridRowEditEndingEventArgs e)
         {
+            if (e.EditAction == DataGridEditAction.Cancel)
+                return;
             var vsvm = DataContext as ShowProductsViewModel;
 
             if (vsvm == null)
@@ -358,11 +360,22 @@ namespace Main.View
         }
 
         /// <summary>
-        /// Cancels the drag every time WPF asks whether to continue.
+        /// Cancels the drag on Escape, drops when the left button is released, else continues.
         /// </summary>
         private void dgProducts_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
         {
-            e.Action = DragAction.Cancel;
+            if (e.EscapePressed)
+            {
+                e.Action = DragAction.Cancel;
+                startPoint = null;
+            }
+            else if ((e.KeyStates & DragDropKeyStates.LeftMouseButton) == 0)
+            {
+                e.Action = DragAction.Drop;
+                startPoint = null;
+            }
+            else
+                e.Action = DragAction.Continue;
         }
 
     }
