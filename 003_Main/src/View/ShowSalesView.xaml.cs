@@ -155,7 +155,6 @@ namespace Main.View
         {
             if (e.EditAction == DataGridEditAction.Cancel)
             {
-                e.Cancel = true;
                 return;
             }
             var vsvm = DataContext as ShowSalesViewModel;
@@ -250,11 +249,12 @@ namespace Main.View
         }
 
         /// <summary>
-        /// Cancels the drag every time WPF asks whether to continue.
+        /// Cancels the drag when Escape is pressed.
         /// </summary>
         private void dgTransactions_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
         {
-            e.Action = DragAction.Cancel;
+            if (e.EscapePressed)
+                e.Action = DragAction.Cancel;
         }
 
     }
