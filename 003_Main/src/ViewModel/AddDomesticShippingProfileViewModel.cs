@@ -241,9 +241,9 @@ namespace Main.ViewModel
                 this._shippingService1 = value;
 
                 // Clearing a slot after initialization shifts the later services up instead of
-                // leaving a gap. While SetSite or Initialize is running, _initializationCompleted
-                // is false, so a null only clears the slot and raises change notifications, and
-                // the other slots keep their order.
+                // leaving a gap. While SetSite is running, _initializationCompleted is false, so a
+                // null only clears the slot and raises change notifications, and the other slots
+                // keep their order.
                 if (value == null && _initializationCompleted)
                 {
                     this.MoveShippingServicesUp();
@@ -858,7 +858,6 @@ namespace Main.ViewModel
                     this.ShippingCost2 = shippingServiceCost;
                     this.AdditionalShippingCost2 = shippingServiceAdditionalCost;
                     this.Surcharge2 = shippingSurcharge;
-                    this.IsFirstServiceFree = freeShipping;
                     this.GetItFast = fastShipping;
                 }
                 else if (sortOrderId == 3)
@@ -867,7 +866,6 @@ namespace Main.ViewModel
                     this.ShippingCost3 = shippingServiceCost;
                     this.AdditionalShippingCost3 = shippingServiceAdditionalCost;
                     this.Surcharge3 = shippingSurcharge;
-                    this.IsFirstServiceFree = freeShipping;
                     this.GetItFast = fastShipping;
                 }
                 else if (sortOrderId == 4)
@@ -876,7 +874,6 @@ namespace Main.ViewModel
                     this.ShippingCost4 = shippingServiceCost;
                     this.AdditionalShippingCost4 = shippingServiceAdditionalCost;
                     this.Surcharge4 = shippingSurcharge;
-                    this.IsFirstServiceFree = freeShipping;
                     this.GetItFast = fastShipping;
                 }
             }
@@ -904,8 +901,8 @@ namespace Main.ViewModel
 
         /// <summary>
         /// Resets the editor for a new profile on the given site and uses Flat as the default type.
-        /// The services are cleared from slot 1 down. After SetSite, each null first shifts up the
-        /// slots below it, and then the next line clears the slot that was moved.
+        /// The services are cleared from the last slot up, so no filled slot is shifted into a
+        /// slot that was already cleared.
         /// </summary>
         internal void AddProfile(eBayAPIManager.ebaySvc.SiteCodeType siteCode, String eBayUserID)
         {
@@ -916,25 +913,25 @@ namespace Main.ViewModel
             this.IsFlat = true;
             this.IsFirstServiceFree = false;
 
-            this.ShippingService1 = null;
-            this.ShippingCost1 = null;
-            this.AdditionalShippingCost1 = null;
-            this.Surcharge1 = null;
-
-            this.ShippingService2 = null;
-            this.ShippingCost2 = null;
-            this.AdditionalShippingCost2 = null;
-            this.Surcharge2 = null;
+            this.ShippingService4 = null;
+            this.ShippingCost4 = null;
+            this.AdditionalShippingCost4 = null;
+            this.Surcharge4 = null;
 
             this.ShippingService3 = null;
             this.ShippingCost3 = null;
             this.AdditionalShippingCost3 = null;
             this.Surcharge3 = null;
 
-            this.ShippingService4 = null;
-            this.ShippingCost4 = null;
-            this.AdditionalShippingCost4 = null;
-            this.Surcharge4 = null;
+            this.ShippingService2 = null;
+            this.ShippingCost2 = null;
+            this.AdditionalShippingCost2 = null;
+            this.Surcharge2 = null;
+
+            this.ShippingService1 = null;
+            this.ShippingCost1 = null;
+            this.AdditionalShippingCost1 = null;
+            this.Surcharge1 = null;
 
             this.HandlingTime = null;
             this.HandlingCost = null;
@@ -1206,9 +1203,8 @@ namespace Main.ViewModel
             ShippingPolicyInfoService shippingPolicyInfoService = new ShippingPolicyInfoService();
             shippingPolicyInfoService.shippingService = shippingService;
 
-            // The free-shipping flag is written only when IsCalculated is true, so a call from the
-            // Flat path never sets it.
-            if (this.IsCalculated && sippingServicesSpecifiedIdx == 0)
+            // The free-shipping flag is written only for the first service.
+            if (sippingServicesSpecifiedIdx == 0)
             {
                 shippingPolicyInfoService.freeShipping = this.IsFirstServiceFree;
                 shippingPolicyInfoService.freeShippingSpecified = true;
