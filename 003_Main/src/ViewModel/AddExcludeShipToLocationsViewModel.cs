@@ -132,10 +132,10 @@ namespace Main.ViewModel {
         }
 
         internal void PopulateShippingProfile(ShippingPolicyInfo shippingPolicyInfo) {
-            // Both no exclusion and account defaults write null, so PopulateShippingProfile alone
-            // cannot tell them apart.
+            // No exclusion writes a lone "NONE" entry and account defaults write null, so the two
+            // modes stay apart on reload.
             if (NoExclusion) {
-                shippingPolicyInfo.excludeShipToLocation = null;
+                shippingPolicyInfo.excludeShipToLocation = new string[] { "NONE" };
             }
             else if (AsPerMyeBaySettings) {
                 shippingPolicyInfo.excludeShipToLocation = null;
