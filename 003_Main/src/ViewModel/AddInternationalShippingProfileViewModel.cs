@@ -834,6 +834,9 @@ namespace Main.ViewModel
       {
         this.ShippingService5 = null;
       }
+
+      // Loading is done, so from here a cleared slot packs the later ones up.
+      this.InitializationCompleted = true;
     }
 
     /// <summary>
@@ -877,6 +880,7 @@ namespace Main.ViewModel
             ShipToLocations5 = new MyObservableCollection<DataRowView>();
         });
         HandlingCost = null;
+        this.InitializationCompleted = true;
     }
 
     /// <summary>
@@ -1454,6 +1458,8 @@ namespace Main.ViewModel
       OnPropertyChanged("IsShipToLocations3Enabled");
       OnPropertyChanged("IsShipToLocations4Enabled");
       OnPropertyChanged("IsShipToLocations5Enabled");
+
+      this.InitializationCompleted = true;
     }
 
     private void RemoveShippingService1()
