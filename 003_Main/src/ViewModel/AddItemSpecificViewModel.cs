@@ -71,6 +71,7 @@ namespace Main.ViewModel
 
         public AddItemSpecificViewModel(BaseViewModel owner):base(owner) {
             Header = "Add your own Item Specific";
+            IsCancelled = true;
         }
 
         #endregion
