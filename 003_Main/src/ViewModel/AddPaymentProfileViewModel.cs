@@ -97,7 +97,7 @@ namespace Main.ViewModel
             // profile is carried over.
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
-                _selectedPaymentOptions = new MyObservableCollection<NameValueDOType>();
+                SelectedPaymentOptions = new MyObservableCollection<NameValueDOType>();
             }));
             PaypalEmailAddress = string.Empty;
             RequireImmediatePayment = false;
