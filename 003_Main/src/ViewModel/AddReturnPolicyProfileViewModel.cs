@@ -412,6 +412,12 @@ namespace Main.ViewModel
 
 				SetSite(_selectedSite);
 
+				SelectedRefundOption = null;
+				SelectedReturnsWithinOption = null;
+				SelectedRestockingFeeValueOption = null;
+				SelectedWarrantyTypeOption = null;
+				SelectedWarrantyDurationOption = null;
+
 				Description = selectedReturnPolicyProfile["Description"] as string;
 				// A DBNull column counts as false. Only the exact stored text "ReturnsAccepted"
 				// turns the option on.
@@ -454,6 +460,8 @@ namespace Main.ViewModel
 			BuyerPaysReturnShipping = false;
 			SelectedRestockingFeeValueOption = null;
 			WarrantyOfferedOption = false;
+			SelectedWarrantyTypeOption = null;
+			SelectedWarrantyDurationOption = null;
 			AvailableWarrantyDurationOptions = null;
 			AvailableWarrantyTypeOptions = null;
 			ProfileName = string.Empty;
@@ -621,6 +629,7 @@ namespace Main.ViewModel
 				Application.Current.Dispatcher.Invoke(new Action(() =>
 				{
 					AvailableWarrantyTypeOptions = tmpAvailableWarrantyTypeOptions;
+					OnPropertyChanged("SiteSupportsWarranty");
 				}));
 
 				//Site supports WarrantyDuration
@@ -661,6 +670,7 @@ namespace Main.ViewModel
 				{
 					AvailableWarrantyTypeOptions = new MyObservableCollection<NameValueDOType>();
 					AvailableWarrantyDurationOptions = new MyObservableCollection<NameValueDOType>();
+					OnPropertyChanged("SiteSupportsWarranty");
 				}));
 			}
 		}
