@@ -126,7 +126,7 @@ namespace Main.ViewModel
 		/// <summary>
 		/// Every named column and Picture 1 to Picture 12 must be in the header, or the lookup
 		/// throws and the row counts as an error. Blank numeric cells become 0, except lot size
-		/// which becomes 1.
+		/// and opening quantity which become 1.
 		/// </summary>
 		private bool ImportRow(CsvRow row, Dictionary<string, int> mapOfColumnNameToItsOrdinalPos)
 		{
@@ -168,8 +168,8 @@ namespace Main.ViewModel
 			productDO.MappedWeightMajor = string.IsNullOrWhiteSpace(row[colOrdinalPos_WeightMajor]) ? 0 : Convert.ToDecimal(row[colOrdinalPos_WeightMajor]);
 			productDO.MappedWeightMinor = string.IsNullOrWhiteSpace(row[colOrdinalPos_WeightMinor]) ? 0 : Convert.ToDecimal(row[colOrdinalPos_WeightMinor]);
 
-			// Opening quantity is always 1; the "Total on Hand" column is looked up but not used.
-			productDO.OpeningQty = 1;
+			// Opening quantity comes from the "Total on Hand" column; a blank cell gives 1.
+			productDO.OpeningQty = string.IsNullOrWhiteSpace(row[colOrdinalPos_Quantity]) ? 1 : Convert.ToInt32(row[colOrdinalPos_Quantity]);
 
 			productDO.SKU = row[colOrdinalPos_PartNumber];
 
