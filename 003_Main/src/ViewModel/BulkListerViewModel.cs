@@ -222,8 +222,8 @@ namespace Main.ViewModel
             if (String.IsNullOrWhiteSpace(sqlCondition))
                 sqlCondition = String.Empty;
             this._sqlCondition = sqlCondition.Trim();
-            // The parameter values are stored but never passed on: ShowProducts calls
-            // ExecuteSelectSQL with null parameters.
+            // The parameter values are stored and passed to ExecuteSelectSQLWithParameterValues by
+            // ShowProducts.
             this._parameterValues = parameterValues;
             ShowProducts();
         }
@@ -239,7 +239,7 @@ namespace Main.ViewModel
                 sqlToDisplayBulkListableProducts += " AND " + _sqlCondition;
             // Each reload replaces AvailableProducts with a new collection, so ListIt selections
             // and unsaved bulk edits on the old rows are lost.
-            DataTable dtBulkListableProducts = DbManager.ExecuteSelectSQL(sqlToDisplayBulkListableProducts, null, null, null);
+            DataTable dtBulkListableProducts = DbManager.ExecuteSelectSQLWithParameterValues(sqlToDisplayBulkListableProducts, _parameterValues);
 
             ProcessProducts(dtBulkListableProducts);
         }
