@@ -2144,9 +2144,9 @@ namespace Main.ViewModel
                 {
                     foreach (string CFNameAndValue in CFNames_and_values)
                     {
-                        string[] nameValue = CFNameAndValue.Split("=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                        // A line with no '=', or with more than one, is skipped. This includes any
-                        // value that itself contains '='.
+                        string[] nameValue = CFNameAndValue.Split("=".ToCharArray(), 2, StringSplitOptions.RemoveEmptyEntries);
+                        // A line with no '=' is skipped. A value may itself contain '=', since only
+                        // the first one splits.
                         if (nameValue != null && nameValue.Length == 2)
                         {
                             // A name that appears twice makes Dictionary.Add throw.

@@ -96,7 +96,7 @@ namespace Main.ViewModel
 
             foreach (string line in lines)
             {
-                string[] cfNameValue = line.Split("=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                string[] cfNameValue = line.Split("=".ToCharArray(), 2, StringSplitOptions.RemoveEmptyEntries);
                 if (cfNameValue == null || cfNameValue.Length != 2)
                     continue;
 
