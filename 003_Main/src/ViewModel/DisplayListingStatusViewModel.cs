@@ -296,7 +296,9 @@ namespace Main.ViewModel
     private void ViewItem()
     {
       // Hands the address to the shell, which opens it in the default browser; the command is
-      // always enabled, so this also runs when no URL has been loaded.
+      // always enabled, so this also runs when no URL has been loaded, and then does nothing.
+      if (string.IsNullOrEmpty(ViewItemURL))
+        return;
       Process.Start(ViewItemURL);
     }
 
