@@ -390,7 +390,7 @@ namespace Main.ViewModel
                 // Search for a (...) OR (...) pattern, if I find one, then extract the condition and send it for processing
                 if (leftParenIndex != -1 && rightParenIndex != -1)
                 {
-                    parenthesizedtext = sqlLeftover.Substring(leftParenIndex + 1, rightParenIndex - 1 - (leftParenIndex + 1) + 1);
+                    parenthesizedtext = sqlLeftover.Substring(leftParenIndex, rightParenIndex - leftParenIndex + 1);
                     ParseSqlAndAddToDataTable(parenthesizedtext);
                     sqlLeftover = sqlLeftover.Substring(rightParenIndex + 5);
                 }
