@@ -236,6 +236,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         bool _importAutoTextCompleted = false;
         bool _importListingsCompleted = false;
         bool _importSalesCompleted = false;
+        bool _importFailed = false;
         #endregion
 
         public ImportFromJalrerixViewModel(BaseViewModel owner) 
@@ -372,7 +373,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         /// Reads the key=value lines written by WriteSetupFile. Keys are compared
         /// case-insensitively and unknown keys are ignored. A missing file throws, and an
         /// IsNTAuthentication value other than True or False throws FormatException.
-        /// IsSQLAuthentication is not stored, so it keeps its current value.
+        /// IsSQLAuthentication is not stored, so it is set to the opposite of IsNTAuthentication.
         /// </summary>
         private void ReadSetupFile()
         {
@@ -400,7 +401,10 @@ namespace Main.ViewModel.ImportFromJalrerix
                 else if (key.Equals("InstanceName=", StringComparison.CurrentCultureIgnoreCase))
                     this.InstanceName = words[1];
                 else if (key.Equals("IsNTAuthentication=", StringComparison.CurrentCultureIgnoreCase))
+                {
                     this.IsNTAuthentication = Boolean.Parse(words[1]);
+                    this.IsSQLAuthentication = !this.IsNTAuthentication;
+                }
                 else if (key.Equals("Username=", StringComparison.CurrentCultureIgnoreCase))
                     this.Username = words[1];
                 else if (key.Equals("Password=", StringComparison.CurrentCultureIgnoreCase))
@@ -525,14 +529,15 @@ namespace Main.ViewModel.ImportFromJalrerix
                 QueueProcessor.GetInstance().PauseProcessor();
 
                 doImport();
-                // Blocks this method until every step's completion handler has set its flag,
-                // checking once a second.
+                // Waits here until every step's completion handler has set its flag, checking once
+                // a second and meanwhile letting the dispatcher run those handlers.
                 while (!IsImportCompleted())
                 {
-                    Thread.Sleep(1000);
+                    PumpDispatcher(TimeSpan.FromMilliseconds(1000));
                 }
-                // Reached as soon as all flags are true; a step that threw has still set its flag.
-                isImportSuccessful = true;
+                // Reached as soon as all flags are true; a step that threw has still set its flag,
+                // and makes the import unsuccessful.
+                isImportSuccessful = !_importFailed;
             }
             catch (Exception ex)
             {
@@ -626,12 +631,13 @@ namespace Main.ViewModel.ImportFromJalrerix
             _importJalrerixOrgTemplatesViewModel.Import();
         }
         /// <summary>
-        /// e.Error is not read, so a step that threw in DoWork still counts as completed. Whichever
+        /// e.Error is recorded, but a step that threw in DoWork still counts as completed. Whichever
         /// checking handler first finds all ten flags true runs the follow-up.
         /// </summary>
         void bwImportOrgTemplates_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importOrgTemplatesCompleted = true;
+            RecordStepError(e);
 
             if (IsImportCompleted())
             {
@@ -655,6 +661,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         void bwImportFolders_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importFoldersCompleted = true;
+            RecordStepError(e);
 
             if (IsImportCompleted())
             {
@@ -682,6 +689,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         void bwImportAddresses_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importAddressesCompleted = true;
+            RecordStepError(e);
 
             ImportSales();
         }
@@ -702,6 +710,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         void bwImportSuppliers_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importSuppliersCompleted = true;
+            RecordStepError(e);
 
             if (IsImportCompleted())
             {
@@ -725,6 +734,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         void bwImportConsignors_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importConsignorsCompleted = true;
+            RecordStepError(e);
 
             if (IsImportCompleted())
             {
@@ -752,6 +762,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         void bwImportAdTemplates_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importAdTemplatesCompleted = true;
+            RecordStepError(e);
 
             ImportAutoText();
         }
@@ -772,6 +783,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         void bwImportAutoText_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importAutoTextCompleted = true;
+            RecordStepError(e);
 
             ImportPropertyNameAndValueGroups();
         }
@@ -792,6 +804,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         void bwImportPropertyNameAndValueGroups_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importPropertyNameAndValueGroupsCompleted = true;
+            RecordStepError(e);
 
             ImportListings();
         }
@@ -812,6 +825,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         void bwImportListings_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importListingsCompleted = true;
+            RecordStepError(e);
 
             if (IsImportCompleted())
             {
@@ -835,6 +849,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         void bwImportSales_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             _importSalesCompleted = true;
+            RecordStepError(e);
 
             if (IsImportCompleted())
             {
@@ -860,6 +875,29 @@ namespace Main.ViewModel.ImportFromJalrerix
                 && _importListingsCompleted
                 && _importSalesCompleted
                 );
+        }
+
+        /// <summary>
+        /// Notes a step that threw in DoWork, so the import is not reported as successful.
+        /// </summary>
+        private void RecordStepError(RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error == null)
+                return;
+            _importFailed = true;
+            LogManagerType.LogDebug(LogManager, string.Format("ImportFromJalrerixViewModel: import step Exception: " + e.Error.Message));
+        }
+
+        /// <summary>
+        /// Keeps the current thread's dispatcher processing queued work for the given time, so
+        /// completion handlers posted to it can run while the caller waits.
+        /// </summary>
+        private static void PumpDispatcher(TimeSpan interval)
+        {
+            System.Windows.Threading.DispatcherFrame frame = new System.Windows.Threading.DispatcherFrame();
+            System.Windows.Threading.DispatcherTimer timer = new System.Windows.Threading.DispatcherTimer(interval, System.Windows.Threading.DispatcherPriority.Background, (s, ev) => frame.Continue = false, System.Windows.Threading.Dispatcher.CurrentDispatcher);
+            System.Windows.Threading.Dispatcher.PushFrame(frame);
+            timer.Stop();
         }
 
         /// <summary>
