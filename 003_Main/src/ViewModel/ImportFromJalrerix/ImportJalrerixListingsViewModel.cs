@@ -591,9 +591,8 @@ namespace Main.ViewModel.ImportFromJalrerix
             XmlNodeList xmlNodes = xmlDoc.GetElementsByTagName("Fee");
             foreach (XmlNode xmlNode in xmlNodes)
             {
-                // XmlNode.Value is null on an element, and Convert.ToDecimal(null) returns 0. Only
-                // nodes that carry a value of their own add to the total.
-                totalFee += Convert.ToDecimal(xmlNode.Value);
+                // Each Fee element adds its text content to the total.
+                totalFee += Convert.ToDecimal(xmlNode.InnerText);
             }
 
             return totalFee;
@@ -1019,9 +1018,9 @@ namespace Main.ViewModel.ImportFromJalrerix
             String eBayID = Convert.ToString(drBTListing["eBayID"]);
             if (String.IsNullOrWhiteSpace(eBayID))
             {
-                // The new row is detached. CreateListingRowFromBTListing adds a row only when it
-                // is given null, so this one is filled in but never added to _dtListings.
-                return _dtListings.NewRow();
+                // No eBay ID means no existing row. CreateListingRowFromBTListing adds a new row
+                // to _dtListings when it is given null.
+                return null;
             }
 
             _dtListings = DbManager.GetListingByeBayItemID(eBayID);
