@@ -618,6 +618,7 @@ namespace Main.ViewModel.ImportFromJalrerix
                 // Total both accumulate it.
                 Decimal total = ((salePrice * (decimal)qtySold) + shippingCharged + handlingFee + adjustmentFee + insuranceCost + salesTax);
 
+                drOrder["ActualHandlingCost"] = Convert.ToDecimal(drOrder["ActualHandlingCost"]) + handlingFee;
                 drOrder["ActualShippingCost"] = Convert.ToDecimal(drOrder["ActualShippingCost"]) + shippingCost;
                 drOrder["AdjustmentAmount"] = Convert.ToDecimal(drOrder["AdjustmentAmount"]) + adjustmentFee;
                 drOrder["AmountPaid"] = Convert.ToDecimal(drOrder["AmountPaid"]) + total;
@@ -655,7 +656,7 @@ namespace Main.ViewModel.ImportFromJalrerix
         }
 
         /// <summary>
-        /// Resets the flags on every Order in the table, not only imported ones, then sets them
+        /// Resets the flags on every pure BT-imported Order in the table, then sets them
         /// again. The order matters: the reset must run first, and Shipped also marks the order
         /// Paid. Any failure is swallowed, which can leave the flags only partly set.
         /// </summary>
@@ -664,12 +665,12 @@ namespace Main.ViewModel.ImportFromJalrerix
             //At this point, all we need to do is "roll up" the transaction status values into the order level:
             //There are 3 distinct things we need to roll up now - Paid, Shipped, and Reimbursed.
 
-            //But FIRST, we set all orders to NOT paid, shipped, or reimbursed, so that we don't have any "left over" values.
+            //But FIRST, we set all pure BT-imported orders to NOT paid, shipped, or reimbursed, so that we don't have any "left over" values.
             string sqlRollupTransactionIsShippedIntoOrder = string.Empty;
             try
             {
                 sqlRollupTransactionIsShippedIntoOrder = "UPDATE " + DatabaseManager.TableNamesEnum.Orders +
-                " SET IsPaid = 'false', IsShipped = 'false', IsReimbursed = 'false'";
+                " SET IsPaid = 'false', IsShipped = 'false', IsReimbursed = 'false' WHERE IsPureBTImported = 'true'";
                 DbManager.ExecuteSQL(sqlRollupTransactionIsShippedIntoOrder, null, null, null, true, "must be unique", -1, null);
 
                 sqlRollupTransactionIsShippedIntoOrder = "UPDATE " + DatabaseManager.TableNamesEnum.Orders +
