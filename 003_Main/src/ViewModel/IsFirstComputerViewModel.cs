@@ -148,7 +148,7 @@ namespace Main.ViewModel
         /// Tries instances in this order: WonderLister (from a previous install by this tool), then
         /// SQLEXPRESS, then (LocalDb)\v11.0, all using NT Auth. The first one that connects is
         /// used. On success it also creates the database and moves on to GetDatabaseNameViewModel,
-        /// so a true result means the wizard has already advanced.
+        /// so a true result means the wizard has already advanced or shutdown has been requested.
         /// </summary>
         private bool TestConnectionToSQLServer()
         {
@@ -205,7 +205,7 @@ namespace Main.ViewModel
                 this.Message = new ErrorMessageType("Could not create database, Wonder Lister will now close.");
                 LogManagerType.LogDebug(LogManager, this.Message.Content);
                 MainWindowViewModel.Instance.Shutdown();
-                return false;
+                return true;
             }
             
             BaseViewModel.RemoveViewModel(this);
