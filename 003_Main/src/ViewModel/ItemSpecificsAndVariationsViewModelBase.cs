@@ -831,8 +831,8 @@ namespace Main.ViewModel
                 }
             }
 
-            // Names are compared as a set: the counts must match and every saved name must be
-            // present. A reordering alone does not rebuild the table.
+            // Names are compared in order: the counts must match and every saved name must be
+            // at the same position. A reordering rebuilds the table.
             bool areSame = true;
             if (variationNamesInUseSaved.Count != _variationNamesInUse.Count)
             {
@@ -840,17 +840,10 @@ namespace Main.ViewModel
             }
             else
             {
+                int position = 0;
                 foreach (string savedName in variationNamesInUseSaved)
                 {
-                    bool exists = false;
-                    foreach (string info in _variationNamesInUse)
-                    {
-                        if (savedName.Equals(info))
-                        {
-                            exists = true;
-                            break;
-                        }
-                    }
+                    bool exists = savedName.Equals(_variationNamesInUse[position++]);
                     if (!exists)
                     {
                         areSame = false;
@@ -858,7 +851,7 @@ namespace Main.ViewModel
                     }
                 }
             }
-            // When the set of names differs from the current column set, or no names are left, the
+            // When the names or their order differ from the current columns, or no names are left, the
             // table is rebuilt from scratch. Its existing rows are dropped because the column
             // layout no longer matches.
             if (!areSame || _variationNamesInUse.Count == 0)
@@ -889,10 +882,6 @@ namespace Main.ViewModel
             {
                 //find the ones that exists in the _variationsInUse table, but don't exist in the ret
                 AddDeletedColumnAndMarkAllRowsAsDeleted();
-                for (int i = VariationsInUse.Count - 1; i >= 0; i--)
-                {
-                    VariationsInUse.Delete(i);
-                }
                 foreach (string info in ret)
                 {
                     // Each combination string from MultiplyListValues joins values with ";|;".
@@ -1156,9 +1145,17 @@ namespace Main.ViewModel
 
             this.OnPropertyChanged("AvailableItemSpecifics");
 
-            // The new or changed specific is appended to the current grid without rebuilding it.
-            // Because ignoreIfChild is true, child specifics are not added.
-            this.ProcessItemSpecifics(CISGrid, isdo, true);
+            // A new specific is appended to the current grid without rebuilding it, and an already
+            // rendered one is replaced in its slot. Because ignoreIfChild is true, child specifics
+            // are not added.
+            if (_mapOfCISToRenderedUIElement.ContainsKey(isdo))
+            {
+                this.RemoveValue(isdo);
+            }
+            else
+            {
+                this.ProcessItemSpecifics(CISGrid, isdo, true);
+            }
 
             return null;
         }
@@ -1777,7 +1774,9 @@ namespace Main.ViewModel
             {
                 ItemSpecificsDOType relevantIsdo = this.FindItemSpecificsDataObjectByName(isdo.Name, _availableItemSpecifics);
                 // In the variations view, specifics owned by item specifics keep that ownership.
-                // This throws if a name is not found here.
+                // Names not found here are skipped.
+                if (relevantIsdo == null)
+                { continue; }
                 if (relevantIsdo.IsInUseByVariations != null && relevantIsdo.IsInUseByVariations == false)
                 { continue; }
 
