@@ -165,6 +165,12 @@ namespace Main.ViewModel
                 DbManager.UpdateFeedbackLeftForTransaction(itemID, transactionID, _commentText, _selectedCommentType);
             }
 
+            if (response == null)
+            {
+                this.Message = new ErrorMessageType("No transactions were found for this Order.");
+                return;
+            }
+
             //Report any error
             if (response.IsSuccessful() == false)
             {
