@@ -325,11 +325,12 @@ namespace Main.ViewModel
             var parentProperties = new Dictionary<string, MyObservableCollection<string>>();
             parentProperties.Add(GetPropertyNameAsUsedInDb(CompatibilityDisplayNamesEnum.Make), new MyObservableCollection<string> { SelectedMake });
             parentProperties.Add(GetPropertyNameAsUsedInDb(CompatibilityDisplayNamesEnum.Model), new MyObservableCollection<string> { SelectedModel });
-            // Years are replaced wholesale, then the first year is preselected. This indexes [0],
-            // so an empty result throws ArgumentOutOfRangeException.
+            // Years are replaced wholesale, then the first year is preselected. An empty result
+            // leaves no year preselected.
             ListOfYears = DbManager.GetDistincteBayCompatibilitySearchValuesForProperty(_siteCode, CompatibleVehicleType, propertyName, parentProperties);
             this.SelectedYears.Clear();
-            this.SelectedYears.Add(this.ListOfYears[0]);
+            if (this.ListOfYears.Count > 0)
+                this.SelectedYears.Add(this.ListOfYears[0]);
         }
 
         private void PopulateSubmodels()

@@ -294,10 +294,11 @@ namespace Main.ViewModel
                 ListOfYears = BaseViewModel.DbManager.GetAllYearsForMakeAndEngineType(_siteCode, CompatibleVehicleType, SelectedMake, SelectedEngineType, null, null);
 
                 SelectedYears.Clear();
-                // Requires at least one year for the make and engine type; an empty result throws.
+                // An empty result for the make and engine type leaves no year preselected.
                 // The add does not run the SelectedYears setter, so engines stay at "All" until
                 // the year selection is assigned again.
-                SelectedYears.Add(ListOfYears[0]);
+                if (ListOfYears.Count > 0)
+                    SelectedYears.Add(ListOfYears[0]);
             }
         }
 

@@ -194,9 +194,10 @@ namespace Main.ViewModel
             ListOfYears = DbManager.GetAllYearsForMakeAndModel(_siteCode, CompatibleVehicleType, SelectedMake, SelectedModel);
             
             SelectedYears.Clear();
-            // The first returned year is preselected. This throws if the database returns no years
-            // for the make and model.
-            SelectedYears.Add(ListOfYears[0]);
+            // The first returned year is preselected, if the database returns any for the make and
+            // model.
+            if (ListOfYears.Count > 0)
+                SelectedYears.Add(ListOfYears[0]);
         }
 
         private void PopulateSubmodels()

@@ -195,7 +195,8 @@ namespace Main.ViewModel
             ListOfYears = DbManager.GetAllYearsForMakeAndModel(_siteCode, CompatibleVehicleType, SelectedMake, SelectedModel);
             
             SelectedYears.Clear();
-            SelectedYears.Add(ListOfYears[0]);
+            if (ListOfYears.Count > 0)
+                SelectedYears.Add(ListOfYears[0]);
         }
 
         private void PopulateTrims()
