@@ -319,6 +319,10 @@ namespace Main.ViewModel
         internal void UpdateItem(ItemType item, ListingModesEnum listingMode)
         {
 
+            // Without search names no fitments were loaded, so there is nothing to send.
+            if (_dtSearchNames == null)
+                return;
+
             DataTable[] compatibilityStructure = GetCompatibilityDataTableStructure();
             
             // If nothing is left in use, every stored fitment is sent as a delete.
