@@ -403,11 +403,12 @@ namespace Main.ViewModel
             // Cleared and refilled in place, so a view bound to this same collection instance sees
             // the change.
             SelectedYears.Clear();
-            // Preselects the first year, so ListOfYears must not be empty here; a model with no
-            // years throws. Because the item is added to the existing collection rather than
+            // Preselects the first year when there is one; a model with no years leaves the
+            // selection empty. Because the item is added to the existing collection rather than
             // assigned, the SelectedYears setter does not run and submodels are not loaded from
             // this call.
-            SelectedYears.Add(ListOfYears[0]);
+            if (ListOfYears.Count > 0)
+                SelectedYears.Add(ListOfYears[0]);
         }
 
         private void PopulateSubmodels()
