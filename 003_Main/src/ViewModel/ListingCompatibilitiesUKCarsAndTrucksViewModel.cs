@@ -348,11 +348,13 @@ namespace Main.ViewModel
             dependentProperties.Add(GetPropertyNameAsUsedInDb(CompatibilityDisplayNamesEnum.Type), new MyObservableCollection<string>() { SelectedType });
             ListOfYears = BaseViewModel.DbManager.GetDistincteBayCompatibilitySearchValuesForProperty(this._siteCode, this.CompatibleVehicleType, eBayPropertyName, dependentProperties, null, null);
             // Set the 1st year in list as the default.
+            if (_selectedYears == null)
+                _selectedYears = new MyObservableCollection<string>();
             SelectedYears.Clear();
-            // Assumes the years query returned at least one value; an empty ListOfYears throws
-            // here. The first year becomes the default selection, so Engines can be fetched
-            // straight away without the user picking a year.
-            SelectedYears.Add(ListOfYears[0]);
+            // The first year, if the query returned any, becomes the default selection, so Engines
+            // can be fetched straight away without the user picking a year.
+            if (ListOfYears.Count > 0)
+                SelectedYears.Add(ListOfYears[0]);
         }
 
         private void PopulateEngines()
