@@ -223,9 +223,13 @@ namespace Main.ViewModel
 
             LogManagerType.LogDebug(LogManager, "Getting user details");
             var userResponse = ApiManager.GetUser(SiteCodeType.US);
-            // Ensure.IsTrue is applied to the GetUser result instead of returning false as the
-            // other failures here do.
-            Ensure.IsTrue(userResponse.IsSuccessful());
+            // A failed GetUser result returns false, as the other failures here do.
+            if (!userResponse.IsSuccessful())
+            {
+                Message = new ErrorMessageType("Error retrieving user details from eBay. Try again after some time.");
+                LogManagerType.LogDebug(LogManager, Message.Content);
+                return false;
+            }
             var userResponseType = (GetUserResponseType)userResponse.ApiResponse;
             
             MySqlResponseType mySqlResponseType;
