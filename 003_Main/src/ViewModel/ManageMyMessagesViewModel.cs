@@ -108,11 +108,11 @@ namespace Main.ViewModel
             Header = "My Messages";
             ShowAllMessages();
             // The list setter has already selected row 0 through the field, so this assignment is
-            // equal and the setter skips it. Message content therefore is not loaded at startup by
-            // this path.
+            // equal and the setter skips it. Message content is therefore loaded here directly.
             if (AvailableMessages.Count > 0)
             {
                 SelectedMessage = AvailableMessages[0];
+                GetMessageContent();
             }
         }
         #endregion --Initialization
