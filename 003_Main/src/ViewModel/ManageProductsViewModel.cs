@@ -498,18 +498,28 @@ namespace Main.ViewModel
 
 		private void ShowProductsViewInBG()
 		{
-			if (SelectedFolder == null)
+			FolderDO folder = SelectedFolder;
+			ShowProductsViewModel showProductsViewModel = ShowProductsViewModelObj;
+			BulkListerViewModel bulkListerViewModel = BulkListerViewModelObj;
+
+			if (folder == null)
 			{
 				return;
 			}
 
-			if (this.IsProductDetailsViewSelected == true)
+			if (showProductsViewModel != null)
 			{
-				ShowProductsViewModelObj.Initialize(SelectedFolder.SQLStatement, null);
+				lock (showProductsViewModel)
+				{
+					showProductsViewModel.Initialize(folder.SQLStatement, null);
+				}
 			}
-			else
+			else if (bulkListerViewModel != null)
 			{
-				BulkListerViewModelObj.Initialize(SelectedFolder.SQLStatement, null);
+				lock (bulkListerViewModel)
+				{
+					bulkListerViewModel.Initialize(folder.SQLStatement, null);
+				}
 			}
 		}
 		#endregion
