@@ -162,8 +162,15 @@ namespace Main.ViewModel
 			{
 				// Runs on the worker thread, so QueueDataTable and the status change are raised
 				// off the UI thread.
-				this.RefreshQueueEntries();
-				this.GetQueueProcessorStatus();
+				try
+				{
+					this.RefreshQueueEntries();
+					this.GetQueueProcessorStatus();
+				}
+				catch (Exception)
+				{
+					// A failed pass is skipped; the next pass tries again.
+				}
 
 				// wait up to 1 min. If Shutdown is signalled, return 
 				// (which will terminate the thread). If Shutdown is not signalled and 
