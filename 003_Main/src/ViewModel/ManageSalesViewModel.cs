@@ -627,7 +627,7 @@ namespace Main.ViewModel
             {
                 Message = new ErrorMessageType(e.Error.ToString());
             }
-            else
+            else if (this.SelectedFolder != null)
                 ShowSalesViewModelObj.ViewTitle = this.SelectedFolder.Title;
         }
 
