@@ -325,8 +325,8 @@ namespace Main.ViewModel
 
         /// <summary>
         /// Indices are sorted ascending so each column moves above its neighbour in order; a block
-        /// at the top stays put because index 0 is skipped. For selected indexes 1 and 2, each
-        /// moves up one, giving 0 and 1.
+        /// at the top stays put because an index equal to its place in the sorted selection is
+        /// skipped. For selected indexes 1 and 2, each moves up one, giving 0 and 1.
         /// </summary>
         internal void MoveUpSelectedColumns(MyObservableCollection<ViewColumnDO> selectedColumns)
         {
@@ -340,7 +340,7 @@ namespace Main.ViewModel
             for (int x = 0; x <= selectedIndexes.Length - 1; x += 1)
             {
                 var index = selectedIndexes[x];
-                if (index > 0)
+                if (index > x)
                 {
                     var tmp = SelectedViewColumns[index];
                     SelectedViewColumns.RemoveAt(index);
@@ -359,11 +359,11 @@ namespace Main.ViewModel
             }
             Array.Sort(selectedIndexes);
             // Walks from the bottom up so that adjacent selected columns don't swap with each
-            // other; the last row is never moved past the end.
+            // other; a block at the bottom stays put.
             for (int x = selectedIndexes.Length - 1; x >= 0; x += -1)
             {
                 var index = selectedIndexes[x];
-                if (index < SelectedViewColumns.Count - 1)
+                if (index < SelectedViewColumns.Count - (selectedIndexes.Length - x))
                 {
                     var tmp = SelectedViewColumns[index];
                     SelectedViewColumns.RemoveAt(index);
