@@ -282,9 +282,9 @@ namespace Main.ViewModel
             Ensure.IsTrue(responseGetUser.IsSuccessful(), null, true, null);
             GetUserResponseType userResponseType = (GetUserResponseType)responseGetUser.ApiResponse;
 
-            // When configuring a new account nothing is selected, so the user ID returned by eBay
-            // becomes the account that is saved.
-            if (string.IsNullOrWhiteSpace(this.eBayAccountSelected))
+            // When configuring a new account any selection belongs to another account, so the user
+            // ID returned by eBay becomes the account that is saved.
+            if (_configuringNewAccount || string.IsNullOrWhiteSpace(this.eBayAccountSelected))
             {
                 this.eBayAccountSelected = userResponseType.User.UserID;
             }
