@@ -353,8 +353,8 @@ namespace Main.ViewModel
 
         private void SetSelectedFolderOnOwner()
         {
-            // Dereferences SelectedFolder, so setting the property to null throws here.
-            if (!(this.SelectedFolder.FolderID > 0))
+            // A null selection is not passed on to the owner.
+            if (this.SelectedFolder == null || !(this.SelectedFolder.FolderID > 0))
             {
                 return;
             }
