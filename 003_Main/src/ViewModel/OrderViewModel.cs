@@ -868,8 +868,13 @@ namespace Main.ViewModel
         /// </summary>
         private void SendInvoice()
         {
+            if (this._drOrder == null)
+            {
+                this.Message = new ErrorMessageType("The selected order is not in the database.");
+                return;
+            }
+
             SendInvoiceViewModel sendInvoiceViewModel = new SendInvoiceViewModel(this);
-            // Unlike the other handlers, this one has no null check and reads _drOrder directly.
             sendInvoiceViewModel.Initialize(this._drOrder["OrderID"] as string);
 
             BaseViewModel.AddViewModel(sendInvoiceViewModel);
@@ -1105,8 +1110,8 @@ namespace Main.ViewModel
             if (this._drOrder == null)
                 return;
 
-            this._drOrder["ActualHandlingCost"] = this._actualHandlingCost;
-            this._drOrder["ActualShippingCost"] = this._actualShippingCost;
+            this._drOrder["ActualHandlingCost"] = this._actualHandlingCost ?? 0;
+            this._drOrder["ActualShippingCost"] = this._actualShippingCost ?? 0;
 
             // Push the update handling & shipping cost to database
             {
