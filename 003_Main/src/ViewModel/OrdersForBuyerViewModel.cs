@@ -125,6 +125,8 @@ namespace Main.ViewModel
 
                 this.OrderViewModels.Add(new OrderViewModel(this, orderRow));
             }
+
+            this.OnPropertyChanged("ViewVisibility");
         }
 
         private void ExpandAll()
@@ -232,8 +234,8 @@ namespace Main.ViewModel
         }
 
         /// <summary>
-        /// Returned as a string value of Visibility; it is refreshed only when the collection is
-        /// replaced, not when items are added.
+        /// Returned as a string value of Visibility; it is refreshed when the collection is
+        /// replaced and after the orders are loaded, not on each added item.
         /// </summary>
         public string ViewVisibility
         {
