@@ -872,6 +872,7 @@ namespace Main.ViewModel
                 Description = null;
             }
             ConditionDescription = this._productToEdit["ConditionDescription"] as string;
+            LotSize = (this._productToEdit["LotSize"] != System.DBNull.Value) ? System.Convert.ToInt32(this._productToEdit["LotSize"]) : 0;
 
             SelectedMeasurementSystem = this._productToEdit["MeasurementSystem"] as string;
 
@@ -1040,6 +1041,12 @@ namespace Main.ViewModel
                 return 0;
             }
 
+            if (this.IsConsignorProduct && this.SelectedConsignor == null)
+            {
+                this.Message = new ErrorMessageType("Consignor must be selected.");
+                return 0;
+            }
+
             this.Message = new InfoMessageType("Saving Product. Please wait...");
             LogManager.LogDebug(Message.Content);
             var originalSKU = string.Empty;
@@ -1057,8 +1064,8 @@ namespace Main.ViewModel
                 pDO.ProductID = (this._productToEdit["ProductID"] as long?).Value;
                 pDO.ProductID = (this._productToEdit["ProductID"] as long?).Value;
                 originalSKU = this._productToEdit["SKU"] as string;
-                // Assumes OpeningQty in the stored row is non-null and of type int.
-                originalOpeningQty = (this._productToEdit["OpeningQty"] as int?).Value;
+                // A stored OpeningQty that is null or not an int is read as 0.
+                originalOpeningQty = (this._productToEdit["OpeningQty"] as int?) ?? 0;
             }
 
             #endregion Declarations
