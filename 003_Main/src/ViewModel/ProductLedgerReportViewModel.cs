@@ -264,7 +264,7 @@ namespace Main.ViewModel
         int System.Collections.Generic.IComparer<ProductLedgerReportItemDO>.Compare(ProductLedgerReportItemDO obj1, ProductLedgerReportItemDO obj2)
         {
             if (obj1.Date == null)
-                return -1;
+                return obj2.Date == null ? 0 : -1;
             if (obj2.Date == null)
                 return 1;
 
@@ -277,13 +277,15 @@ namespace Main.ViewModel
             //Same dates, let's break this tie by comparing 'QuantityOut' - money(IN) comes before money(OUT)
             //------------------------------------
             if (obj1.QuantityOut == null)
-                return -1;
+                return obj2.QuantityOut == null ? 0 : -1;
             if (obj2.QuantityOut == null)
                 return 1;
 
             // Two sales on the same date are ordered by quantity, smaller first.
             if (obj1.QuantityOut > obj2.QuantityOut)
                 return 1;
+            if (obj1.QuantityOut < obj2.QuantityOut)
+                return -1;
 
             return 0;
         }
