@@ -115,6 +115,7 @@ namespace Main.ViewModel
             set
             {
                 this.SetNotifyingProperty(() => this.Site, ref _site, value);
+                PopulateAvailableProfiles();
             }
         }
 
@@ -365,15 +366,15 @@ namespace Main.ViewModel
                 {
                     if (HasSubmissionError.Value == 1)
                     {
-                        return Color.Red.ToString();
+                        return Color.Red.Name;
                     }
                     if (HasSubmissionError.Value == 0)
                     {
-                        return Color.Blue.ToString();
+                        return Color.Blue.Name;
                     }
                 }
 
-                return Color.Black.ToString();
+                return Color.Black.Name;
             }
         }
 
