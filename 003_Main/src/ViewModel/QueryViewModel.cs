@@ -5,6 +5,7 @@ using Main.DataObject;
 using System.Windows;
 using Main.DatabaseManager;
 using System.Linq.Expressions;
+using System.Globalization;
 
 namespace Main.ViewModel
 {
@@ -358,10 +359,10 @@ namespace Main.ViewModel
                 {
                     try
                     {
-                        // The conversion only checks that the text is numeric. The entered value
-                        // itself is what gets appended, unquoted.
+                        // The entered text is read as a number and appended unquoted, with a '.'
+                        // decimal point whatever the culture.
                         double d = Convert.ToDouble(srchValue1);
-                        sqlCondition = sqlCondition + srchValue1;
+                        sqlCondition = sqlCondition + d.ToString(CultureInfo.InvariantCulture);
                     }
                     catch (Exception)
                     {
@@ -376,7 +377,7 @@ namespace Main.ViewModel
                         {
                             // Entered dates are converted to universal time before they are
                             // quoted, so the comparison runs against UTC values.
-                            srchValue1 = Convert.ToDateTime(srchValue1).ToUniversalTime();
+                            srchValue1 = Convert.ToDateTime(srchValue1).ToUniversalTime().ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture);
                         }
                         catch (Exception)
                         {
@@ -398,7 +399,7 @@ namespace Main.ViewModel
                         {
                             double d = Convert.ToDouble(srchValue2);
                             sqlCondition = sqlCondition + " AND " + prefix + "." + queryField.ColumnName +
-                                " <= " + srchValue2;
+                                " <= " + d.ToString(CultureInfo.InvariantCulture);
                         }
                         catch (Exception)
                         {
@@ -418,7 +419,7 @@ namespace Main.ViewModel
                                 // second of that day. For example, a day picked at midnight
                                 // becomes 23:59:59 on the same day, so records stamped later that
                                 // day still fall inside the range.
-                                srchValue2 = (srchValue2 as DateTime?).Value.AddDays(1).AddSeconds(-1);
+                                srchValue2 = (srchValue2 as DateTime?).Value.AddDays(1).AddSeconds(-1).ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture);
                             }
                             catch (Exception)
                             {
