@@ -115,6 +115,7 @@ namespace Main.ViewModel
                 return;
             }
 
+            _canExecute = false;
             var bw = CreateBackgroundWorker();
             bw.RunWorkerAsync(this);
             // A background run closes this screen right away and posts its notice to the main
