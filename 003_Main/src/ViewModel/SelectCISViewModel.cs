@@ -121,8 +121,8 @@ namespace Main.ViewModel
             private set
             {
                 SetNotifyingProperty(() => this.AvailableCIS, ref _availableCIS, value);
-                // Setting the selection to null leaves the add-mode flag and the editor text as
-                // they were, because only a non-null selection resets them.
+                // Setting the selection to null returns Save to add mode but leaves the editor
+                // text as it was, because only a non-null selection resets it.
                 this.SelectedCIS = null;
                 
                 if (value != null)
@@ -166,6 +166,7 @@ namespace Main.ViewModel
                 else
                 {
                     this.NbrOfSelectedCIS = 0;
+                    editorIsInAddMode = true;
                 }
             }
         }
