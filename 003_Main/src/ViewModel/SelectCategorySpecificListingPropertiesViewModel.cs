@@ -278,6 +278,18 @@ namespace Main.ViewModel
                 // this design instead of the first row of the group.
                 _designID = Convert.ToString(drListing["ListingDesigner_ThemeID"]);
 
+                // Start from the "None" theme with no design, so nothing from a previous listing stays selected.
+                this.SelectedTheme = null;
+                this.SelectedDesign = null;
+                foreach (DataRowView row in this.AvailableThemes)
+                {
+                    if ("0".Equals(row["GroupID"] as string))
+                    {
+                        this.SelectedTheme = row;
+                        break;
+                    }
+                }
+
                 if (!string.IsNullOrWhiteSpace(_designID))
                 {
                     // Drop the group filter so the lookup searches designs of every theme, not
@@ -317,6 +329,9 @@ namespace Main.ViewModel
                     //if no matching selection then the designer events are not triggered
                     OnPropertyChanged("SelectedDesign");
                 }
+
+                // The stored design is only used while loading; later theme changes pick the first design.
+                _designID = string.Empty;
 
                 #endregion //Listing Design
 
