@@ -353,7 +353,10 @@ namespace Main.ViewModel
                 if (!String.IsNullOrWhiteSpace(SelectedSecondaryCategoryID))
                 {
                     SelectedSecondaryCategoryID = String.Empty;
-                    isReset = true;
+                }
+                else
+                {
+                    HandleSecondaryCategoryChange();
                 }
                 // Even if no change in primary category or secondary category, still need to refresh
 
@@ -687,6 +690,7 @@ namespace Main.ViewModel
             }
         }
 
+        bool _isDownloadingCategories;
         void PopulateCategoryCombo(bool isPrimary = true)
         {
             if (isPrimary)
@@ -698,10 +702,12 @@ namespace Main.ViewModel
                     AvailableCategories = GetAllRootCategories(_selectedSite).AsDataView();
                     // An empty root list means the tree for the site is not cached yet, so it is
                     // downloaded once here.
-                    if ((AvailableCategories == null) || (AvailableCategories.Count == 0))
+                    if (!_isDownloadingCategories && ((AvailableCategories == null) || (AvailableCategories.Count == 0)))
                     {
                         // categories have not been imported - so we need to import them first...
-                        RefreshCategories();
+                        _isDownloadingCategories = true;
+                        try { RefreshCategories(); }
+                        finally { _isDownloadingCategories = false; }
                     }
                 }
                 else
