@@ -155,7 +155,8 @@ namespace Main.ViewModel
             }
 
             AvailableListOfExcludedLocations = DbManager.GetExcludeShippingLocationDetails(siteCode);
-            SelectExcludedLocations(excludedLocations.ToArray());
+            if (excludedLocations.Count > 0)
+                SelectExcludedLocations(excludedLocations.ToArray());
         }
 
         /// <summary>
