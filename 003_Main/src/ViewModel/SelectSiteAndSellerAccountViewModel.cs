@@ -323,7 +323,7 @@ namespace Main.ViewModel
                 IsSiteSelectable = true;
                 
                 //Select default site
-                if (SelectedSite == SiteCodeType.CustomCode && AvailableSites.Count > 0)
+                if (SelectedSite == SiteCodeType.CustomCode && AvailableSites != null && AvailableSites.Count > 0)
                 {
                     SelectedSite = AvailableSites[0];
                 }
@@ -375,10 +375,11 @@ namespace Main.ViewModel
             //store selected user name
             string selectedUseName = eBayUserID;
 
-            // Unlike the event handler, this does not check for an empty list, so the fallback in
-            // the eBayUserID setter can throw.
+            // The selection is only restored when accounts exist, since the fallback in the
+            // eBayUserID setter needs at least one row.
             AvailableeBayAccounts = DbManager.GetAllSellerAccounts(null).AsDataView();
-            eBayUserID = selectedUseName;
+            if (AvailableeBayAccounts != null && AvailableeBayAccounts.Count > 0)
+                eBayUserID = selectedUseName;
 
         }
 
