@@ -259,9 +259,9 @@ namespace Main.ViewModel
 
                 LogManager.LogDebug("SelectUserProductViewModel() setter RealSelectedProductID with latest version latestProductID: " + latestProductID + " was " + ((found) ? "found" : "not found"));
 
-                // If the latest revision is in the main list, the search stops here and no older
-                // version is selected, even when value itself was an older revision.
-                if (found) return;
+                // If the latest revision is not in the main list, there is no older-version list
+                // to search, so the search stops here.
+                if (!found) return;
 
                 found = false;
 
