@@ -528,7 +528,7 @@ namespace Main.ViewModel
 
 		private void ProductLedger()
 		{
-			if (SelectedProduct == null || SelectedProducts.Count == 0)
+			if (SelectedProduct == null || SelectedProducts == null || SelectedProducts.Count == 0)
 			{
 				Message = new ErrorMessageType("Please select a product.");
 				return;
