@@ -87,6 +87,11 @@ namespace Main.Tests
             Assert.NotEqual(first.ProductID, changed.ProductID);
             Assert.Equal(first.ProductID, Convert.ToInt64(_db.GetProductByID(changed.ProductID).Rows[0]["RevisedFromProductID"]));
             Assert.Equal(changed.ProductID, Convert.ToInt64(_db.GetProductByID(first.ProductID).Rows[0]["RevisedIntoProductID"]));
+
+            // The chain that led to the revision holds each product once.
+            ProductDOType again = NewProduct("Imported book", "Best read");
+            Assert.True(_db.SaveProduct(again, false));
+            Assert.Equal(new[] { first.ProductID, changed.ProductID, again.ProductID }, _db.GetAllProductIDsRevisedOrMergedThatLedToThisProduct(again.ProductID).OrderBy(id => id));
         }
 
         [Fact]
@@ -172,6 +177,12 @@ namespace Main.Tests
             DataTable forBuyer = _db.GetOrdersForBuyer("dbbuyer");
             Assert.Equal(new[] { "DB-2", "DB-1" }, forBuyer.Rows.Cast<DataRow>().Select(r => (string)r["OrderID"]));
             Assert.Equal(created.ToLocalTime(), Convert.ToDateTime(forBuyer.Rows[1]["CreatedTime"]));
+
+            // A line whose taxes carry no total is stored all the same.
+            OrderType taxed = new OrderType { OrderID = "DB-3", SellerUserID = "seller", BuyerUserID = "dbbuyer", CreatedTime = created,
+                TransactionArray = new[] { new TransactionType { OrderLineItemID = "DB3-1", TransactionID = "1", Item = new ItemType { ItemID = "DB3" }, Taxes = new TaxesType() } } };
+            Assert.True(_db.SaveOrders(out response, new[] { taxed }, SiteCodeType.US, "seller"));
+            Assert.Single(_db.GetTransactionByOrderLineItemID("DB3-1").Rows);
         }
 
         [Fact]

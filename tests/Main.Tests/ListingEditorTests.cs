@@ -99,8 +99,10 @@ namespace Main.Tests
             byEbay.ScheduleTime = DateTime.UtcNow.AddMinutes(-5);
             later.ItemID = "WL-555000111";
             later.ScheduleTime = DateTime.UtcNow.AddDays(1);
+            later.ListingDetails.StartTime = later.ScheduleTime;
             due.ItemID = "WL-555000222";
             due.ScheduleTime = DateTime.UtcNow.AddMinutes(-5);
+            long scheduledOnUK = BaseViewModel.DbManager.GetCountOfScheduledListings(SiteCodeType.UK).Count;
             ListingsAndBestOffersTests.AssertSuccessful(BaseViewModel.DbManager.SaveListings(new[] { byEbay, later, due },
                 new Dictionary<string, long> { { byEbay.ItemID, productID }, { later.ItemID, productID }, { due.ItemID, productID } }));
 
@@ -113,6 +115,8 @@ namespace Main.Tests
             DataRow thrown = BaseViewModel.DbManager.GetListingByeBayItemID(due.ItemID).Rows[0];
             Assert.NotEqual(DBNull.Value, thrown["WLScheduleProcessedOn"]);
             Assert.False(string.IsNullOrEmpty(thrown["WLSchedulingError"] as string));
+            // The US site's scheduled listings are not counted for another site.
+            Assert.Equal(scheduledOnUK, BaseViewModel.DbManager.GetCountOfScheduledListings(SiteCodeType.UK).Count);
         }
 
         [Fact]

@@ -78,6 +78,12 @@ namespace Main.Tests
 
             DataTable offers = BaseViewModel.DbManager.GetAllBestOffersForeBayItemID(ActiveItemID);
             Assert.Equal("4001", offers.Rows.Cast<DataRow>().Single()["BestOfferID"]);
+
+            // A stored listing that eBay no longer knows: eBay's error reaches the response.
+            ItemType gone = (BaseViewModel.ApiManager.GetItem(SiteCodeType.US, ActiveItemID).ApiResponse as GetItemResponseType).Item;
+            gone.ItemID = "199900000001";
+            AssertSuccessful(BaseViewModel.DbManager.SaveListings(new[] { gone }));
+            Assert.True(new ImportBestOffersUseCaseHandler().ImportBestOffers(null, gone.ItemID, false).HasErrors());
         }
 
         [Fact]
@@ -139,6 +145,16 @@ namespace Main.Tests
             DataTable profiles = BaseViewModel.DbManager.GetAllShippingProfiles(SiteCodeType.US, StandInFixture.SellerUserID);
             DataRow stored = profiles.Rows.Cast<DataRow>().Single(r => Convert.ToInt64(r["ProfileID"]) == profileID);
             Assert.Equal("Flat rate books", stored["ProfileName"]);
+
+            // Saved again with one of its two services taken out: only the one left stays stored.
+            ShippingPolicyProfile[] fetched = (got.ApiResponse as GetSellerProfilesResponse).shippingPolicyProfile;
+            fetched[0].shippingPolicyInfo.domesticShippingPolicyInfoService = new[] { new ShippingPolicyInfoService { shippingService = "USPSPriority", sortOrderId = 1 },
+                new ShippingPolicyInfoService { shippingService = "USPSMedia", sortOrderId = 2 } };
+            Assert.True(BaseViewModel.DbManager.SaveShippingProfiles(out saved, SiteCodeType.US, StandInFixture.SellerUserID, fetched, null, null));
+            fetched[0].shippingPolicyInfo.domesticShippingPolicyInfoService = new[] { new ShippingPolicyInfoService { shippingService = "USPSMedia", sortOrderId = 1 } };
+            Assert.True(BaseViewModel.DbManager.SaveShippingProfiles(out saved, SiteCodeType.US, StandInFixture.SellerUserID, fetched, null, null));
+            Assert.Equal("USPSMedia", Assert.Single(BaseViewModel.DbManager.ExecuteSelectSQLWithParameterValues("SELECT * FROM " + TableNamesEnum.eBayShippingPolicyInfoService + " WHERE ProfileID = @p1",
+                new List<object> { profileID }).Rows.Cast<DataRow>())["ShippingService"]);
 
             AssertSuccessful(api.RemoveProfile(SiteCodeType.US, profileID));
             stored.Delete();

@@ -242,6 +242,10 @@ namespace Main.Tests
             report = BLManager.GetSalesReport(new DateTime(2024, 7, 1), new DateTime(2024, 7, 31));
             Assert.Equal(79.25, report.Where(r => r.OrderID == "400001").Sum(r => r.TotalIn), 2);
             Assert.Equal(report.Take(report.Count - 1).Sum(r => r.TotalIn), report[report.Count - 1].TotalIn, 2);
+            // Consigned, under a policy that keeps nothing: the consignor is owed each line's own sale.
+            _db.ExecuteSQL("UPDATE " + TableNamesEnum.Transactions + " SET ConsignorID = 1, ConsignorPolicyID = 987654 WHERE OrderID = '400001'");
+            Main.DataObject.SaleReportItemDO line = BLManager.GetSalesReport(new DateTime(2024, 7, 1), new DateTime(2024, 7, 31)).Single(r => r.OrderID == "400001" && r.Quantity == 2);
+            Assert.Equal(37.00 + line.ShippingServiceCost + line.AdjustmentAmount - line.RefundAmount, line.AmountPayableToConsignor, 2);
 
             // A sale of an item whose listing the program never stored: no listing fees, no title.
             ImportOrders(8, 8);

@@ -115,6 +115,7 @@ namespace Main.Tests
             string[] store2 = _db.ExecuteSelectSQL("SELECT * FROM " + TableNamesEnum.StoreCategories + " WHERE eBayUserID = @p1", parameters).Rows.Cast<DataRow>().Select(dr => Convert.ToString(dr["Name"])).ToArray();
             Assert.Contains("Brake kits", store2);
             Assert.DoesNotContain("Music", store2);
+            Assert.DoesNotContain("Music", _db.GetStoreCategories(Seller2).Rows.Cast<DataRow>().Select(dr => Convert.ToString(dr["Name"])));
         }
 
         [Fact]
@@ -127,6 +128,8 @@ namespace Main.Tests
             AssertSuccessful(new RefreshCompatibilitiesUseCaseHandler().RefreshCompatibilities(US()));
 
             Assert.Contains("Civic", Column(TableNamesEnum.eBayCompatibilitySearchValues, "PropertyValue2"));
+            // The forced refresh stores the data version eBay reports.
+            Assert.Contains("3", Column(TableNamesEnum.eBayCompatibilitySearchDataVersion, "NamesVersion"));
         }
 
         [Fact]
@@ -155,6 +158,12 @@ namespace Main.Tests
             DataRow dr = _db.ExecuteSelectSQL("SELECT * FROM " + TableNamesEnum.Transactions + " WHERE OrderLineItemID = '120000000001-4001'").Rows[0];
             Assert.Equal("Quick and easy", dr["FeedbackReceived_CommentText"]);
             Assert.Equal((int)FeedbackReceivedTypeEnum.Positive, Convert.ToInt32(dr["FeedbackReceived"]));
+
+            // Automatic feedback for a sale of a seller account that is not stored is left out with a warning.
+            MySqlResponseType saved;
+            Assert.True(_db.SaveOrders(out saved, new[] { new OrderType { OrderID = "AF-1", SellerUserID = "removed_seller", BuyerUserID = "standin_buyer", CreatedTime = DateTime.UtcNow,
+                TransactionArray = new[] { new TransactionType { OrderLineItemID = "AF-1-1", TransactionID = "1", Item = new ItemType { ItemID = "AF1" } } } } }, SiteCodeType.US, "removed_seller"));
+            AssertSuccessful(new LeaveAutomaticFeedbackUseCaseHandler().LeaveFeedback("AF-1-1"));
         }
 
         [Fact]
