@@ -15,7 +15,7 @@ using Xunit;
 namespace Main.Tests
 {
     /// <summary>
-    /// Issue 11b jobs on the stand-ins: listings and best offers imported, a shipping policy added
+    /// Listing and policy jobs on the stand-ins: listings and best offers imported, a shipping policy added
     /// and removed, a payment policy added and stored. The import screens' handler paths for all of a seller's listings read
     /// GetFirstErrorMessage (WPF's dispatcher) and the profile screens call DataTable.AsDataView,
     /// neither of which runs under Mono; these go through the handler calls that import given

@@ -13,7 +13,7 @@ using Xunit;
 namespace Main.Tests
 {
     /// <summary>
-    /// Issue 10's jobs on the stand-ins: products, folders, purchases and inventory, partners,
+    /// Product and settings jobs on the stand-ins: products, folders, purchases and inventory, partners,
     /// CSV import, pictures, settings and backup, each through the program's own view models
     /// (or, where a view model needs WPF, the DbManager calls it makes).
     /// </summary>

@@ -19,7 +19,7 @@ using Xunit;
 namespace Main.Tests
 {
     /// <summary>
-    /// Issue 12 jobs on the stand-ins: orders imported, paid, shipped, tracked, feedback left,
+    /// Sales jobs on the stand-ins: orders imported, paid, shipped, tracked, feedback left,
     /// invoiced, combined and disputed; messages imported; pick tickets and the sales report.
     /// </summary>
     [Collection("StandIns")]
