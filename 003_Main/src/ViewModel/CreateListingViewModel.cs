@@ -15,7 +15,7 @@ namespace Main.ViewModel
     /// the listing (if any) in the background and hands it to the child view models; StartSubmitListing
     /// lets each child write its part into a new ItemType, sends it to eBay and stores the result
     /// in the Listing tables. The children that pick seller, product, category, format, item
-    /// specifics and business policies are joined in CreateListingViewModel.2.cs.
+    /// specifics and business policies are joined in CreateListingViewModel.ChildViewModels.cs.
     /// </summary>
     public partial class CreateListingViewModel : BaseViewModel
     {
