@@ -36,7 +36,7 @@ namespace Main.Tests
         public void SignInToTheProgramsAccount_IsRefused()
         {
             int port = FreePort();
-            XDocument config = XDocument.Load(Path.Combine(_fixture.RepoRoot, "003_Main", "App.config"));
+            XDocument config = XDocument.Load(Path.Combine(_fixture.RepoRoot, "Main", "App.config"));
             config.Descendants("add").Single(e => (string)e.Attribute("key") == "WLWebSvcEndPoint")
                 .SetAttributeValue("value", new UriBuilder("http", IPAddress.Loopback.ToString(), port, "WLWebSvc.svc").Uri);
             string configFile = Path.Combine(_fixture.TempDir, "Main.exe.config");
@@ -77,7 +77,7 @@ namespace Main.Tests
         [Fact]
         public void RunTimeEnvironmentQAInTheConfigFile_TakesTheeBayServicesFromTheEndPointFile()
         {
-            XDocument config = XDocument.Load(Path.Combine(_fixture.RepoRoot, "003_Main", "App.config"));
+            XDocument config = XDocument.Load(Path.Combine(_fixture.RepoRoot, "Main", "App.config"));
             config.Descendants("add").Single(e => (string)e.Attribute("key") == "RunTimeEnvironment").SetAttributeValue("value", "QA");
             string configFile = Path.Combine(_fixture.TempDir, "Main.exe.qa.config");
             config.Save(configFile);

@@ -29,7 +29,7 @@ namespace Main.Tests
 
             // The program's own configuration with its WLWebSvc client endpoint pointed at the stand-in;
             // the sign-in runs in an application domain that reads it, as Main.exe reads Main.exe.config.
-            XDocument config = XDocument.Load(Path.Combine(root, "003_Main", "App.config"));
+            XDocument config = XDocument.Load(Path.Combine(root, "Main", "App.config"));
             config.Descendants("add").Single(e => (string)e.Attribute("key") == "WLWebSvcEndPoint")
                 .SetAttributeValue("value", new UriBuilder("http", IPAddress.Loopback.ToString(), port, "WLWebSvc.svc").Uri);
             string configFile = Path.Combine(Path.GetTempPath(), "WLWebSvcTests." + port + ".config");
