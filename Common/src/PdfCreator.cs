@@ -197,9 +197,9 @@ namespace Common
                 titleTable.WidthPercentage = 100;
                 PdfPCell titleCell = new PdfPCell();
                 titleCell.HorizontalAlignment = 1;
-                Font titleFontName = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 12);
+                Font titleFont = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 12);
                 // The title goes in its own full-width single-cell table above the data.
-                Paragraph paragraph = new Paragraph(reportTitle + Environment.NewLine, titleFontName);
+                Paragraph paragraph = new Paragraph(reportTitle + Environment.NewLine, titleFont);
                 titleCell.AddElement(paragraph);
                 titleTable.AddCell(titleCell);
                 document.Add(titleTable);
@@ -217,11 +217,11 @@ namespace Common
                     // A column without a caption falls back to its ColumnName.
                     if (string.IsNullOrWhiteSpace(column.Caption))
                     {
-                        columnCellName = new Paragraph(column.ColumnName, titleFontName);
+                        columnCellName = new Paragraph(column.ColumnName, titleFont);
                     }
                     else
                     {
-                        columnCellName = new Paragraph(column.Caption, titleFontName);
+                        columnCellName = new Paragraph(column.Caption, titleFont);
                     }
 
                     if (column.DataType == typeof(Decimal))

@@ -116,10 +116,10 @@ namespace Main.DatabaseManager
             if (!string.IsNullOrWhiteSpace(drowTransaction["FeedbackLeft_CommentType"] as string))
                 return false;
 
-            string anrsFeedback = this.GetSettingValue(Main.DataObject.SettingNameEnum.AutomaticFeedback);
+            string automaticFeedbackSetting = this.GetSettingValue(Main.DataObject.SettingNameEnum.AutomaticFeedback);
             // A missing or blank setting means automatic feedback is off. Any non-blank value
             // other than "true" or "false" makes bool.Parse throw.
-            if (string.IsNullOrWhiteSpace(anrsFeedback) || !bool.Parse(anrsFeedback))
+            if (string.IsNullOrWhiteSpace(automaticFeedbackSetting) || !bool.Parse(automaticFeedbackSetting))
             {
                 //do not leave any feedback
                 return false;
@@ -128,15 +128,15 @@ namespace Main.DatabaseManager
             // When this setting is true, feedback is left only in return for a received Positive
             // comment. When it is false or blank, feedback is left whatever comment type was
             // received.
-            string anrsfNeutralOrNegative = this.GetSettingValue(Main.DataObject.SettingNameEnum.AutomaticFeedback_AfterReceivingPositiveFeedback);
-            bool boolanrsfNeutralOrNegative = false;
-            if (!string.IsNullOrWhiteSpace(anrsfNeutralOrNegative))
+            string afterPositiveFeedbackSetting = this.GetSettingValue(Main.DataObject.SettingNameEnum.AutomaticFeedback_AfterReceivingPositiveFeedback);
+            bool onlyAfterPositiveFeedback = false;
+            if (!string.IsNullOrWhiteSpace(afterPositiveFeedbackSetting))
             {
-                boolanrsfNeutralOrNegative = bool.Parse(anrsfNeutralOrNegative);
+                onlyAfterPositiveFeedback = bool.Parse(afterPositiveFeedbackSetting);
             }
 
             bool leaveFeedback = false;
-            if (boolanrsfNeutralOrNegative)
+            if (onlyAfterPositiveFeedback)
             {
                 //if received Positive comment
                 if (feedbackDetail.CommentTypeSpecified && feedbackDetail.CommentType == eBayAPIManager.ebaySvc.CommentTypeCodeType.Positive)

@@ -156,15 +156,14 @@ namespace Main.UseCaseHandlers
                 //Keep unique Item IDs in the list
                 MyObservableCollection<string> eBayItemIDs_Found = new MyObservableCollection<string>();
 
-                // Despite its name, retry means "fetch another page"; it is set again only when
-                // eBay reports more orders.
-                bool retry = true;
+                // Set again only when eBay reports more orders.
+                bool fetchNextPage = true;
                 int totalNumberOfEntries = 0;
                 int numberOfRecordsSaved = 0;
                 int pageNumber = 1;
-                while (retry)
+                while (fetchNextPage)
                 {
-                    retry = false;
+                    fetchNextPage = false;
                     // pageNumber is post-incremented, so the first request asks for page 1, then
                     // 2, and so on.
                     MyApiResponseType apiResponse = apiManager.GetOrders(siteCode, null, _startDate, _endDate, true, _inRefreshMode, pageNumber++);
@@ -176,7 +175,7 @@ namespace Main.UseCaseHandlers
 
                     if (getListingResponseType.HasMoreOrdersSpecified && getListingResponseType.HasMoreOrders)
                     {
-                        retry = true;
+                        fetchNextPage = true;
                         // The grand total is available only while more pages remain; on the last
                         // page the else branch overwrites it with that page's count, so the final
                         // progress message shows the last page's size rather than the total.
@@ -202,7 +201,7 @@ namespace Main.UseCaseHandlers
 
                     if (getListingResponseType.OrderArray == null)
                     {
-                        // Safe to continue because retry is already false unless eBay reported
+                        // Safe to continue because fetchNextPage is already false unless eBay reported
                         // more orders, so an empty page with no further pages ends the loop.
                         continue;
                     }

@@ -1159,7 +1159,7 @@ namespace Main.ViewModel
         /// The index is 0-based, so index 0 is slot 1. Missing costs are sent as 0. A surcharge is
         /// sent only when the service allows one and a value is set.
         /// </summary>
-        private ShippingPolicyInfoService PopulateProfileUsingDomesticFlatService(int sippingServicesSpecifiedIdx, String currencyId)
+        private ShippingPolicyInfoService PopulateProfileUsingDomesticFlatService(int shippingServicesSpecifiedIdx, String currencyId)
         {
             string shippingService = String.Empty;
             double? shippingCost = 0;
@@ -1167,7 +1167,7 @@ namespace Main.ViewModel
             double? surcharge = 0;
             bool isSurchargeApplicable = false;
 
-            if (sippingServicesSpecifiedIdx == 0)
+            if (shippingServicesSpecifiedIdx == 0)
             {
                 shippingService = _shippingService1["ShippingService"] as String;
                 shippingCost = this._shippingCost1;
@@ -1175,7 +1175,7 @@ namespace Main.ViewModel
                 surcharge = this._surcharge1;
                 isSurchargeApplicable = this.IsSurcharge1Applicable;
             }
-            else if (sippingServicesSpecifiedIdx == 1)
+            else if (shippingServicesSpecifiedIdx == 1)
             {
                 shippingService = _shippingService2["ShippingService"] as String;
                 shippingCost = this._shippingCost2;
@@ -1183,7 +1183,7 @@ namespace Main.ViewModel
                 surcharge = this._surcharge2;
                 isSurchargeApplicable = this.IsSurcharge2Applicable;
             }
-            else if (sippingServicesSpecifiedIdx == 2)
+            else if (shippingServicesSpecifiedIdx == 2)
             {
                 shippingService = _shippingService3["ShippingService"] as String;
                 shippingCost = this._shippingCost3;
@@ -1191,7 +1191,7 @@ namespace Main.ViewModel
                 surcharge = this._surcharge3;
                 isSurchargeApplicable = this.IsSurcharge3Applicable;
             }
-            else if (sippingServicesSpecifiedIdx == 3)
+            else if (shippingServicesSpecifiedIdx == 3)
             {
                 shippingService = _shippingService4["ShippingService"] as String;
                 shippingCost = this._shippingCost4;
@@ -1204,7 +1204,7 @@ namespace Main.ViewModel
             shippingPolicyInfoService.shippingService = shippingService;
 
             // The free-shipping flag is written only for the first service.
-            if (sippingServicesSpecifiedIdx == 0)
+            if (shippingServicesSpecifiedIdx == 0)
             {
                 shippingPolicyInfoService.freeShipping = this.IsFirstServiceFree;
                 shippingPolicyInfoService.freeShippingSpecified = true;

@@ -166,7 +166,7 @@ namespace Main.ViewModel
       Header = "QA End Point Editor";
       // Loading in the constructor means the editor opens either with the stored addresses or with
       // the defaults.
-      ReadQAEndPointsConfigFileName();
+      ReadQAEndPointsConfigFile();
     }
 
     #endregion Constructors
@@ -175,23 +175,23 @@ namespace Main.ViewModel
 
     private void SetURLs()
     {
-      WriteQAEndPointsConfigFileName();
+      WriteQAEndPointsConfigFile();
     }
 
     /// <summary>
     /// Yields a path such as &lt;ApplicationData&gt;\WonderLister\QAEndPointConfig.properties;
-    /// ApplicationData is the roaming folder, whatever the local variable is named.
+    /// ApplicationData is the roaming folder.
     /// </summary>
     private static string GetQAEndPointConfigFileName()
     {
-      string localAppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+      string appDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 
-      string qaEndPointsConfigFileName = Path.Combine(localAppDataFolder, $@"WonderLister\QAEndPointConfig.properties");
+      string qaEndPointsConfigFileName = Path.Combine(appDataFolder, $@"WonderLister\QAEndPointConfig.properties");
 
       return qaEndPointsConfigFileName;
     }
 
-    private void ReadQAEndPointsConfigFileName()
+    private void ReadQAEndPointsConfigFile()
     {
       string qaEndPointsConfigFileName = GetQAEndPointConfigFileName();
       // On first use the defaults are set and the folder is created, but no file is written until
@@ -282,7 +282,7 @@ namespace Main.ViewModel
     /// Writes all seven keys, one per line, in a fixed order; the reader does not depend on that
     /// order.
     /// </summary>
-    private void WriteQAEndPointsConfigFileName()
+    private void WriteQAEndPointsConfigFile()
     {
       var sbContents = new StringBuilder();
       sbContents.Append(SIGNIN_END_POINT_EQUALS + this.eBaySignInEndPoint + Environment.NewLine);

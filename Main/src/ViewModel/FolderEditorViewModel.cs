@@ -455,7 +455,7 @@ namespace Main.ViewModel
                 }
                 else
                 {
-                    ExtractUranarySql(condition);
+                    ExtractUnarySql(condition);
                 }
             }
             else
@@ -467,12 +467,12 @@ namespace Main.ViewModel
                     string leftCondition = condition.Substring(0, andPosition);
                     string rightCondition = condition.Substring(andPosition + 5);
 
-                    ExtractUranarySql(leftCondition);
-                    ExtractUranarySql(rightCondition);
+                    ExtractUnarySql(leftCondition);
+                    ExtractUnarySql(rightCondition);
                 }
                 else
                 {
-                    ExtractUranarySql(condition);
+                    ExtractUnarySql(condition);
                 }
             }
 
@@ -480,7 +480,7 @@ namespace Main.ViewModel
 
         }
 
-        private void ExtractUranarySql(string sqlCondition)
+        private void ExtractUnarySql(string sqlCondition)
         {
             DataRowView dataRowView = this.AvailableConditions.AddNew();
 

@@ -110,12 +110,12 @@ namespace Main.ViewModel
                 Message = new ErrorMessageType("Please select at least one product.");
                 return;
             }
-            foreach (var idataoject in SelectedProducts)
+            foreach (var product in SelectedProducts)
             {
-                Message = new InfoMessageType(string.Format("Computing Inventory Counts for Product: '{0}'. Please stand by...", idataoject.Title));
+                Message = new InfoMessageType(string.Format("Computing Inventory Counts for Product: '{0}'. Please stand by...", product.Title));
                 // Each product is recomputed one after another on the calling thread, so the
                 // status text only shows once the whole loop returns.
-                BLManager.CalculateInventoryForLatestVersionOfProduct(idataoject.ProductID, false, null, null);
+                BLManager.CalculateInventoryForLatestVersionOfProduct(product.ProductID, false, null, null);
             }
             ShowInventory();
         }
@@ -206,17 +206,17 @@ namespace Main.ViewModel
                 // Assumes a matching row exists; the map and table come from the same load in
                 // ShowInventory, so indexing [0] relies on that pairing.
                 var dr = dtInventory.Select(string.Format("ProductID = {0}", productID))[0];
-                var idataobj = mapOfProductIDToItsInventoryDO[productID];
+                var inventoryDO = mapOfProductIDToItsInventoryDO[productID];
                 // Only a changed opening quantity triggers a write and recompute; edits to other
                 // columns are ignored.
-                if (Convert.ToInt64(dr["QtyOpening"]) == idataobj.QtyOpening) //has not changed
+                if (Convert.ToInt64(dr["QtyOpening"]) == inventoryDO.QtyOpening) //has not changed
                     continue;
                 var products = DbManager.GetProductByID(productID, null, null);
                 products.RejectChanges();
                 foreach (DataRow productDR in products.Rows)
                 {
                     // Every row returned for this ID gets the same opening quantity.
-                    productDR["OpeningQty"] = idataobj.QtyOpening;
+                    productDR["OpeningQty"] = inventoryDO.QtyOpening;
                 }
                 productIDsWithRaisedOpeningQty.Add(productID);
                 DbManager.SaveChanges(products, DatabaseManager.TableNamesEnum.Products.ToString(), null, null, string.Empty);

@@ -1524,10 +1524,10 @@ namespace Main.ViewModel
                     // Upload paths are saved back so the same picture is not uploaded again.
                     DbManager.SaveChanges(dtPictures, TableNamesEnum.Pictures.ToString(), null, null, "PictureID");
 
-                    VariationSpecificPictureSetType vartypep = new VariationSpecificPictureSetType();
-                    vartypep.VariationSpecificValue = variationValue;
-                    vartypep.PictureURL = picturesURL.ToArray();
-                    lstVariationValues.Add(vartypep);
+                    VariationSpecificPictureSetType variationPictureSet = new VariationSpecificPictureSetType();
+                    variationPictureSet.VariationSpecificValue = variationValue;
+                    variationPictureSet.PictureURL = picturesURL.ToArray();
+                    lstVariationValues.Add(variationPictureSet);
                 }
             }
             item.Variations.Pictures[0].VariationSpecificPictureSet = lstVariationValues.ToArray();

@@ -142,13 +142,13 @@ namespace Main.ViewModel
                 return;
             }
             Message = new InfoMessageType("Retrieving message from eBay. Please stand by...");
-            GetMessageContentInBackground();
+            FetchMessageContentFromeBay();
         }
         /// <summary>
-        /// Runs synchronously despite its name. The finally block clears the status message on
-        /// every path, including early returns and errors.
+        /// Runs synchronously. The finally block clears the status message on every path,
+        /// including early returns and errors.
         /// </summary>
-        private void GetMessageContentInBackground()
+        private void FetchMessageContentFromeBay()
         {
             try
             {

@@ -215,7 +215,7 @@ namespace Main.ViewModel
             };
             overallSystemRootFolder.SubFolders.Add(systemRootFolder);
 
-            FolderDO rbufrfRootFolder = new FolderDO()
+            FolderDO ruleBasedRootFolder = new FolderDO()
             {
                 FolderID = -2,
                 ParentFolderID = 0,
@@ -228,7 +228,7 @@ namespace Main.ViewModel
                 CountSQLStatement = string.Empty,
                 DateCreated = DateTime.Now
             };
-            overallSystemRootFolder.SubFolders.Add(rbufrfRootFolder);
+            overallSystemRootFolder.SubFolders.Add(ruleBasedRootFolder);
 
             FolderDO mfRootFolder = new FolderDO()
             {
@@ -249,7 +249,7 @@ namespace Main.ViewModel
             systemRootFolder.SubFolders.AddRange(systemFolders);
 
             MyObservableCollection<FolderDO> userRuleBasedFolders = this.BuildUserFolders(true);
-            rbufrfRootFolder.SubFolders.AddRange(userRuleBasedFolders);
+            ruleBasedRootFolder.SubFolders.AddRange(userRuleBasedFolders);
 
             MyObservableCollection<FolderDO> userManagedFolders = this.BuildUserFolders(false);
             mfRootFolder.SubFolders.AddRange(userManagedFolders);

@@ -156,8 +156,8 @@ namespace Main.ViewModel
 
                 PdfPCell cell = new PdfPCell();
                 cell.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
-                iTextSharp.text.Font whiteFont = FontFactory.GetFont("Helvetica-Bold", 12);
-                Paragraph header = new Paragraph(reportTitle + Environment.NewLine, whiteFont);
+                iTextSharp.text.Font headerFont = FontFactory.GetFont("Helvetica-Bold", 12);
+                Paragraph header = new Paragraph(reportTitle + Environment.NewLine, headerFont);
                 cell.AddElement(header);
 
                 reportHeader.AddCell(cell);
@@ -177,11 +177,11 @@ namespace Main.ViewModel
                     iTextSharp.text.Paragraph columnHeader = null;
                     if (string.IsNullOrWhiteSpace(column.Caption))
                     {
-                        columnHeader = new iTextSharp.text.Paragraph(column.ColumnName, whiteFont);
+                        columnHeader = new iTextSharp.text.Paragraph(column.ColumnName, headerFont);
                     }
                     else
                     {
-                        columnHeader = new iTextSharp.text.Paragraph(column.Caption, whiteFont);
+                        columnHeader = new iTextSharp.text.Paragraph(column.Caption, headerFont);
                     }
                     // Decimal and Int32 columns are right-aligned in both header and data cells.
                     if (column.DataType == typeof(Decimal) || column.DataType == typeof(Int32))

@@ -285,7 +285,7 @@ namespace Main.ViewModel
             // Exactly one of these two arrays is filled, matching IsDomestic; the other is passed
             // as null.
             ShippingServiceOptionsType[] domesticShippingDetails = null;
-            InternationalShippingServiceOptionsType[] intlShippingDeetails = null;
+            InternationalShippingServiceOptionsType[] intlShippingDetails = null;
 
             // The order's Currency column must hold a CurrencyCodeType name; it sets the currency
             // used for the shipping costs.
@@ -297,11 +297,11 @@ namespace Main.ViewModel
             }
             else
             {
-                intlShippingDeetails = SelectIntlShippingServicesViewModelObj.BuildIntlShippingServiceOptions(currencyType);
+                intlShippingDetails = SelectIntlShippingServicesViewModelObj.BuildIntlShippingServiceOptions(currencyType);
             }
 
             MyApiResponseType response = ebApiProxy.SendInvoice(siteCode, _orderID, paymentMethods, PaypalEmailAddress,
-                domesticShippingDetails, intlShippingDeetails);
+                domesticShippingDetails, intlShippingDetails);
 
             // Only the first error from the response is shown, even if there are several.
             if (response.HasErrors())

@@ -106,14 +106,14 @@ namespace Main.ViewModel.ImportFromJalrerix
             String query = "SELECT * FROM ShipDestTemplates WHERE ShipDestTemplateID > 1"; // Default ShipDestTemplate ID is 1 in BT
             _dtBTShipDestTemplates = btDbManager.ExecuteSelectSQL(query, null, dbConnection, dbTransaction);
 
-            ExtractStrorageLocations(dbConnection, dbTransaction);
+            ExtractStorageLocations(dbConnection, dbTransaction);
         }
         /// <summary>
         /// Creates one local storage location for each distinct (Location, CountryID,
         /// OriginalPostalCode) in BT, and skips those that already exist. The else branch also runs
         /// when the lookup returns null, and NewRow on null would then throw.
         /// </summary>
-        private void ExtractStrorageLocations(DbConnection dbConnection = null, DbTransaction dbTransaction = null)
+        private void ExtractStorageLocations(DbConnection dbConnection = null, DbTransaction dbTransaction = null)
         {
             String query = "SELECT Location, CountryID, OriginalPostalCode FROM ShipDestTemplates WHERE ShipDestTemplateID > 1 " +
                 "GROUP BY Location, CountryID, OriginalPostalCode";
@@ -540,7 +540,7 @@ namespace Main.ViewModel.ImportFromJalrerix
                 String postalCode = drBTShipDestTemplate["OriginalPostalCode"] as string;
 
                 // Looks up the storage location matching the template's country, postal code and
-                // location. ExtractStrorageLocations created these at the start, so a template
+                // location. ExtractStorageLocations created these at the start, so a template
                 // found here normally has a match.
                 DataTable dtFRMSShipToTemplates = DbManager.GetStorageLocation(country, postalCode, location);
                 if (dtFRMSShipToTemplates != null && dtFRMSShipToTemplates.Rows.Count > 0)
@@ -762,7 +762,7 @@ namespace Main.ViewModel.ImportFromJalrerix
             eBayListingVariationDOType variation;
             XmlElement xmlElemSpecifics;
             StringBuilder sbSpecifics;
-            String variatiobName, variationValue;
+            String variationName, variationValue;
             foreach (XmlNode xmlNode in xmlNodeList)
             {
                 variation = new eBayListingVariationDOType();
@@ -789,9 +789,9 @@ namespace Main.ViewModel.ImportFromJalrerix
                     sbSpecifics = new StringBuilder();
                     foreach (XmlNode xmlElemSpecific in xmlElemSpecifics)
                     {
-                        variatiobName = xmlElemSpecific["Name"].InnerText;
+                        variationName = xmlElemSpecific["Name"].InnerText;
                         variationValue = xmlElemSpecific["Value"].InnerText;
-                        sbSpecifics.Append(variatiobName + "=" + variationValue + "||");
+                        sbSpecifics.Append(variationName + "=" + variationValue + "||");
                     }
                     variation.VariationSpecifics = sbSpecifics.ToString();
                 }
