@@ -64,7 +64,7 @@ namespace Common
                 }
                 dataGridTable.SetWidths(dataGridWiths);
                 dataGridTable.DefaultCell.BorderWidth = 1;
-                dataGridTable.DefaultCell.HorizontalAlignment = 1; //1 = center
+                dataGridTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 foreach (DataGridColumn column in dataGrid.Columns)
                 {
@@ -196,7 +196,7 @@ namespace Common
                 PdfPTable titleTable = new PdfPTable(1);
                 titleTable.WidthPercentage = 100;
                 PdfPCell titleCell = new PdfPCell();
-                titleCell.HorizontalAlignment = 1;
+                titleCell.HorizontalAlignment = Element.ALIGN_CENTER;
                 Font titleFont = FontFactory.GetFont(FontFactory.HELVETICA_BOLD, 12);
                 // The title goes in its own full-width single-cell table above the data.
                 Paragraph paragraph = new Paragraph(reportTitle + Environment.NewLine, titleFont);
@@ -209,7 +209,7 @@ namespace Common
                 dataGridTable.DefaultCell.Padding = 3;
                 dataGridTable.WidthPercentage = 100;
                 dataGridTable.DefaultCell.BorderWidth = 1;
-                dataGridTable.DefaultCell.HorizontalAlignment = 1; //1 = center
+                dataGridTable.DefaultCell.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 foreach (DataColumn column in dataTable.Columns)
                 {

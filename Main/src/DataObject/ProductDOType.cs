@@ -565,11 +565,11 @@ namespace Main.DataObject
                if (MeasurementSystem == MeasurementSystemCodeType.English.ToString())
                {
                   PackageLength = value;
-                  MetricPackageLength = Convert.ToDecimal((double)value.Value * 2.54);
+                  MetricPackageLength = Convert.ToDecimal((double)value.Value * SharedNonUIConstantsType.CENTIMETERS_PER_INCH);
                }
                else
                {
-                  PackageLength = Convert.ToDecimal((double)value.Value / 2.54);
+                  PackageLength = Convert.ToDecimal((double)value.Value / SharedNonUIConstantsType.CENTIMETERS_PER_INCH);
                   MetricPackageLength = value;
                }
             }
@@ -599,11 +599,11 @@ namespace Main.DataObject
                if (MeasurementSystem == MeasurementSystemCodeType.English.ToString())
                {
                   PackageWidth = value;
-                  MetricPackageWidth = Convert.ToDecimal((double)value.Value * 2.54);
+                  MetricPackageWidth = Convert.ToDecimal((double)value.Value * SharedNonUIConstantsType.CENTIMETERS_PER_INCH);
                }
                else
                {
-                  PackageWidth = Convert.ToDecimal((double)value.Value / 2.54);
+                  PackageWidth = Convert.ToDecimal((double)value.Value / SharedNonUIConstantsType.CENTIMETERS_PER_INCH);
                   MetricPackageWidth = value;
                }
             }
@@ -633,11 +633,11 @@ namespace Main.DataObject
                if (MeasurementSystem == MeasurementSystemCodeType.English.ToString())
                {
                   PackageHeight = value;
-                  MetricPackageHeight = Convert.ToDecimal((double)value.Value * 2.54);
+                  MetricPackageHeight = Convert.ToDecimal((double)value.Value * SharedNonUIConstantsType.CENTIMETERS_PER_INCH);
                }
                else
                {
-                  PackageHeight = Convert.ToDecimal((double)value.Value / 2.54);
+                  PackageHeight = Convert.ToDecimal((double)value.Value / SharedNonUIConstantsType.CENTIMETERS_PER_INCH);
                   MetricPackageHeight = value;
                }
             }
@@ -1061,7 +1061,7 @@ namespace Main.DataObject
 
                if (WeightMinor == null)
                {
-                  ounces = (double)WeightMajor.Value * 453.592;
+                  ounces = (double)WeightMajor.Value * SharedNonUIConstantsType.GRAMS_PER_POUND;
                }
                else
                {
@@ -1077,7 +1077,7 @@ namespace Main.DataObject
                      pounds = (double)WeightMinor.Value / 16;
                   }
 
-                  ounces = pounds * 453.592;
+                  ounces = pounds * SharedNonUIConstantsType.GRAMS_PER_POUND;
                }
 
                // The cast truncates the major part. Convert.ToInt32 rounds the remainder, with

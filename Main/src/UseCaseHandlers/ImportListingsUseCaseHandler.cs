@@ -396,7 +396,7 @@ namespace Main.UseCaseHandlers
                     break;
 
                 MyApiResponseType apiResponse = apiManager.GetSellerList(sellersRegisteredSiteCode, startsFromDateUTC, startsTillDateUTC, modifiedFromDateUTC, modifiedTillDateUTC, _adminEndedItemsOnly, _includeVariations, _includeWatchCount, pageNum);
-                if (apiResponse.IsSuccessful() || attemptsCount >= 4)
+                if (apiResponse.IsSuccessful() || attemptsCount >= SharedNonUIConstantsType.MAX_API_FAILURE_COUNT - 1)
                     _useCaseResponse.MergeResponse(apiResponse);
 
                 if (!apiResponse.IsSuccessful())
@@ -406,7 +406,7 @@ namespace Main.UseCaseHandlers
                     attemptsCount++;
                     // The failure counter is never reset, so it counts failed calls across all
                     // pages of this range. The fifth failure abandons the rest of the range.
-                    if (attemptsCount < 5)
+                    if (attemptsCount < SharedNonUIConstantsType.MAX_API_FAILURE_COUNT)
                     {
                         System.Threading.Thread.Sleep(1000);
                         continue;

@@ -142,7 +142,7 @@ namespace Main.UseCaseHandlers
                 }
 
                 //check whether category is enabled for compatibilities
-                var compatibleVehicleType = (string)null;
+                string compatibleVehicleType = null;
                 var tmpCategoryId = categoryID;
                 // Climbs parent categories until one defines CompatibleVehicleType. It stops at a
                 // category with no features row, or at a root whose parent is blank or itself, so
@@ -354,7 +354,7 @@ namespace Main.UseCaseHandlers
         /// </summary>
         private string GetAnyLeafCategory(eBayAPIManager.ebaySvc.SiteCodeType eBaySiteId, string categoryID)
         {
-            var foundLeafId = (string)null;
+            string foundLeafId = null;
             var tmpCategoryId = categoryID;
             while (true)
             {

@@ -413,31 +413,31 @@ namespace Main.ViewModel
             }
 
             fieldValue = "PackageLength";
-            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == (decimal)0.00)
+            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == 0m)
             {
                 drTgt[fieldValue] = drSrc[fieldValue];
             }
 
             fieldValue = "PackageWidth";
-            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == (decimal)0.00)
+            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == 0m)
             {
                 drTgt[fieldValue] = drSrc[fieldValue];
             }
 
             fieldValue = "PackageHeight";
-            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == (decimal)0.00)
+            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == 0m)
             {
                 drTgt[fieldValue] = drSrc[fieldValue];
             }
 
             fieldValue = "WeightMajor";
-            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == (decimal)0.00)
+            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == 0m)
             {
                 drTgt[fieldValue] = drSrc[fieldValue];
             }
 
             fieldValue = "WeightMinor";
-            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == (decimal)0.00)
+            if (drTgt[fieldValue] != DBNull.Value && Convert.ToDecimal(drTgt[fieldValue]) == 0m)
             {
                 drTgt[fieldValue] = drSrc[fieldValue];
             }

@@ -1404,9 +1404,9 @@ namespace Main.ViewModel
             {
                 // Catalogue titles longer than 80 characters are cut to their first 80; shorter
                 // titles are used as they are.
-                if (_selectCatalogProductViewModelObj.SelectedCatalogProductTitle.Length > 80)
+                if (_selectCatalogProductViewModelObj.SelectedCatalogProductTitle.Length > SharedNonUIConstantsType.MAX_PRODUCT_TITLE_LENGTH_ON_EBAY)
                 {
-                    ProductTitle = _selectCatalogProductViewModelObj.SelectedCatalogProductTitle.Substring(0, 80);
+                    ProductTitle = _selectCatalogProductViewModelObj.SelectedCatalogProductTitle.Substring(0, SharedNonUIConstantsType.MAX_PRODUCT_TITLE_LENGTH_ON_EBAY);
                 }
                 else
                 {

@@ -482,11 +482,11 @@ namespace Main.ViewModel
             item.Title = ProductEditorViewModelObj.ProductTitle;
             // The title is cut to its first 80 characters. For example, a 95-character title keeps
             // 80 characters and loses the last 15. A null subtitle is left as it is.
-            if (item.Title.Length > 80)
-                item.Title = item.Title.Substring(0, 80);
+            if (item.Title.Length > SharedNonUIConstantsType.MAX_PRODUCT_TITLE_LENGTH_ON_EBAY)
+                item.Title = item.Title.Substring(0, SharedNonUIConstantsType.MAX_PRODUCT_TITLE_LENGTH_ON_EBAY);
             item.SubTitle = ProductEditorViewModelObj.SubTitle;
-            if (item.SubTitle != null && item.SubTitle.Length > 80)
-                item.SubTitle= item.SubTitle.Substring(0, 80);
+            if (item.SubTitle != null && item.SubTitle.Length > SharedNonUIConstantsType.MAX_PRODUCT_SUBTITLE_LENGTH_ON_EBAY)
+                item.SubTitle= item.SubTitle.Substring(0, SharedNonUIConstantsType.MAX_PRODUCT_SUBTITLE_LENGTH_ON_EBAY);
             item.Description = ProductEditorViewModelObj.Description;
             item.SKU = ProductEditorViewModelObj.SKU;
 
