@@ -29,8 +29,7 @@ namespace Common
             Match match = regex.Match(response);
 
             // With no match the group is empty, and the conversion throws a FormatException.
-            decimal value = System.Convert.ToDecimal(match.Groups[1].Value, CultureInfo.InvariantCulture);
-            return value;
+            return System.Convert.ToDecimal(match.Groups[1].Value, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -56,8 +56,7 @@ namespace Main.DatabaseManager
 
                 // All inserts and updates built above are written here in one call. Nothing
                 // reaches the database before this point.
-                var ret = this.SaveChanges(dtCategoryFeatures, TableNamesEnum.eBayCategoryFeatures.ToString(), dbConnection, dbTransaction);
-                return ret;
+                return this.SaveChanges(dtCategoryFeatures, TableNamesEnum.eBayCategoryFeatures.ToString(), dbConnection, dbTransaction);
             }
             catch (Exception ex)
             {

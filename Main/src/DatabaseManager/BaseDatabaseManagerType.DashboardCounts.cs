@@ -46,8 +46,7 @@ namespace Main.DatabaseManager
             // A missing first row yields zero. COUNT wrapped in COALESCE always returns a single
             // row, and the scalar goes through Convert.ToInt32.
             int value = table.Rows[0] != null ? Convert.ToInt32(table.Rows[0][0]) : 0;
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.AllPaidUnshippedOrders, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.AllPaidUnshippedOrders, value);
         }
 
         //this function return count if orders which are not paid and not shipped
@@ -68,8 +67,7 @@ namespace Main.DatabaseManager
 
             DataTable table = ExecuteSelectSQL(query, parameters, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
             int value = table.Rows[0] != null ? Convert.ToInt32(table.Rows[0][0]) : 0; ;
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.AllUnPaidUnshippedOrders, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.AllUnPaidUnshippedOrders, value);
         }
 
         //this function return count if orders of current month
@@ -111,8 +109,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.OrdersThisMonth, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.OrdersThisMonth, value);
         }
 
         //this function return where clause for coun method call to get count of orders when update occur to either TransactionTable or OrderTable like create or delete
@@ -163,8 +160,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.OrdersForWhichPaymentReceivedThisMonth, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.OrdersForWhichPaymentReceivedThisMonth, value);
         }
 
         //this function return where clause for coun method call to get count of orders for which payment was received
@@ -209,8 +205,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.OrdersWithDisputes, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.OrdersWithDisputes, value);
         }
 
         //this function return where clause for coun method call to get count of orders that have disputed
@@ -247,8 +242,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.OrdersWithOpenDisputes, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.OrdersWithOpenDisputes, value);
         }
 
         //this function return where clause for coun method call to get count of orders that have open disputed
@@ -293,8 +287,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.Listings, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.Listings, value);
         }
 
         //this function return count of active listings
@@ -325,8 +318,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ActiveListings, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ActiveListings, value);
         }
 
         //this function return count of ended listings
@@ -354,8 +346,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.EndedListings, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.EndedListings, value);
         }
 
         //this function return count of scheduled listings
@@ -383,8 +374,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ScheduledListings, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ScheduledListings, value);
         }
 
         // count aggregate of listings between 1900 and current date time with wl scheduling errors
@@ -397,9 +387,7 @@ namespace Main.DatabaseManager
             // DateTime.Now is passed as the end of the range, and
             // GetCountOfWLSchedulingErrorsBetwwenDates converts it to UTC together with the start.
             int value = GetCountOfWLSchedulingErrorsBetwwenDates(siteCode, startTime, DateTime.Now);
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.WLSchedulingErrorsSoFar, value);
-
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.WLSchedulingErrorsSoFar, value);
         }
 
         // Gets count of aggregate of listings between given dates with wl scheduling errors
@@ -454,8 +442,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ActiveListingsWithBids, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ActiveListingsWithBids, value);
         }
 
         //this function return count of listings ended this month with sale
@@ -486,8 +473,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ListingsEndedThisMonthWithSale, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ListingsEndedThisMonthWithSale, value);
         }
 
         //this function return count of listings with best offer
@@ -518,8 +504,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ListingsWithBestOffer, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ListingsWithBestOffer, value);
         }
 
         //this function return count of listings that are are hidden from Search Results
@@ -544,8 +529,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ActiveListingsHiddenFromeBaySearch, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ActiveListingsHiddenFromeBaySearch, value);
         }
 
         //this function return count of listings with pending automation rules
@@ -573,8 +557,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ListingsWithPendingAutomationRules, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ListingsWithPendingAutomationRules, value);
         }
 
         //this function return count of listings with outdated product descriptions
@@ -606,8 +589,7 @@ namespace Main.DatabaseManager
             if (table != null && table.Rows.Count > 0)
                 value = Convert.ToInt32(table.Rows[0][0]);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ListingsWithOutdatedProductDescription, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ListingsWithOutdatedProductDescription, value);
         }
 
         //this function return count of products
@@ -617,8 +599,7 @@ namespace Main.DatabaseManager
             // expected to end in a where clause that this AND extends.
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsWhereClause();
             int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.Products, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.Products, value);
         }
 
         //this function return count of products with quantity available to list equals to zero
@@ -626,8 +607,7 @@ namespace Main.DatabaseManager
         {
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsWithQtyAvailableToListEqualsToZeroWhereClause();
             int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ProductsWithQtyAvailableToListEqualsToZero, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ProductsWithQtyAvailableToListEqualsToZero, value);
         }
 
         //this function return count of products with quantity available to list less than zero
@@ -635,8 +615,7 @@ namespace Main.DatabaseManager
         {
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsWithQtyAvailableToListLessThanZeroWhereClause();
             int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ProductsWithQtyAvailableToListLessThanZero, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ProductsWithQtyAvailableToListLessThanZero, value);
         }
 
         //this function return count of products with quantity available to list more than zero
@@ -644,8 +623,7 @@ namespace Main.DatabaseManager
         {
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsWithQtyAvailableToListMoreThanZeroWhereClause();
             int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ProductsWithQtyAvailableToListMoreThanZero, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ProductsWithQtyAvailableToListMoreThanZero, value);
         }
 
         //this function return count of products not yet listed
@@ -653,8 +631,7 @@ namespace Main.DatabaseManager
         {
             string query = GetProductsViewCountSQL() + " AND " + GetCountOfProductsNoyYetListedWhereClause();
             int value = ExecuteCountSQL(query, null, dbConnection: dbConnection, dbTransaction: dbTransaction, logSQL: true);
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.ProductsNoyYetListed, value);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.ProductsNoyYetListed, value);
         }
         #endregion
     }

@@ -38,8 +38,7 @@ namespace Main.DatabaseManager
 
             DataTable dt = ExecuteSelectSQL(query, parameters, dbConnection, dbTransaction);
             int count = dt.Rows[0] != null ? Convert.ToInt32(dt.Rows[0][0]) : 0;
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.AllMessages, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.AllMessages, count);
         }
 
         public string GetCountOfAllMessagesWhereClause(SiteCodeType? siteCode)
@@ -73,8 +72,7 @@ namespace Main.DatabaseManager
 
             DataTable dt = ExecuteSelectSQL(query, parameters, dbConnection, dbTransaction);
             int count = dt.Rows[0] != null ? Convert.ToInt32(dt.Rows[0][0]) : 0;
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.AllMessagesFromeBay, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.AllMessagesFromeBay, count);
         }
 
         public string GetCountOfAllMessagesFromeBayWhereClause(SiteCodeType? siteCode)
@@ -109,8 +107,7 @@ namespace Main.DatabaseManager
 
             DataTable dt = ExecuteSelectSQL(query, parameters, dbConnection, dbTransaction);
             int count = dt.Rows[0] != null ? Convert.ToInt32(dt.Rows[0][0]) : 0;
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.AllMessagesFromMembers, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.AllMessagesFromMembers, count);
         }
 
         public string GetCountOfAllMessagesFromMembersWhereClause(SiteCodeType? siteCode)
@@ -145,8 +142,7 @@ namespace Main.DatabaseManager
 
             DataTable dt = ExecuteSelectSQL(query, parameters, dbConnection, dbTransaction);
             int count = dt.Rows[0] != null ? Convert.ToInt32(dt.Rows[0][0]) : 0;
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.AllUnreadMessages, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.AllUnreadMessages, count);
         }
 
         public string GetCountOfAllUnreadMessagesWhereClause(SiteCodeType? siteCode)
@@ -178,8 +174,7 @@ namespace Main.DatabaseManager
 
             DataTable dt = ExecuteSelectSQL(query, parameters, dbConnection, dbTransaction);
             int count = dt.Rows[0] != null ? Convert.ToInt32(dt.Rows[0][0]) : 0;
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.AllUnrepliedMessages, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.AllUnrepliedMessages, count);
         }
 
         public string GetCountOfAllUnrepliedMessagesWhereClause(SiteCodeType? siteCode)
@@ -197,8 +192,7 @@ namespace Main.DatabaseManager
             DateTime fromDateTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0);
             int count = GetCountOfWLSchedulingErrorsBetwwenDates(siteCode, fromDateTime, DateTime.Now);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.WLSchedulingErrorsForToday, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.WLSchedulingErrorsForToday, count);
         }
 
         public DashboardDO GetCountOfWLSchedulingErrorsForYesterday(SiteCodeType? siteCode,
@@ -214,8 +208,7 @@ namespace Main.DatabaseManager
 
             int count = GetCountOfWLSchedulingErrorsBetwwenDates(siteCode, fromDateTime, toDateTime);
 
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.WLSchedulingErrorsForYesterday, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.WLSchedulingErrorsForYesterday, count);
         }
         #endregion
 

@@ -873,8 +873,7 @@ namespace Main.DatabaseManager
             {
                 count = Convert.ToInt32(dataTable.Rows[0][0]);
             }
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.BestOffersToRespondTo, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.BestOffersToRespondTo, count);
         }
 
         public string GetCountOfBestOffersToRespondToWhereClause(SiteCodeType? siteCode, bool includeArchivedListings = false)
@@ -933,8 +932,7 @@ namespace Main.DatabaseManager
             {
                 count = Convert.ToInt32(dataTable.Rows[0][0]);
             }
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.TransactionsForWhichToLeaveFeedback, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.TransactionsForWhichToLeaveFeedback, count);
         }
 
         public string GetCountOfTransactionsForWhichToLeaveFeedbackWhereClause(SiteCodeType? siteCode)
@@ -981,8 +979,7 @@ namespace Main.DatabaseManager
             {
                 count = Convert.ToInt32(dataTable.Rows[0][0]);
             }
-            DashboardDO dashboardDO = new DashboardDO(CountIDEnum.TransactionsForWhichToReceiveFeedback, count);
-            return dashboardDO;
+            return new DashboardDO(CountIDEnum.TransactionsForWhichToReceiveFeedback, count);
         }
 	}
 }
