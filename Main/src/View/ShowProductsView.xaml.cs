@@ -34,13 +34,13 @@ namespace Main.View
         private void dgProducts_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
-            var vsvm = DataContext as ShowProductsViewModel;
-            if (vsvm == null)
+            var vm = DataContext as ShowProductsViewModel;
+            if (vm == null)
                 return;
 
             var selectedProduct = (sender as DataGridRow).Item as ProductDOType;
-            vsvm.SelectedProduct = selectedProduct;
-            vsvm.LoadProductInEditorCommand.Execute(null);
+            vm.SelectedProduct = selectedProduct;
+            vm.LoadProductInEditorCommand.Execute(null);
         }
 
         /// <summary>
@@ -51,13 +51,13 @@ namespace Main.View
         {
             if (e.EditAction == DataGridEditAction.Cancel)
                 return;
-            var vsvm = DataContext as ShowProductsViewModel;
+            var vm = DataContext as ShowProductsViewModel;
 
-            if (vsvm == null)
+            if (vm == null)
                 return;
 
             var element = e.Row.Item as ProductDOType;
-            vsvm.SaveChangesToProduct(element);
+            vm.SaveChangesToProduct(element);
         }
 
         /// <summary>
@@ -97,13 +97,13 @@ namespace Main.View
         private void btnBulkRevisePicturesOfSelectedProduct_Click(object sender, RoutedEventArgs e)
         {
             e.Handled = true;
-            var vsvm = DataContext as ShowProductsViewModel;
-            if (vsvm == null)
+            var vm = DataContext as ShowProductsViewModel;
+            if (vm == null)
                 return;
 
             // Moving pictures needs at least one selected product. With none, only a message is
             // shown.
-            if (vsvm.SelectedProducts == null || vsvm.SelectedProducts.Count == 0)
+            if (vm.SelectedProducts == null || vm.SelectedProducts.Count == 0)
             {
                 (DataContext as ShowProductsViewModel).Message = new ErrorMessageType(
                   "At least one product must be selected.");
@@ -152,16 +152,16 @@ namespace Main.View
 
         private void MenuItemExportAsCSV_Click(object sender, RoutedEventArgs e)
         {
-            var vsvmvm = DataContext as ShowProductsViewModel;
+            var vm = DataContext as ShowProductsViewModel;
 
-            if (vsvmvm == null)
+            if (vm == null)
             {
                 e.Handled = true;
                 return;
             }
             // The status is set before the export runs. If the export throws, the "stand by"
             // message stays and no file is opened.
-            vsvmvm.Message = new InfoMessageType("Exporting data as CSV. Please stand by...");
+            vm.Message = new InfoMessageType("Exporting data as CSV. Please stand by...");
             //===============
             // This does not support changing the "last saved" directory for now.
             var path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile);
@@ -171,73 +171,73 @@ namespace Main.View
             Common.GridUtil.ExportGridAsCSV(this.dgProducts, strActualFilePath);
             // Opens the file in whatever program is associated with its extension.
             Process.Start(strActualFilePath);
-            vsvmvm.Message = new InfoMessageType(string.Format("CSV file created as {0}", strActualFilePath));
+            vm.Message = new InfoMessageType(string.Format("CSV file created as {0}", strActualFilePath));
             //===============
             e.Handled = true;
         }
 
         private void MenuItemExportAsHTML_Click(object sender, RoutedEventArgs e)
         {
-            var vsvmvm = DataContext as ShowProductsViewModel;
+            var vm = DataContext as ShowProductsViewModel;
 
-            if (vsvmvm == null)
+            if (vm == null)
             {
                 e.Handled = true;
                 return;
             }
 
-            vsvmvm.Message = new InfoMessageType("Exporting data as HTML. Please stand by...");
+            vm.Message = new InfoMessageType("Exporting data as HTML. Please stand by...");
             //===============
             // This does not support changing the "last saved" directory for now.
             var path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile);
             var strActualFilePath = System.IO.Path.Combine(path, "WonderLister\\Products.html");
             GridUtil.ExportGridAsHTML(this.dgProducts, strActualFilePath);
             Process.Start(strActualFilePath);
-            vsvmvm.Message = new InfoMessageType(string.Format("HTML file created as {0}", strActualFilePath));
+            vm.Message = new InfoMessageType(string.Format("HTML file created as {0}", strActualFilePath));
             //===============
             e.Handled = true;
         }
 
         private void MenuItemExportAsRTF_Click(object sender, RoutedEventArgs e)
         {
-            var vsvmvm = DataContext as ShowProductsViewModel;
+            var vm = DataContext as ShowProductsViewModel;
 
-            if (vsvmvm == null)
+            if (vm == null)
             {
                 e.Handled = true;
                 return;
             }
 
-            vsvmvm.Message = new InfoMessageType("Exporting data as RTF. Please stand by...");
+            vm.Message = new InfoMessageType("Exporting data as RTF. Please stand by...");
             //===============
             // This does not support changing the "last saved" directory for now.
             var path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile);
             var strActualFilePath = System.IO.Path.Combine(path, "WonderLister\\Products.rtf");
             GridUtil.ExportGridAsRTF(this.dgProducts, strActualFilePath);
             Process.Start(strActualFilePath);
-            vsvmvm.Message = new InfoMessageType(string.Format("RTF file created as {0}", strActualFilePath));
+            vm.Message = new InfoMessageType(string.Format("RTF file created as {0}", strActualFilePath));
             //===============
             e.Handled = true;
         }
 
         private void MenuItemExportAsPDF_Click(object sender, RoutedEventArgs e)
         {
-            var vsvmvm = DataContext as ShowProductsViewModel;
+            var vm = DataContext as ShowProductsViewModel;
 
-            if (vsvmvm == null)
+            if (vm == null)
             {
                 e.Handled = true;
                 return;
             }
 
-            vsvmvm.Message = new InfoMessageType("Exporting data as PDF. Please stand by...");
+            vm.Message = new InfoMessageType("Exporting data as PDF. Please stand by...");
             //===============
             // This does not support changing the "last saved" directory for now.
             var path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile);
             var strActualFilePath = System.IO.Path.Combine(path, "WonderLister\\Products.pdf");
             GridUtil.ExportGridAsPDF(this.dgProducts, strActualFilePath, "Products");
             Process.Start(strActualFilePath);
-            vsvmvm.Message = new InfoMessageType(string.Format("PDF file created as {0}", strActualFilePath));
+            vm.Message = new InfoMessageType(string.Format("PDF file created as {0}", strActualFilePath));
             //===============
             e.Handled = true;
         }
