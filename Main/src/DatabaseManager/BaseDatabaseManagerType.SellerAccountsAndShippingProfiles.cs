@@ -447,7 +447,7 @@ namespace Main.DatabaseManager
         private void DeleteShippingPolicyInfoServices(string eBayUserID, SiteCodeType siteCode, long profileID,
             bool isDomestic, DbConnection dbConnection, DbTransaction dbTransaction)
         {
-            string selectSQL = "SELECT * FROM " + TableNamesEnum.eBayShippingPolicyInfoService
+            string deleteSQL = "DELETE " + TableNamesEnum.eBayShippingPolicyInfoService
                           + " WHERE eBayUserID = @p1"
                           + " AND SiteID = @p2"
                           + " AND ProfileID = @p3"
@@ -459,18 +459,7 @@ namespace Main.DatabaseManager
             dbParameters[2].Value = profileID;
             dbParameters[3].Value = isDomestic;
 
-            DataTable dt = ExecuteSelectSQL(selectSQL, dbParameters, dbConnection, dbTransaction, true);
-            if (dt == null || dt.Rows.Count == 0)
-            {
-                return;
-            }
-
-            foreach (DataRow row in dt.Select())
-            {
-                row.Delete();
-            }
-
-            SaveChanges(dt, TableNamesEnum.eBayShippingPolicyInfoService.ToString(), dbConnection, dbTransaction);
+            ExecuteSQL(deleteSQL, dbParameters, dbConnection, dbTransaction);
         }
 
         /// <summary>
