@@ -69,14 +69,13 @@ namespace Common
         }
     }
     /// <summary>
-    /// Carries the currency code as given. Handlers can tell this event from others by its runtime
-    /// type.
+    /// Carries the currency code as given.
     /// </summary>
     public class CurrencyChangedEventObj : EventObj
     {
         string _currency;
         public CurrencyChangedEventObj(string currency)
-            : base(EventTypeEnum.StartPriceChanged)
+            : base(EventTypeEnum.CurrencyChanged)
         {
             _currency = currency;
         }

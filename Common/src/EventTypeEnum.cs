@@ -37,7 +37,8 @@ namespace Common
         StorageLocationsListChanged,
         ConsignorChanged, 
         ConsignorPolicyChanged,
-        SellerChanged
+        SellerChanged,
+        CurrencyChanged
     }
 
     
