@@ -24,12 +24,12 @@ namespace Main.UseCaseHandlers
 														SiteCodeType? siteCode,
 														IProgressMessageHandler progressMessageHandler)
 		{
-			_useCaseResponse = new UseCaseResponseType();
-
 			// Only one run at a time per handler instance; the shared fields _dtSellerAccounts and
 			// _useCaseResponse are overwritten by each call.
 			lock (alreadyInGetSellerProfiles)
 			{
+				_useCaseResponse = new UseCaseResponseType();
+
 				// Loaded once per run; the per-seller and per-site steps look up their token and
 				// site from this table rather than the database.
 				_dtSellerAccounts = DbManager.GetAllSellerAccounts();
@@ -59,9 +59,9 @@ namespace Main.UseCaseHandlers
 					UseCaseResponseType thisUseCaseResonse = GetSellerProfilesForSeller(eBayUserID, siteCode, progressMessageHandler);
 					_useCaseResponse.MergeResponse(thisUseCaseResonse);
 				}
-			}
 
-			return _useCaseResponse;
+				return _useCaseResponse;
+			}
 		}
 
 		private UseCaseResponseType GetSellerProfilesForSeller(string eBayUserID, SiteCodeType? selectedSiteCode, IProgressMessageHandler progressMessageHandler)
