@@ -229,6 +229,13 @@ namespace Main.Tests
             Assert.Equal(_db.GetPictureByLocalPath(picture).PictureID, Convert.ToInt64(link["PictureID"]));
             Assert.Single(products.Select("SKU = 'CSV-3'"));
             Assert.Empty(products.Select("SKU = 'CSV-2'"));
+
+            // A tab-delimited file, its commas part of the text.
+            File.WriteAllLines(csv, new[] { "Title\tDescription\tSKU", "TSV lamp\tLamp, brass\tTSV-1" });
+            import.TabDelimitedSelected = true;
+            import.ImportCommand.Execute(null);
+            Assert.Equal("File successfully imported", import.Message.Content);
+            Assert.Equal("Lamp, brass", _db.GetProductDescription(Convert.ToInt64(_db.GetAllProducts().Select("SKU = 'TSV-1'").Single()["ProductID"])));
         }
 
         [Fact]

@@ -173,7 +173,7 @@ namespace Main.ViewModel
                 // Parser options must be set before the first Read, because the first row is taken
                 // as the header and also fixes the expected column count.
                 parser.SetDataSource(CSVFilename);
-                if (!string.IsNullOrWhiteSpace(_columnDelimiter)) {
+                if (!string.IsNullOrEmpty(_columnDelimiter)) {
                     parser.ColumnDelimiter = _columnDelimiter.ToCharArray()[0];
                 }
                 parser.FirstRowHasHeader = true;
