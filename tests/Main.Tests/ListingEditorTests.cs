@@ -133,6 +133,13 @@ namespace Main.Tests
                 new List<object> { editor.RuleName }).Rows.Cast<DataRow>().Single();
             Assert.Equal(DBNull.Value, rule["NewPricePercentage"]);
             Assert.Equal(DBNull.Value, rule["Hours"]);
+
+            // Edited and saved again on the same screen: the rule itself changes.
+            editor.Hours = 2;
+            editor.SaveRuleCommand.Execute(null);
+            rule = BaseViewModel.DbManager.ExecuteSelectSQLWithParameterValues("SELECT * FROM ListingAutomationRules WHERE RuleName = @p1",
+                new List<object> { editor.RuleName }).Rows.Cast<DataRow>().Single();
+            Assert.Equal(2, Convert.ToInt32(rule["Hours"]));
         }
 
         [Fact]

@@ -449,6 +449,8 @@ namespace Main.ViewModel
             // The "RuleID" key column tells SaveChanges how to match rows for the update.
             if (DbManager.SaveChanges(rules, Main.DatabaseManager.TableNamesEnum.ListingAutomationRules.ToString(), null, null, "RuleID") == true)
             {
+                // A new rule's ID comes back in its row, so saving again updates it.
+                _ruleID = Convert.ToInt64(drRule["RuleID"]);
                 this.Message = new Common.InfoMessageType("Rule successfully saved.");
                 // The event is sent only when saving succeeds. It carries the saved row so
                 // listeners can refresh.
