@@ -206,6 +206,51 @@ namespace Main.Tests
             Assert.True(response.IsSuccessful(), Errors(response));
             DataRow message = _db.GetAllMessages().Rows.Cast<DataRow>().Single(m => (string)m["MessageID"] == "6001");
             Assert.Equal("Is it signed?", message["MessageText"]);
+
+            // While eBay refuses the seller's token, the error is reported and the window is read again next time.
+            string window = new DateTime(2024, 1, 1).ToString();
+            _db.SaveSettings(SettingNameEnum.MyMessageProcessedEndDate.ToString(), window);
+            SetSellerToken("REFUSED-TOKEN");
+            try
+            {
+                Assert.False(BLManager.GetMyMessages(new MyObservableCollection<string> { StandInFixture.SellerUserID }).IsSuccessful());
+                Assert.Equal(window, _db.GetSettingValue(SettingNameEnum.MyMessageProcessedEndDate));
+                Assert.False(BLManager.RefreshSpecifiedMessages(US, StandInFixture.SellerUserID, new List<string> { "6001" }).IsSuccessful());
+            }
+            finally
+            {
+                SetSellerToken(StandInFixture.SellerToken);
+            }
+        }
+
+        private void SetSellerToken(string token)
+        {
+            DbParameter[] parameters = _db.GetDbParameters(2);
+            parameters[0].Value = token;
+            parameters[1].Value = StandInFixture.SellerUserID;
+            _db.ExecuteSQL("UPDATE " + TableNamesEnum.eBaySellerAccounts + " SET eBayAuthToken = @p1 WHERE UserID = @p2", parameters);
+        }
+
+        [Fact]
+        public void SalesTaxReport_TotalsTheTaxOfTheDateRange()
+        {
+            DateTime sold = new DateTime(2022, 3, 10, 12, 0, 0, DateTimeKind.Utc);
+            OrderType taxed = new OrderType { OrderID = "TAX-1", SellerUserID = StandInFixture.SellerUserID, BuyerUserID = "taxbuyer", CreatedTime = sold,
+                TransactionArray = new[] { new TransactionType { OrderLineItemID = "TAX1-1", TransactionID = "1", Item = new ItemType { ItemID = "TAX1" },
+                    CreatedDate = sold, CreatedDateSpecified = true, Taxes = new TaxesType { TotalTaxAmount = new AmountType { Value = 1.75 } } } } };
+            MySqlResponseType saved;
+            Assert.True(_db.SaveOrders(out saved, new[] { taxed }, US, StandInFixture.SellerUserID));
+
+            SalesTaxReportViewModel report = new SalesTaxReportViewModel(null) { StartDate = new DateTime(2022, 3, 1), EndDate = new DateTime(2022, 3, 31) };
+            report.ShowReportCommand.Execute(null);
+            Assert.Equal(1.75m, report.TotalSalesTaxAmount);
+
+            // A range without sales shows an empty report with a total of 0.
+            report.StartDate = new DateTime(2021, 3, 1);
+            report.EndDate = new DateTime(2021, 3, 31);
+            report.ShowReportCommand.Execute(null);
+            Assert.Empty(report.SalesTaxReport);
+            Assert.Equal(0m, report.TotalSalesTaxAmount);
         }
 
         [Fact]

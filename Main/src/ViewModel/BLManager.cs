@@ -756,24 +756,25 @@ namespace Main.ViewModel
                     if (thisBatchOfMessages.Count < 10) continue;
 
                     apiResponse = apiManager.GetMyMessageDetails(siteCode, thisBatchOfMessages);
+                    useCaseResponse.MergeResponse(apiResponse);
                     getMyMessagesResponse = apiResponse.ApiResponse as GetMyMessagesResponseType;
-                    MySqlResponseType savingMessagesInDbResponse = SaveMyMessageApiResponseInDb(siteCode, getMyMessagesResponse);
-                    useCaseResponse.MergeResponse(savingMessagesInDbResponse);
+                    if (apiResponse.IsSuccessful()) useCaseResponse.MergeResponse(SaveMyMessageApiResponseInDb(siteCode, getMyMessagesResponse));
                     thisBatchOfMessages.Clear();
                 }
                 // This sends the final partial batch of fewer than 10 IDs, if any are left.
                 if (thisBatchOfMessages.Count > 0)
                 {
                     apiResponse = apiManager.GetMyMessageDetails(siteCode, thisBatchOfMessages);
+                    useCaseResponse.MergeResponse(apiResponse);
                     getMyMessagesResponse = apiResponse.ApiResponse as GetMyMessagesResponseType;
-                    MySqlResponseType savingMessagesInDbResponse = SaveMyMessageApiResponseInDb(siteCode, getMyMessagesResponse);
-                    useCaseResponse.MergeResponse(savingMessagesInDbResponse);
+                    if (apiResponse.IsSuccessful()) useCaseResponse.MergeResponse(SaveMyMessageApiResponseInDb(siteCode, getMyMessagesResponse));
                     thisBatchOfMessages.Clear();
                 }
             }
-            // The end date is saved after all sellers, whatever their outcome, and becomes the
-            // start of the next run's window.
-            DbManager.SaveSettings(Main.DataObject.SettingNameEnum.MyMessageProcessedEndDate.ToString(), processedEndDate.ToString());
+            // The end date is saved only when every seller's messages were read, and becomes the
+            // start of the next run's window; after a failure the same window is read again.
+            if (useCaseResponse.IsSuccessful())
+                DbManager.SaveSettings(Main.DataObject.SettingNameEnum.MyMessageProcessedEndDate.ToString(), processedEndDate.ToString());
             return useCaseResponse;
         }
 
@@ -811,17 +812,17 @@ namespace Main.ViewModel
                 if (thisBatchOfMessages.Count < 10) continue;
 
                 MyApiResponseType apiResponse = apiManager.GetMyMessageDetails(siteCode, thisBatchOfMessages);
+                useCaseResponse.MergeResponse(apiResponse);
                 GetMyMessagesResponseType getMyMessagesResponse = apiResponse.ApiResponse as GetMyMessagesResponseType;
-                MySqlResponseType savingMessagesInDbResponse = SaveMyMessageApiResponseInDb(siteCode, getMyMessagesResponse);
-                useCaseResponse.MergeResponse(savingMessagesInDbResponse);
+                if (apiResponse.IsSuccessful()) useCaseResponse.MergeResponse(SaveMyMessageApiResponseInDb(siteCode, getMyMessagesResponse));
                 thisBatchOfMessages.Clear();
             }
             if (thisBatchOfMessages.Count > 0)
             {
                 MyApiResponseType apiResponse = apiManager.GetMyMessageDetails(siteCode, thisBatchOfMessages);
+                useCaseResponse.MergeResponse(apiResponse);
                 GetMyMessagesResponseType getMyMessagesResponse = apiResponse.ApiResponse as GetMyMessagesResponseType;
-                MySqlResponseType savingMessagesInDbResponse = SaveMyMessageApiResponseInDb(siteCode, getMyMessagesResponse);
-                useCaseResponse.MergeResponse(savingMessagesInDbResponse);
+                if (apiResponse.IsSuccessful()) useCaseResponse.MergeResponse(SaveMyMessageApiResponseInDb(siteCode, getMyMessagesResponse));
                 thisBatchOfMessages.Clear();
             }
             return useCaseResponse;
@@ -1820,8 +1821,13 @@ namespace Main.ViewModel
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    upgrade = false; //We'll want to try next time too
+                    if (owner != null)
+                    {
+                        owner.Message = new ErrorMessageType(ex.Message);
+                    }
                 }
                 finally
                 {
@@ -1896,7 +1902,8 @@ namespace Main.ViewModel
                 if (firstTime == true) firstTime = false;
                 else
                 {
-                    if (previousSKU.Equals(presentSKU) == false) continue;
+                    // Products without a SKU are never the same product.
+                    if (string.IsNullOrEmpty(presentSKU) || previousSKU.Equals(presentSKU) == false) continue;
                     drPresent["RevisedFromProductID"] = previousID;
                 }
             }

@@ -113,12 +113,10 @@ namespace Main.ViewModel
 
             var dtTransactionsWithTaxes = DbManager.GetAllTransactionsBetweenDates(StartDate, dt, true);
 
-            // On an empty result this returns before the total is reset, so TotalSalesTaxAmount
-            // keeps its earlier value.
+            // The total is reset before the empty-result return, so an empty report shows 0.
+            TotalSalesTaxAmount = 0;
             if (dtTransactionsWithTaxes == null || dtTransactionsWithTaxes.Rows.Count == 0)
                 return;
-
-            TotalSalesTaxAmount = 0;
 
             foreach (DataRow dr in dtTransactionsWithTaxes.Rows)
             {
