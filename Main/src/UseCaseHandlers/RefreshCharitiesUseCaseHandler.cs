@@ -51,11 +51,12 @@ namespace Main.UseCaseHandlers
 
                     if (progressMessageHandler != null)
                         progressMessageHandler.ShowProgressMessage(new InfoMessageType("Refreshing charities for site: " + site.ToString()));
-                    // The inner call's response becomes available to the caller only after
-                    // Ensure.IsTrue, so the remaining sites are not processed after a failure.
+                    // The remaining sites are not processed after a failure; its errors stay in
+                    // the response.
                     var refreshResponse = this.RefreshCharities(site, forceRefresh, progressMessageHandler);
-                    Ensure.IsTrue(refreshResponse.IsSuccessful());
                     response.MergeResponse(refreshResponse);
+                    if (!refreshResponse.IsSuccessful())
+                        break;
                 }
 
                 if (progressMessageHandler != null)
