@@ -222,11 +222,11 @@ namespace Main.ViewModel
                         this.AvailablePaymentMethods.Add(paymentMethod);
                     }
                 }
-
-                this.OnPropertyChanged("AvailablePaymentMethods");
-
-                this.SelectPaymentMethods( selected.ToArray() );
             }
+
+            this.OnPropertyChanged("AvailablePaymentMethods");
+
+            this.SelectPaymentMethods( selected.ToArray() );
 
             // If no match found, refresh data from eBay
             if (AvailablePaymentProfiles.Count == 0)
