@@ -1099,6 +1099,7 @@ namespace Main.ViewModel
 
             pDO.AverageUnitCost = AverageUnitCost;
             pDO.IsObsolete = IsObsolete;
+            pDO.AdTemplateID = SelectedAdTemplate == null ? (long?)null : System.Convert.ToInt64(SelectedAdTemplate["TemplateID"]);
 
             if (IsConsignorProduct)
             {
