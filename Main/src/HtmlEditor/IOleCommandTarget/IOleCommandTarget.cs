@@ -18,7 +18,7 @@ namespace HtmlEditor.IOleCommandTarget
         int QueryStatus(ref Guid pguidCmdGroup, uint cCmds,
                         [MarshalAs(UnmanagedType.LPArray,
                                         SizeParamIndex = 1)]
-                        OLECMD prgCmds, ref IntPtr pCmdText);
+                        OLECMD[] prgCmds, ref IntPtr pCmdText);
 
         [PreserveSig()]
         int Exec(ref Guid pguidCmdGroup, uint nCmdID, uint nCmdExecOpt,
