@@ -4,7 +4,7 @@ using System.Net;
 namespace Main.Helper
 {
     /// <summary>
-    /// Uploads files to an FTP server with the given user name and password.
+    /// Uploads files to an FTP server with the given user name and password, over TLS.
     /// </summary>
     public class FTPClient
     {
@@ -23,6 +23,7 @@ namespace Main.Helper
         {
             FtpWebRequest ftpRequest = (FtpWebRequest)WebRequest.Create(host + "/" + remoteFile);
             ftpRequest.Credentials = new NetworkCredential(user, password);
+            ftpRequest.EnableSsl = true;
             ftpRequest.Method = WebRequestMethods.Ftp.UploadFile;
             using (Stream ftpStream = ftpRequest.GetRequestStream())
             using (FileStream localFileStream = File.OpenRead(localFile))
